@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DailyBonusTab : Tab 
+{
+	public DailyBonus targetScript;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections;
+
+public interface IDumpable{
+	Hashtable SaveToDump();
+	void LoadFromDump(Hashtable dump);
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface ILocalizationItem 
+{
+    string GetName();
+    string GetText();
+}

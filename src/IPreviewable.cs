@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IPreviewable
+{
+    void MakePreview();
+
+    void MakeNotPreview();
+}

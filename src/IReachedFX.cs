@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IReachedFX {
+	
+	void ShowFX();
+
+}

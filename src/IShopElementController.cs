@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public interface IShopElementController
+{
+    GameObject controllerGameObject { get; }
+
+	void Setup(ShopElement settings);
+
+    void Refresh();
+}

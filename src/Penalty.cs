@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Penalty {
+	public int turnsLeft;
+	public int[] penalty;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ResetProfileControl : MonoBehaviour 
+{
+	private void ResetProfile()
+	{
+		ProfileManager.Instance.ResetStats();
+	}
+}

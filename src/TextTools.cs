@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+
+[ExecuteInEditMode]
+	public class TextTools : MonoBehaviour {
+
+		public static float MaxStringLength(UILabel label){
+			string initialText = label.processedText;
+			float maxWidth = 0.0f;
+			foreach(string swap in initialText.Split('\n')){
+				float width = label.font.CalculatePrintedSize(swap, false).x;
+				if(width > maxWidth){
+					maxWidth = width;
+				}
+			}
+			return maxWidth * label.cachedTransform.localScale.x;
+		}
+	}
