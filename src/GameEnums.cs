@@ -215,14 +215,6 @@ public enum ItemShopElementType
 }
 
 
-public enum GoldShopElementType 
-{
-    Donate,
-    ConnectToFB,
-    CoinDropBonus,
-    Quest
-}
-
 #region Tiles
 public enum TileType
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public delegate void OrientationChnageEventHandler(object sender,ScreenOrientation newOrientation);
-
 public class GameGUIOrientationControl : SingletonMonoBehaviour<GameGUIOrientationControl> {
 	public event OrientationChnageEventHandler OrientationChnage;
 	public GUISizeSetup guiSizeControl;

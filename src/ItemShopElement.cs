@@ -4,17 +4,6 @@ using UnityEngine;
 using P31;
 
 
-public enum ItemShopElementType
-{
-	Ammo,
-	RepairField,
-	Dynamite,
-	Lightning,
-	Transformation,
-	Gravity,
-	TimeFreeze,
-}
-
 [Serializable]
 public class ItemShopElement : ShopElement
 {
