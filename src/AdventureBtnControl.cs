@@ -43,7 +43,7 @@ public class AdventureBtnControl : SingletonMonoBehaviour<AdventureBtnControl>
 	public void ShowButton()
 	{	
 		gameObject.InvokeWithDelay(showDelay, ()=>{
-			if(SingletonMonoBehaviour<BRASALIAScreenManager>.Instance.CurrentScreen == BRASALIAScreenManager.ScreenType.PLAYMODE)
+			if(SingletonMonoBehaviour<BRASALIAScreenManager>.Instance.CurrentScreen == BRASALIAScreenIDEnum.Lobby)
 			{
 				btn.enabled = true;
 				ShowTitle();

@@ -118,8 +118,8 @@ public class FXContainer : MonoBehaviour
 
     public static FXContainer instance;
 
-	// Use this for initialization
-	void Start ()
+	// Awake, not Start: other objects read instance from their own Awake/Start
+	void Awake ()
     {
         instance = this;
 	}

@@ -59,7 +59,7 @@ public class GameGUIOrientationControl : SingletonMonoBehaviour<GameGUIOrientati
 			boardPart.SetHidePos();
 			boardPanelControl.DeactivatePanels();
 
-			if(SingletonMonoBehaviour<BRASALIAScreenManager>.Instance.CurrentScreen!=BRASALIAScreenType.Loading) {
+			if(SingletonMonoBehaviour<BRASALIAScreenManager>.Instance.CurrentScreen!=BRASALIAScreenIDEnum.NULL) {
 				foreach(BRASALIATweeningPosition part in hudParts) {
 					part.duration = -1;
 					part.SetHidePos();

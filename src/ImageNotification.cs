@@ -39,9 +39,9 @@ public class ImageNotification : MovingFadingNotification
         BRASALIATweeningColor sc = spriteBackground.gameObject.AddComponent<BRASALIATweeningColor>();
         sc.AddTweeningDoneDelegate(BackgroundSpriteTweenDone);
         sc.duration = fadeOutTime;
-        sc.endColor = sprite.color;
+        sc.endColor = spriteBackground.color;
         sc.endColor.a = 1;
-        sc.startColor = sprite.color;
+        sc.startColor = spriteBackground.color;
         sc.startColor.a = 0;
         sc.SetStartColor();
     }

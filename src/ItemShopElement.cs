@@ -7,11 +7,8 @@ using P31;
 [Serializable]
 public class ItemShopElement : ShopElement
 {
-	public ItemShopElementType elementType;
 	
-	public string text;
 	public string icon;
-	public int price;
 
 	public int rank;
 	

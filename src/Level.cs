@@ -146,8 +146,7 @@ public class Level : MonoBehaviour
                     return negativesSpawnChancesByTurns[i];
             }
         }
-        // Past the last Turn, negatives fall back to the first entry.
-        return negativesSpawnChancesByTurns[0];
+        return negativesSpawnChancesByTurns[negativesSpawnChancesByTurns.Length - 1];
     }
     public BottleSpawnChancesByTurns GetBottleSpawnChancesByTurns()
     {
@@ -161,7 +160,7 @@ public class Level : MonoBehaviour
                     return bottleSpawnChancesByTurns[i];
             }
         }
-        return bottleSpawnChancesByTurns[0];
+        return bottleSpawnChancesByTurns[bottleSpawnChancesByTurns.Length - 1];
     }
     public CreepSpawnChancesByTurns GetCreepSpawnChancesByTurns()
     {
@@ -175,8 +174,6 @@ public class Level : MonoBehaviour
                     return creepSpawnChancesByTurns[i];
             }
         }
-        // Past the last Turn, creeps use the last entry, whereas the bottle and negative lookups
-        // fall back to the first.
         return creepSpawnChancesByTurns[creepSpawnChancesByTurns.Length - 1];
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Fills in and shows the in-game level-up notice. Init hides both parts and builds two lines of
  * localized text with {0} replaced by the level and the score factor. FadeIn and FadeOut show and
- * hide levelTw over time seconds. Deactivate hides both parts and calls pControl.ActivatePanels
+ * hide levelTw over time seconds. Deactivate hides both parts and calls pControl.DeactivatePanels
  * once that time has passed.
  */
 using UnityEngine;
@@ -40,6 +40,6 @@ public class LevelUpFXController : MonoBehaviour
 	{
 		levelTw.SetVisible(false, time);	
 		background.SetVisible(false, time);
-		this.gameObject.InvokeWithDelay(time,pControl.ActivatePanels);
+		this.gameObject.InvokeWithDelay(time,pControl.DeactivatePanels); // was ActivatePanels, which FadeIn already did
 	}
 }

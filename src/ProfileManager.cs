@@ -390,7 +390,7 @@ public class ProfileManager
     {
         if (!IsSavedKey(ProfileManager.IS_SAVED_DETAILS)) return;
 
-        Hashtable details = MiniJSON.jsonDecode(PlayerPrefs.GetString(ProfileManager.DETAILS)) as Hashtable;
+        Hashtable details = MiniJSON.JsonDecode(PlayerPrefs.GetString(ProfileManager.DETAILS)) as Hashtable;
 
         List<SimpleCollection> collections = SingletonMonoBehaviour<SimpleCollectionManager>.Instance.GetSimpleCollections();
         foreach (SimpleCollection collection in collections)
@@ -475,7 +475,7 @@ public class ProfileManager
     private void LoadBonus(Dictionary<BonusType, int> collected, string key)
     {
         if (!PlayerPrefs.HasKey(key)) return;
-        Hashtable bonus = MiniJSON.jsonDecode(PlayerPrefs.GetString(key)) as Hashtable;
+        Hashtable bonus = MiniJSON.JsonDecode(PlayerPrefs.GetString(key)) as Hashtable;
 
         if (bonus == null) return;
 

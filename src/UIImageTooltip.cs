@@ -85,7 +85,7 @@ public class UIImageTooltip : MonoBehaviour
 		{
 			if (needPause)
 			{
-				SingletonMonoBehaviour<TooltipsWrapper>.Instance.messagesTarget.SendMessage(SingletonMonoBehaviour<TooltipsWrapper>.Instance.pauseMethodName);
+				SingletonMonoBehaviour<TooltipsWrapper>.Instance.messagesTarget.SendMessage(SingletonMonoBehaviour<TooltipsWrapper>.Instance.unpauseMethodName);
 			}
 			AudioController.Play("ButtonClick");
 			isClosing = true;

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class GravityAbilityTutorial : Tutorial
+{
+	public override void Begin()
+	{
+		ArmFreeItem(ItemShopElementType.Gravity);
+	}
+
+	public override void OnAbilityUsed()
+	{
+		Finish();
+	}
+}

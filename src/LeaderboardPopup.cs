@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LeaderboardPopup : SingletonMonoBehaviour<LeaderboardPopup>
+{
+	public GameObject popup;
+
+	public bool Active
+	{
+		get { return popup.active; }
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LightGlowContainer : MonoBehaviour
+{
+	public GameObject[] Children;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MyTweenExtensionsReference : MonoBehaviour
+{
+	public TweenExtensions myTE;
+}

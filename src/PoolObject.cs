@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PoolObject : MonoBehaviour
+{
+	public void DestroySelf()
+	{
+		Destroy(gameObject);
+	}
+}

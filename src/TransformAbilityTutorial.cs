@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class TransformAbilityTutorial : Tutorial
+{
+	public override void Begin()
+	{
+		ArmFreeItem(ItemShopElementType.Transformation);
+	}
+
+	public override void OnAbilityUsed()
+	{
+		Finish();
+	}
+}

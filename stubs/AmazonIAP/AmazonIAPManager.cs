@@ -1,0 +1,17 @@
+// Stands in for the Amazon in-app purchase binding's event hub: the store's answers, raised synchronously.
+using System;
+using System.Collections.Generic;
+
+public static class AmazonIAPManager
+{
+	public static event Action<List<string>, List<AmazonItem>> itemDataRequestFinishedEvent;
+	public static event Action itemDataRequestFailedEvent;
+	public static event Action<AmazonReceipt> purchaseSuccessfulEvent;
+	public static event Action<string> purchaseFailedEvent;
+	public static event Action purchaseUpdatesRequestFailedEvent;
+	public static event Action<List<string>, List<AmazonReceipt>> purchaseUpdatesRequestSuccessfulEvent;
+
+	internal static void RaiseItemDataRequestFinished(List<string> unavailableSkus, List<AmazonItem> items) { if (itemDataRequestFinishedEvent != null) itemDataRequestFinishedEvent(unavailableSkus, items); }
+	internal static void RaisePurchaseSuccessful(AmazonReceipt receipt) { if (purchaseSuccessfulEvent != null) purchaseSuccessfulEvent(receipt); }
+	internal static void RaisePurchaseFailed(string reason) { if (purchaseFailedEvent != null) purchaseFailedEvent(reason); }
+}

@@ -1,0 +1,13 @@
+// Stands in for NGUI's UISlider (renamed UINGUISlider here): a bar filled to sliderValue.
+using UnityEngine;
+
+public class UINGUISlider : MonoBehaviour
+{
+	float mValue = 1f;
+
+	public float sliderValue
+	{
+		get { return mValue; }
+		set { mValue = Mathf.Clamp01(value); }
+	}
+}

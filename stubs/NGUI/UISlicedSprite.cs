@@ -1,0 +1,4 @@
+// Stands in for NGUI's UISlicedSprite: a sprite stretched by its scale.
+public class UISlicedSprite : UISprite
+{
+}
