@@ -34,6 +34,11 @@ public class AbilityBtnController : SingletonMonoBehaviour<AbilityBtnController>
 		return AbilityContainer.Instance.GetAbilityByID(type).IsUsedMaxTimes;
 	}
 
+	void Start()
+	{
+		ResetButtonState(false);
+	}
+
 	void Update()
 	{
 		// the shop disarms the item once the ability is used

@@ -9,4 +9,10 @@ public class LoadingManager : SingletonMonoBehaviour<LoadingManager>
 	{
 		Application.LoadLevel(sceneName);
 	}
+
+	// Button of the lobby: starts a game.
+	public void LoadGameScene()
+	{
+		LoadScene(gameSceneName);
+	}
 }

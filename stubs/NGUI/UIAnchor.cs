@@ -20,10 +20,10 @@ public class UIAnchor : MonoBehaviour
 			}
 		}
 		float halfWidth = halfHeight * Screen.width / Screen.height;
-		string name = side.ToString();
+		string where = side.ToString();
 		Vector3 pos = transform.localPosition;
-		pos.x = name.EndsWith("Left") ? -halfWidth : name.EndsWith("Right") ? halfWidth : 0f;
-		pos.y = name.StartsWith("Top") ? halfHeight : name.StartsWith("Bottom") ? -halfHeight : 0f;
+		pos.x = where.EndsWith("Left") ? -halfWidth : where.EndsWith("Right") ? halfWidth : 0f;
+		pos.y = where.StartsWith("Top") ? halfHeight : where.StartsWith("Bottom") ? -halfHeight : 0f;
 		transform.localPosition = pos;
 	}
 }

@@ -7,7 +7,7 @@ public class UIFont
 {
 	static readonly Regex symbol = new Regex(@"\[(?:[0-9A-Fa-f]{6}|-)\]");
 
-	public static string StripSymbols(string text)
+	internal static string StripSymbols(string text)
 	{
 		return symbol.Replace(text, string.Empty);
 	}
@@ -25,7 +25,7 @@ public class UIFont
 	}
 
 	// Word-wraps text so that no line shows more than lineWidth characters (0: no wrapping).
-	public string WrapText(string text, int lineWidth)
+	internal string WrapText(string text, int lineWidth)
 	{
 		if (lineWidth <= 0) return text;
 		StringBuilder result = new StringBuilder();

@@ -22,7 +22,7 @@ public class UIGrid : MonoBehaviour
 		}
 	}
 
-	public int ActiveCount()
+	internal int ActiveCount()
 	{
 		int count = 0;
 		foreach (Transform child in transform)

@@ -63,7 +63,6 @@ namespace UnityEngine
 		public Animation animation { get { return go.animation; } }
 		public Collider collider { get { return go.collider; } }
 		public Renderer renderer { get { return go.renderer; } }
-		public Camera camera { get { return go.camera; } }
 
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
@@ -140,14 +139,9 @@ namespace UnityEngine
 			components.Add(ownTransform);
 			UnityHost.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		public Transform transform { get { return ownTransform; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy
 		{
 			get { return activeFlag && (ReferenceEquals(ownTransform.parentRef, null) || ownTransform.parentRef.go.activeInHierarchy); }
@@ -156,9 +150,8 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
-		public void SetActive(bool value)
+		internal void SetActive(bool value)
 		{
 			if (activeFlag == value) return;
 			activeFlag = value;
@@ -244,11 +237,6 @@ namespace UnityEngine
 			foreach (GameObject g in UnityHost.objects)
 				if (g.tag == tag && g.activeInHierarchy) found.Add(g);
 			return found.ToArray();
-		}
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] found = FindGameObjectsWithTag(tag);
-			return found.Length > 0 ? found[0] : null;
 		}
 	}
 

@@ -20,7 +20,6 @@ namespace UnityEngine
 		public readonly TextureFormat format;
 		byte[] png;
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
@@ -98,12 +97,11 @@ namespace UnityEngine
 		bool instanced;
 
 		public bool enabled = true;
-		public Material sharedMaterial
+		Material sharedMaterial
 		{
 			get { return shared.Length > 0 ? shared[0] : null; }
 			set { if (shared.Length == 0) shared = new Material[1]; shared[0] = value; }
 		}
-		public Material[] sharedMaterials { get { return shared; } set { shared = value; instanced = false; } }
 		public Material material
 		{
 			get { Instance(); return sharedMaterial; }
@@ -137,7 +135,6 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public float minEnergy = 3f;
 		public float maxEnergy = 3f;
 	}
 

@@ -30,7 +30,7 @@ namespace UnityEngine
 			set { localRot = parentRef is null ? value : Quaternion.Inverse(parentRef.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale { get { return parentRef is null ? localScl : Vector3.Scale(parentRef.lossyScale, localScl); } }
+		internal Vector3 lossyScale { get { return parentRef is null ? localScl : Vector3.Scale(parentRef.lossyScale, localScl); } }
 
 		public Transform parent
 		{
@@ -55,8 +55,7 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
-		public Transform root { get { return parentRef is null ? this : parentRef.root; } }
-		public int childCount { get { return children.Count; } }
+		internal Transform root { get { return parentRef is null ? this : parentRef.root; } }
 		public int GetChildCount() { return children.Count; }
 		public Transform GetChild(int index) { return children[index]; }
 
@@ -80,12 +79,12 @@ namespace UnityEngine
 			foreach (Transform c in children.ToArray()) c.parent = null;
 		}
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 q = localPos + localRot * Vector3.Scale(localScl, p);
 			return parentRef is null ? q : parentRef.TransformPoint(q);
 		}
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 q = (parentRef is null ? p : parentRef.InverseTransformPoint(p)) - localPos;
 			q = Quaternion.Inverse(localRot) * q;
