@@ -1,0 +1,73 @@
+// Test helper: runs the game as the example does (scenes from example/Scenes, a fresh profile folder),
+// with the example's commands as methods; Start runs the example program itself for runs across restarts.
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Play : IDisposable
+{
+	public readonly string Profile = Path.Combine(Path.GetTempPath(), "bottles-test-" + Guid.NewGuid().ToString("N"));
+
+	public Play() : this(Scenes.MainMenu) { }
+
+	public Play(string scene)
+	{
+		Load(scene);
+	}
+
+	public void Load(string scene)
+	{
+		UnityHost.Reset();
+		UnityHost.DataPath = Profile;
+		UnityHost.SceneLoader = Scenes.Build;
+		UnityEngine.Random.seed = 7;
+		Application.LoadLevel(scene);
+		UnityHost.Frame();
+		UnityHost.Run(1f);
+	}
+
+	public void Click(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		Assert.True(go != null, "no object at " + path);
+		go.SendMessage("OnClick");
+		UnityHost.Run(0.5f);
+	}
+
+	public void Tap(int x, int y)
+	{
+		Assert.True(Scenes.Tap(x, y), "no board cell at " + x + " " + y);
+		UnityHost.Run(1f);
+	}
+
+	public void Wait(float seconds)
+	{
+		UnityHost.Run(seconds);
+	}
+
+	// Runs the example program on this profile with the given commands and returns what it prints.
+	public string Start(params string[] commands)
+	{
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Example.dll") + "\" \"" + Profile + "\"");
+		info.RedirectStandardInput = true;
+		info.RedirectStandardOutput = true;
+		using (Process p = Process.Start(info))
+		{
+			p.StandardInput.Write(string.Join("\n", commands) + "\n");
+			p.StandardInput.Close();
+			string output = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+			return output;
+		}
+	}
+
+	public void Dispose()
+	{
+		UnityHost.Reset();
+		if (Directory.Exists(Profile)) Directory.Delete(Profile, true);
+	}
+}
