@@ -16,11 +16,16 @@ public static partial class Scenes
 		LoadingManager loading = services.AddComponent<LoadingManager>();
 		loading.mainMenuSceneName = MainMenu;
 		loading.gameSceneName = GameScene;
+		loading.loadingScreen = LoadingScreen(loading.gameObject);
 		FB(services);
 		QuestsManager quests = services.AddComponent<QuestsManager>();
 		quests.questSettings = QuestData();
 		quests.scoreFactors = ScoreFactors();
-		services.AddComponent<AchievementsManager>().achievementSettings = new List<QuestAchievementSettings>();
+		services.AddComponent<AchievementsManager>().achievementSettings = new List<QuestAchievementSettings>
+		{
+			new QuestAchievementSettings { id = "ach_turns", description = "AchTurns", quest = Quest("AchTurns", QuestBaseType.Turns, 0, 0, 2, 0, 0, "-1", "False") },
+			new QuestAchievementSettings { id = "ach_chest", description = "AchChest", quest = Quest("AchChest", QuestBaseType.Chest, 0, 1, 1, 0, 0, "False") },
+		};
 		Collections(services);
 
 		// Game: level, input and selection.
@@ -44,6 +49,7 @@ public static partial class Scenes
 		game.AddComponent<ElementControl>();
 		game.AddComponent<TouchProcessor>();
 		game.AddComponent<AlarmClockFactory>();
+		Go("DifficultyCounter", game).AddComponent<DifficultyCounter>();
 
 		// Board: elements per generation, cell prefab and the grid at the origin.
 		BoardObjects();
@@ -79,6 +85,8 @@ public static partial class Scenes
 		GameObject chest = Prefab(Go("Chest"));
 		chest.AddComponent<BoxCollider>();
 		chest.AddComponent<Chest>().renderedObject = Go("Model", chest);
+		chest.AddComponent<Renderer>().materials = new[] { new Material("Chest"), new Material("Tint") };
+		Wire(chest.AddComponent<ColorChest>(), "render", chest.GetComponent<Renderer>(), "redColor", Color.red, "blueColor", new Color(0f, 0f, 1f, 1f));
 		GameObject cell = Prefab(Go("Cell"));
 		cell.AddComponent<BoxCollider>();
 		Cell c = cell.AddComponent<Cell>();
@@ -148,10 +156,10 @@ public static partial class Scenes
 		GameObject boomStart = Go("Start", boom);
 		Anim(boomStart, Clip("MainBoomStart(4)", 0.5f), Clip("MainBoomIdle(4)", 0.5f));
 		Wire(boom.AddComponent<DynamiteFX>(), "startAnimObj", boomStart, "endAnimObj", Go("End", boom));
-		Wire(Add<DynamiteAbility>("Dynamite", abilities), "dinamiteFX", boom, "shakeAmplitude", new Vector3(0.1f, 0.1f, 0f));
+		Wire(Add<DynamiteAbility>("Dynamite", abilities), "dinamiteFX", boom, "timeBonusForBottle", 1f, "shakeAmplitude", new Vector3(0.1f, 0.1f, 0f));
 
 		GameObject gravityFx = Prefab(Go("GravityFX"));
-		Anim(gravityFx, Clip("Gravitation", 1f));
+		Anim(gravityFx, Clip("Gravitation", 1f, 1f, "FinishAnimation"));
 		GravityFXControl gfc = gravityFx.AddComponent<GravityFXControl>();
 		gfc.currentElement = Go("Current", gravityFx).transform;
 		gfc.nextElement = Go("Next", gravityFx).transform;
@@ -161,6 +169,7 @@ public static partial class Scenes
 		gravity.unFrozenElementTime = 1f;
 		gravity.maxNumberOfElementsInvolved = new[] { 3, 4, 5 };
 		gravity.fxLength = 1f;
+		gravity.timeBonusForBottle = 1f;
 
 		GameObject light = Prefab(Go("LightingFX"));
 		List<Transform> arms = new List<Transform>();
@@ -171,7 +180,7 @@ public static partial class Scenes
 		Wire(Add<LightAbility>("Light", abilities), "LightingFx", light, "sidesLenght", new[] { 2, 2, 2, 2 });
 
 		GameObject transformFx = Prefab(Go("TransformFX"));
-		Anim(transformFx, Clip("Transform", 1f));
+		Anim(transformFx, Clip("Transform", 1f, 1f, "AnimStopCallback"));
 		GameObject line = Go("Line", transformFx);
 		Anim(line, Clip("Line", 0.5f));
 		line.AddComponent<AnimationController>().animationLength = 0.5f;
@@ -183,6 +192,7 @@ public static partial class Scenes
 		transform.TransformFxPrefab = transformFx;
 		transform.LineTransformFxPrefab = Prefab(Go("LineTransformFX"));
 		transform.maxNumberOfElementsInvolved = 3;
+		transform.timeBonusForBottle = 1f;
 		Add<RepairAbility>("Repair", abilities);
 		Add<TimeFreezeAbility>("TimeFreeze", abilities);
 
@@ -195,6 +205,7 @@ public static partial class Scenes
 		foreach (string n in names)
 		{
 			GameObject b = Button(n + "Btn", bar, bar, n + "Btn");
+			b.AddComponent<AbilityButtonStartFX>().type = (AbilityType)bts.Count;
 			bts.Add(b.transform);
 			marks.Add(Go("Pressed", b));
 		}
@@ -228,17 +239,19 @@ public static partial class Scenes
 		GameObject timer = Go("Timer", hud);
 		GameObject addTime = Label("AddTime", timer).gameObject;
 		BRASALIATweeningColor addTimeColor = addTime.AddComponent<BRASALIATweeningColor>();
-		addTimeColor.startColor = Color.white;
-		addTimeColor.endColor = Color.clear;
+		addTimeColor.startColor = Color.clear;
+		addTimeColor.endColor = Color.white;
 		GameObject addBar = Go("AddTimeBarFX", timer);
+		Anim(addBar, Clip("AddTimeBar", 0.5f));
 		GameObject timeGlow = Go("TimeGlow", timer);
 		Anim(timeGlow, Clip("GlowAdd", 0.5f), Clip("GlowEnd", 0.5f));
+		timeGlow.AddComponent<HUDTimeBonusAddFX>();
 		GameObject barFx = Go("TimeBarFX", timer);
 		Wire(timer.AddComponent<HUDTimer>(), "timeLabel", Label("Time", timer), "timeBar", Add<UINGUISlider>("TimeBar", timer), "timeBarEffect", Anim(barFx, Clip("TimeBarFX", 0.5f)),
 			"addTimeLabel", addTime.GetComponent<UILabel>(), "addTimeBarEffect", addBar.AddComponent<BRASALIAAnimator>(), "timeGlow", timeGlow.transform,
-			"showTimeBar", 30f, "limitWarningTime", 10f, "warningColor", Color.red, "delayShowAddTime", 0.5f, "limitShowAddTime", 1f);
+			"showTimeBar", 0.3f, "limitWarningTime", 10f, "warningColor", Color.red, "delayShowAddTime", 0.5f, "limitShowAddTime", 1f);
 		GameObject score = Go("Score", hud);
-		Wire(score.AddComponent<HUDScore>(), "scoreLabel", Label("Value", score), "kSeparator", ",");
+		Wire(score.AddComponent<HUDScore>(), "scoreLabel", Label("Value", score), "kSeparator", " ");
 		GameObject coins = Go("Coins", hud);
 		HUDCoins hudCoins = coins.AddComponent<HUDCoins>();
 		hudCoins.coinsLabel = Label("Value", coins);
@@ -264,21 +277,34 @@ public static partial class Scenes
 		GameObject hierarchy = Go("Hierarchy", ui);
 		List<HUDHierarchyElement> hElements = new List<HUDHierarchyElement>();
 		List<string> sprites = new List<string>();
+		GameObject window = Go("Window", hierarchy);
+		GameObject newFx = Prefab(Go("NewElementFX"));
+		HUDHierarchyFxControl newFxControl = newFx.AddComponent<HUDHierarchyFxControl>();
+		newFxControl.anim = Anim(newFx, Clip("NewElement", 1f));
+		newFxControl.textureBase = newFxControl.glowBase = new Texture[Generations];
+		(newFxControl.Element = Go("Element", newFx).AddComponent<Renderer>()).material = new Material("NewElement");
+		(newFxControl.Glow = Go("Glow", newFx).AddComponent<Renderer>()).material = new Material("NewGlow");
 		for (int gen = 0; gen < Generations; gen++)
 		{
-			HUDHierarchyElement e = Add<HUDHierarchyElement>("Element" + gen, hierarchy);
+			HUDHierarchyElement e = Add<HUDHierarchyElement>("Element" + gen, window);
 			e.element = Sprite("Element", e.gameObject);
 			e.glow = Sprite("Glow", e.gameObject);
 			e.locked = Sprite("Locked", e.gameObject);
 			e.label = Label("Label", e.gameObject);
-			e.newElementFX = Go("NewFX", e.gameObject);
+			e.newElementFX = newFx;
 			hElements.Add(e);
 			sprites.Add("bottle" + gen);
 		}
 		HUDHierarchy hh = hierarchy.AddComponent<HUDHierarchy>();
 		hh.elements = hElements.ToArray();
 		hh.spriteNames = sprites.ToArray();
-		hh.window = Go("Window", hierarchy);
+		hh.window = window;
+		Button("CloseBtn", window, hierarchy, "Hide");
+		window.active = false;
+		ImageNotification note = Add<ImageNotification>("ImageNotification", ui);
+		note.label = Label("Label", note.gameObject);
+		note.sprite = Sprite("Sprite", note.gameObject);
+		note.spriteBackground = Sprite("Background", note.gameObject);
 
 		// Result screen, with its buttons.
 		BRASALIAScreen result = Screen(BRASALIAScreenIDEnum.ResultGame, m);
@@ -313,7 +339,7 @@ public static partial class Scenes
 		foreach (BRASALIAScreenIDEnum id in new[] { BRASALIAScreenIDEnum.Leaderboards, BRASALIAScreenIDEnum.Collections })
 			Button("BackBtn", Screen(id, m).gameObject, m, "ShowPrevScreenBtn");
 
-		// Reward FX: quest/level-up notices, the chest prize flight and its targets.
+		// Reward FX: quest/level-up notices and the chest prize flight (targets: ability buttons, timer glow).
 		GameObject fxBar = Go("FXBar", ui);
 		GameObject questFx = Go("QuestCompleteFX", fxBar);
 		Wire(questFx.AddComponent<QuestCompleteFXController>(), "questTitleLabel", Label("Title", questFx), "questTitleID", "QuestComplete",
@@ -329,7 +355,7 @@ public static partial class Scenes
 		Wire(fxBar.AddComponent<QuestsUpdateFXManager>(), "questCompleteFX", questFx, "questCompleteAnimation", questClip, "levelUpFX", levelFx, "levelUpAnimation", levelClip);
 		GameObject prize = Go("ChestPrize", fxBar);
 		GameObject prizeFx = Go("FX", prize);
-		Anim(prizeFx, Clip("GlowAbility", 1.2f, 0f, "OnFadeInStart", 0.2f, "OnFadeInComplete", 0.4f, "OnMovementStart", 0.8f, "OnMovementComplete", 0.9f, "OnFadeOutStart", 1.15f, "OnAnimationComplete"));
+		Anim(prizeFx, Clip("GlowAbility", 1.2f, 0f, "OnFadeInStart", 0.2f, "OnFadeInComplete", 0.4f, "OnMovementStart", 0.8f, "OnMovementComplete", 0.9f, "OnFadeOutStart", 1.2f, "OnAnimationComplete"));
 		prizeFx.AddComponent<OnAnimationCompleteEventListener>();
 		GameObject prizeBar = Go("Bar", prize);
 		AbilityFromChestFXControl prizeControl = prize.AddComponent<AbilityFromChestFXControl>();
@@ -340,9 +366,6 @@ public static partial class Scenes
 		prizeControl.barSprite = Add<UISlicedSprite>("BarSprite", prizeBar);
 		prizeControl.iconSprite = Sprite("Icon", prizeBar);
 		prizeControl.board = Sprite("Board", prizeBar);
-		GameObject targets = Go("FXTargets", ui);
-		Add<AbilityButtonStartFX>("AbilityTarget", targets);
-		Add<HUDTimeBonusAddFX>("TimeTarget", targets);
 
 		// Hint hand.
 		GameObject hand = Go("Hand", ui);
@@ -357,8 +380,10 @@ public static partial class Scenes
 		camControl.landscapeSize = 4f;
 		GameObject warn = Go("SizeWarn", ui);
 		SizeWarnFX warnFx = Wire(warn.AddComponent<SizeWarnFX>(), "FX", Go("FX", warn).transform);
-		BRASALIATweeningPosition hudPart = hud.transform.FindChild("Panel").GetComponent<BRASALIATweeningPosition>();
+		BRASALIATweeningPosition hudPart = Add<BRASALIATweeningPosition>("HUDPart", bars);
+		hudPart.hidePosition = new Vector3(0f, 2000f, 0f);
 		BRASALIATweeningPosition boardPart = Add<BRASALIATweeningPosition>("BoardPart", bars);
+		boardPart.hidePosition = new Vector3(0f, -2000f, 0f);
 		GameGUIOrientationControl orient = Add<GameGUIOrientationControl>("Orientation", ui);
 		orient.guiSizeControl = size;
 		orient.gameCameraControl = camControl;
@@ -400,5 +425,8 @@ public static partial class Scenes
 		orient.shopColliders = new[] { hud.transform.FindChild("ShopBtn").GetComponent<BoxCollider>() };
 		orient.durationTime = 0.3f;
 		orient.hideTimeForBars = 0.2f;
+		general.afterShowScreen = Invoke(orient, "ShowHUD");
+		general.beforeHideScreen = Invoke(orient, "HideHUD");
+		general.afterHideScreen = Invoke(orient, "DeactivateHUDPanels");
 	}
 }

@@ -10,6 +10,7 @@ public static partial class Scenes
 		LoadingManager loading = Add<LoadingManager>("LoadingManager");
 		loading.mainMenuSceneName = MainMenu;
 		loading.gameSceneName = GameScene;
+		loading.loadingScreen = LoadingScreen(loading.gameObject);
 
 		// UI root with camera, size setup and the screen stack.
 		GameObject ui = Go("UI");
@@ -56,6 +57,9 @@ public static partial class Scenes
 		GameObject collections = m.transform.FindChild("Collections").gameObject;
 		GameObject daily = m.transform.FindChild("DailyBonus").gameObject;
 		GameObject credits = m.transform.FindChild("Credits").gameObject;
+		BRASALIAScreen boards = m.transform.FindChild("Leaderboards").GetComponent<BRASALIAScreen>();
+		boards.afterShowScreen = Invoke(Add<LeaderboardTabsOpener>("LeaderboardTabs", ui), "Open");
+		boards.beforeHideScreen = Invoke(ui.transform.FindChild("TabbedWindow").GetComponent<TabbedWindow>(), "CloseWindow");
 
 		// Options: sound, music, tooltips and profile reset.
 		MusicAndSoundControl music = Wire(Add<MusicAndSoundControl>("Sound", options), "soundOffIcon", Sprite("SoundOff", options), "musicOffIcon", Sprite("MusicOff", options),
@@ -64,7 +68,22 @@ public static partial class Scenes
 		Button("MusicBtn", options, music.gameObject, "MusicChangedBtn");
 		GameObject reset = Go("ResetProfile", options);
 		reset.AddComponent<ResetProfileControl>();
-		Button("ResetBtn", options, Tooltips(ui, reset).gameObject, "ResetProfile");
+		GameObject tips = Tooltips(ui, reset).gameObject;
+		Button("ResetBtn", options, tips, "ResetProfile");
+
+		// Lobby modes: Adventure shows and pulses while the lobby is up; the locked modes open their balloon.
+		GameObject adventure = Button("AdventureBtn", lobby, loading.gameObject, "LoadGameScene");
+		TweenColor title = Label("Title", adventure, "Adventure").gameObject.AddComponent<TweenColor>();
+		title.eventReceiver = adventure;
+		title.callWhenFinished = "TweenDone";
+		GameObject glow = Go("Glow", adventure);
+		Anim(glow, Clip("Glow", 0.5f));
+		AdventureBtnControl advControl = Wire(adventure.AddComponent<AdventureBtnControl>(), "btn", adventure.GetComponent<BoxCollider>(), "label", title,
+			"glowEffect", glow.AddComponent<BRASALIAAnimator>(), "showColor", Color.white, "hideColor", Color.gray);
+		lobby.GetComponent<BRASALIAScreen>().afterShowScreen = Invoke(advControl, "ShowButton");
+		lobby.GetComponent<BRASALIAScreen>().beforeHideScreen = Invoke(advControl, "HideButton");
+		Button("FreeplayBtn", lobby, tips, "LockedFreeplayTooltip");
+		Button("CastleBtn", lobby, tips, "LockedCastleTooltip");
 
 		// Daily bonus with three chests.
 		List<DailyBonusChest> chests = new List<DailyBonusChest>();
@@ -80,8 +99,14 @@ public static partial class Scenes
 		Wire(daily.AddComponent<DailyBonus>(), "priceTiers", new[] { 0, 10, 20, 40, 80 }, "chests", chests.ToArray(), "titleLabel", Label("Title", daily),
 			"descriptionLabel", Label("Description", daily), "background", Sprite("Background", daily));
 
-		// Collections, meta collections and bonuses.
-		Collections(collections);
+		// Collections, meta collections and bonuses; a row per collection with its trade button.
+		foreach (SimpleCollection c in Collections(collections))
+		{
+			GameObject row = Go("Row" + c.name.Substring(c.name.Length - 1), collections);
+			SimpleCollectionController control = Wire(row.AddComponent<SimpleCollectionController>(), "collection", c, "titleLabel", Label("Title", row), "bonusLabel", Label("Bonus", row),
+				"buyButton", Button("BuyBtn", row, row, "TradeCollection"));
+			row.AddComponent<TradeCollectionFX>().myCollection = control;
+		}
 
 		// Objectives: the quest list.
 		Objectives(objectives);
@@ -101,7 +126,8 @@ public static partial class Scenes
 	{
 		// The store's catalogue for the gold SKUs, as the store console would hold it.
 		if (GoogleIAB.products.Count == 0)
-			GoogleIAB.products.AddRange(new[] { new GoogleSkuInfo { productId = "coins_100", price = "$0.99" }, new GoogleSkuInfo { productId = "coins_500", price = "$3.99" } });
+			GoogleIAB.products.AddRange(new[] { new GoogleSkuInfo { productId = "coins_100", price = "$0.99" }, new GoogleSkuInfo { productId = "coins_500", price = "$3.99" },
+				new GoogleSkuInfo { productId = "coin_drop", price = "$1.99" } });
 		Wire(Add<Billingotron>("Billing"), "currentOperator", BillingOperator.Google, "GooglePlayPublicAppString", "key");
 		GameObject shopGo = Go("Shop");
 		ShopSettingsContainer settings = shopGo.AddComponent<ShopSettingsContainer>();
@@ -163,6 +189,13 @@ public static partial class Scenes
 		fbTab.grid = panel.transform.FindChild("Container").gameObject;
 		fbTab.buttonFB = fbBtn;
 		fbTab.myScore = Label("MyScore", lb, " ").gameObject;
+		GameObject top = Go("Top25", tabs);
+		GameObject gcBtn = Go("GameCenterBtn", top);
+		gcBtn.AddComponent<BoxCollider>();
+		GameObject topPanel = ScrollList(top);
+		Top25Tab top25 = Wire(top.AddComponent<Top25Tab>(), "leaderboardID", "best_scores", "button", gcBtn, "leaderboardsTabItemPrefab", lbRow, "draggablePanel", topPanel,
+			"grid", topPanel.transform.FindChild("Container").gameObject);
+		gcBtn.AddComponent<LeaderboardsGameCenterButton>().tab = top25;
 
 		// Shop screen: opens the gold shop when shown.
 		Screen(BRASALIAScreenIDEnum.Shop, manager).afterShowScreen = Invoke(shop, "OpenGoldShop");
@@ -181,7 +214,7 @@ public static partial class Scenes
 
 	static void LeaderboardsItem(GameObject row)
 	{
-		Wire(row.AddComponent<LeaderboardsTabItem>(), "Avatar", Add<UITexture>("Avatar", row).gameObject, "Name", Label("Name", row), "Score", Label("Score", row),
+		Wire(row.AddComponent<LeaderboardsTabItem>(), "Avatar", Add<Renderer>("Avatar", row).gameObject, "Name", Label("Name", row), "Score", Label("Score", row),
 			"IndexLabel", Label("Index", row));
 	}
 
@@ -220,6 +253,15 @@ public static partial class Scenes
 		image.AddComponent<BoxCollider>();
 		UIImageTooltip imageTip = Wire(image.AddComponent<UIImageTooltip>(), "background", Add<UISlicedSprite>("Background", image), "textLabel", Label("Text", image),
 			"image", Sprite("Image", image), "continueLabel", Label("Continue", image), "shadow", Add<TweenColor>("Shadow", image), "continueTextKey", "Continue");
+		// Both fade in and out with their parts' color tweens, and close on a tap.
+		foreach (Component part in new Component[] { simple.textLabel, simple.background, imageTip.textLabel, imageTip.background, imageTip.image })
+		{
+			TweenColor fade = part.gameObject.AddComponent<TweenColor>();
+			fade.from = Color.clear;
+			fade.duration = 0.3f;
+		}
+		baloon.AddComponent<UIButtonMessage>().functionName = "Close";
+		image.AddComponent<UIButtonMessage>().functionName = "Close";
 		TooltipsWrapper wrapper = Add<TooltipsWrapper>("Tooltips", ui);
 		wrapper.messagesTarget = target;
 		wrapper.pauseMethodName = "Pause";
@@ -232,7 +274,7 @@ public static partial class Scenes
 	}
 
 	// Collections: two simple collections with details and bonus, a meta collection, bonuses, the detail spawner.
-	static void Collections(GameObject parent)
+	static List<SimpleCollection> Collections(GameObject parent)
 	{
 		GameObject managers = Go("CollectionManagers", parent);
 		List<SimpleCollection> list = new List<SimpleCollection>();
@@ -254,8 +296,9 @@ public static partial class Scenes
 		}
 		Wire(managers.AddComponent<SimpleCollectionManager>(), "simpleCollections", list, "glowOnBuyPrefab", Prefab(Go("GlowOnBuy")));
 		MetaCollection meta = Wire(Add<MetaCollection>("Meta0", managers), "detailNum", 3);
-		Wire(managers.AddComponent<MetaCollectionManager>(), "metaCollections", new List<MetaCollection> { meta });
+		Wire(managers.AddComponent<MetaCollectionManager>(), "metaCollections", new List<MetaCollection> { meta, Wire(Add<MetaCollection>("Meta1", managers), "detailNum", 3) });
 		managers.AddComponent<CollectionDetailSpawner>();
+		return list;
 	}
 
 	// Objectives: the tab with its row prefab and the quests manager.
@@ -277,5 +320,14 @@ public static partial class Scenes
 		tab.objectivesMenuItemPrefab = row;
 		tab.draggablePanel = panel;
 		tab.distanceBetweenItems = 100f;
+	}
+}
+
+// The inspector wiring of the Leaderboards screen: opens the tabbed window on its Facebook and Game Center tabs.
+public class LeaderboardTabsOpener : MonoBehaviour
+{
+	void Open()
+	{
+		TabbedWindow.Instance.ShowTabs(0, "Leaderboards", "Top25");
 	}
 }

@@ -52,7 +52,7 @@ public class AbilityBtnController : SingletonMonoBehaviour<AbilityBtnController>
 	{
 		bool wasArmed = armed == (int)type;
 		ResetButtonState(false);
-		if (wasArmed || AbilityContainer.Instance.GetAbilityByID(type).necessaryLevel > QuestsManager.PlayersLevel || IsAbilityAlreadyUsedMaxTimes(type))
+		if (wasArmed || AbilityContainer.Instance.GetAbilityByID(type).necessaryLevel > QuestsManager.PlayersLevel || IsAbilityAlreadyUsedMaxTimes(type) || !ShopManager.Instance.GetItemByType(ShopManager.AbilityToItemType(type)).CanCheckout())
 		{
 			return;
 		}

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A chest left by a top-grade merge or a dead creep. It opens on a tap, on a hit, when the board
-/// is full (Service.openChests) or at once when made auto-open; opening frees one shop item.
+/// is full (Service.openChests) or at once when made auto-open. Opening frees one shop item, whose
+/// notice flies to its ability button, or else gives timeBonus seconds through the timer's glow.
 /// </summary>
 public class Chest : BasicElement
 {
@@ -10,6 +11,8 @@ public class Chest : BasicElement
 	public static int OpenedChestCount;
 
 	public float openTime = 0.5f;
+	public float timeBonus = 5f;
+	public string timeIcon = "TimeBonus";
 
 	private ChestType type;
 	private bool opened;
@@ -29,6 +32,10 @@ public class Chest : BasicElement
 		Generation = grade;
 		this.type = type;
 		ChestCount++;
+		if (type == ChestType.Creep)
+			GetComponent<ColorChest>().SetRedColor();
+		else
+			GetComponent<ColorChest>().SetBlueColor();
 		if (autoOpen)
 			Invoke("Open", openTime);
 	}
@@ -46,7 +53,18 @@ public class Chest : BasicElement
 		opened = true;
 		OpenedChestCount++;
 		QuestsManager.LogAction(QuestActionType.ChestOpen, type);
-		ShopManager.Instance.SetRandomAbilityFree();
+		ItemShopElement item = ShopManager.Instance.SetRandomAbilityFree();
+		if (item != null)
+		{
+			AbilityType ability = item.itemType.ConvertToAbilityType();
+			AbilityFromChestFXControl.Instance.ShowFX(item.Name, item.icon, AbilityBtnController.Instance.buttons[(int)ability], ability);
+		}
+		else
+		{
+			Transform glow = SingletonMonoBehaviour<HUDTimer>.Instance.GetGlowTransform();
+			glow.GetComponent<HUDTimeBonusAddFX>().SetBonus(timeBonus);
+			AbilityFromChestFXControl.Instance.ShowFX("+" + timeBonus + " " + "Sec".Localized(), timeIcon, glow);
+		}
 		Delete(openTime);
 		// The freed cell may be a broken tile, so the board can still be full.
 		Service.GridFullExam();

@@ -44,6 +44,7 @@ public class CreepElement : BasicElement, IPreviewable
 
 	private void OnDestroy()
 	{
+		((CreepOneAPMove)move).UnSubscribeEvents();
 		if (!IsPreview)
 			creepsNum--;
 	}

@@ -48,7 +48,7 @@ public class CreepOneAPMove : IMove
 		Game.tryDieCreepsRefresh += RefreshState;
 	}
 
-	void UnSubscribeEvents()
+	public void UnSubscribeEvents()
 	{
 		if (!isSubscribed)
 		{

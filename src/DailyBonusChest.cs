@@ -57,6 +57,7 @@ public class DailyBonusChest : MonoBehaviour
 	
 	public void OnClick()
 	{
+		if (bought) return;
 		if (CanBuy())
 		{
 			Buy();

@@ -79,7 +79,7 @@ public class GoldShopElementController : MonoBehaviour, IShopElementController
 	{
 		if (settings != null)
 		{
-			costLabel.text = settings.CostText;
+			Setup(settings);
 		}
 	}
 

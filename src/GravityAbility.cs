@@ -91,7 +91,7 @@ public class GravityAbility : Ability
 			};
 		Vector3 gravityCenter = Grid.instance [3, 3].transform.position;
 		float maxDistance =(Grid.instance[0,0].transform.position - gravityCenter).magnitude; 
-		for (int i = 1; i < 2; i++) {
+		for (int i = 1; i < 3; i++) {
 			if((path[i] - gravityCenter).magnitude > maxDistance)
 				path[i] = gravityCenter + (path[i] - gravityCenter).normalized * maxDistance;
 		}

@@ -11,6 +11,12 @@ public class HUDHierarchy : SingletonMonoBehaviour<HUDHierarchy>
 
 	public void Show()
 	{
+		if (!isShowing)
+		{
+			window.SetActiveRecursively(true);
+			isShowing = true;
+			GameGUIOrientationControl.Instance.HideHUDToAlpha();
+		}
 		int maxUnlocked = ProfileManager.Instance.GetMaxGradeUnlockedElement();
 		for (int generation = 0; generation < elements.Length; generation++)
 		{
@@ -22,12 +28,6 @@ public class HUDHierarchy : SingletonMonoBehaviour<HUDHierarchy>
 			{
 				elements[generation].ShowHidden(generation);
 			}
-		}
-		if (!isShowing)
-		{
-			window.SetActiveRecursively(true);
-			isShowing = true;
-			GameGUIOrientationControl.Instance.HideHUDToAlpha();
 		}
 	}
 

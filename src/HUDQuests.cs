@@ -29,7 +29,7 @@ public class HUDQuests : MonoBehaviour
 	private void OnQuestUpdated(object sender, EventArgs args)
 	{
 		List<QuestBase> actuallyQuests = QuestsManager.GetActuallyQuests();
-		for (int i = 0; i < quests.Length; i++)
+		for (int i = 0; i < quests.Length && i < actuallyQuests.Count; i++)
 		{
 			quests[i].SetCurrentQuestInfo(actuallyQuests[i]);
 		}

@@ -47,7 +47,7 @@ public class MatchQuest : CounterQuestBase
 
                 if (Grade == -1 || grade == Grade)
                 {
-                    if (length + 1 >= Length)
+                    if (length >= Length)
                         count++;
                 }
                 break;

@@ -8,9 +8,29 @@ public class MetaCollectionManager : SingletonMonoBehaviour<MetaCollectionManage
     
     private int currentMetaCollectionNum = 0;
     
+    protected override void Awake ()
+    {
+        base.Awake ();
+        ProfileManager.Instance.StatsIsReset += OnStatsReset;
+    }
+    
+    private void OnDestroy ()
+    {
+        ProfileManager.Instance.StatsIsReset -= OnStatsReset;
+    }
+    
+    private void OnStatsReset (object sender, System.EventArgs e)
+    {
+        foreach (MetaCollection collection in metaCollections)
+            collection.SetReachedDetailNum (0);
+        currentMetaCollectionNum = 0;
+    }
+    
     private void Start ()
     {
         ProfileManager.Instance.LoadMetaCollection ();
+        while (currentMetaCollectionNum + 1 < metaCollections.Count && GetCurrentMetaCollection ().GetReachedDetailNum () >= GetCurrentMetaCollection ().GetDetailNum ())
+            currentMetaCollectionNum++;
     }
     
     public List<MetaCollection> GetMetaCollections ()
@@ -35,6 +55,7 @@ public class MetaCollectionManager : SingletonMonoBehaviour<MetaCollectionManage
     public void AddDetail ()
     {
         MetaCollection metaCollection = metaCollections[currentMetaCollectionNum];
+        metaCollection.SetReachedDetailNum (metaCollection.GetReachedDetailNum () + 1);
         
         if (metaCollection.GetReachedDetailNum () == metaCollection.GetDetailNum ())
         {

@@ -333,6 +333,10 @@ public class ProfileManager
 
     public void ResetStats()
     {
+        PlayerPrefs.DeleteKey("MaxGradeUnlockedElement");
+        SaveCoins(0, true);
+        InitSaveProperties();
+
         if (StatsIsReset != null)
         {
             StatsIsReset(this, new EventArgs());

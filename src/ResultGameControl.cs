@@ -175,6 +175,9 @@ public class ResultGameControl : SingletonMonoBehaviour<ResultGameControl>
 			
 			Game.Instance.DisposeGame();
 			
+			QuestsManager.Instance.SaveProgress();
+			AchievementsManager.Instance.SaveProgress();
+			
 			FlurryBinding.logEventWithParameters("GameRestarted", "turn", Game.Instance.currentTurn.ToString(), false);
 			FlurryBinding.endTimedEvent("GameSession");
 			

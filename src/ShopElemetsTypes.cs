@@ -418,7 +418,7 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>, IDumpable
 	}
 	
 	/// <summary>
-	/// Gravity and Transformation need a bottle, and RepairField needs a blocked cell. Any other
+	/// Gravity needs a bottle, Transformation a bottle that doesMeetRequirements, and RepairField needs a blocked cell. Any other
 	/// touch leaves the item armed for another tap. Types with no case do nothing and stay armed.
 	/// </summary>
 	public void Touched(ITouchable o)
@@ -442,7 +442,7 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>, IDumpable
 				break;
 				
 			case ItemShopElementType.Transformation:
-				if (o is BottleElement)
+				if (o is BottleElement && TransformAbility.instance.doesMeetRequirements(Grid.instance[new Pair((o as BottleElement).gameObject)]))
 				{
 					TransformAbility.instance.Use(new Pair((o as BottleElement).gameObject));
 					ItemUsed();

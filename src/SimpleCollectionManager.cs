@@ -11,6 +11,24 @@ public class SimpleCollectionManager : SingletonMonoBehaviour<SimpleCollectionMa
     
     ArrayList glowsList = new ArrayList();
     
+    protected override void Awake ()
+    {
+        base.Awake ();
+        ProfileManager.Instance.StatsIsReset += OnStatsReset;
+    }
+    
+    private void OnDestroy ()
+    {
+        ProfileManager.Instance.StatsIsReset -= OnStatsReset;
+    }
+    
+    private void OnStatsReset (object sender, System.EventArgs e)
+    {
+        foreach (SimpleCollection collection in simpleCollections)
+            foreach (DetailsByNum detail in collection.GetDetailsByNum ())
+                detail.SetReachedDetails (0);
+    }
+    
     public List<SimpleCollection> GetSimpleCollections ()
     {
         return simpleCollections;
@@ -91,6 +109,8 @@ public class SimpleCollectionManager : SingletonMonoBehaviour<SimpleCollectionMa
         }
         
         ProfileManager.Instance.SaveDetails ();
+        MetaCollectionManager.Instance.AddDetail ();
+        ProfileManager.Instance.SaveMetaCollection ();
     }
     
     public void DestroyAllGlows ()

@@ -10,6 +10,11 @@ public class TouchProcessor : MonoBehaviour
 	public static bool inputEnabled = true;
 	public static bool abilityActivated;
 
+	private void Awake()
+	{
+		abilityActivated = false;
+	}
+
 	private void OnEnable()
 	{
 		TouchManager.TapEvent += OnTap;

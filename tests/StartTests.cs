@@ -4,7 +4,7 @@ using Xunit;
 
 public class StartTests
 {
-	static readonly string Sample = Path.Combine(AppContext.BaseDirectory, "../../../../example/sample.txt");
+	static readonly string Sample = Path.Combine(AppContext.BaseDirectory, "sample.txt");
 
 	[Fact]
 	public void SampleOpensTheGameMakesAMoveAndShowsTheBoard()

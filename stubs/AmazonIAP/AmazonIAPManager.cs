@@ -1,4 +1,4 @@
-// Stands in for the Amazon in-app purchase binding's event hub: the store's answers, raised synchronously.
+// Stands in for the Amazon in-app purchase binding's event hub: the store's answers, raised on a later frame.
 using System;
 using System.Collections.Generic;
 
@@ -11,7 +11,7 @@ public static class AmazonIAPManager
 	public static event Action purchaseUpdatesRequestFailedEvent;
 	public static event Action<List<string>, List<AmazonReceipt>> purchaseUpdatesRequestSuccessfulEvent;
 
-	internal static void RaiseItemDataRequestFinished(List<string> unavailableSkus, List<AmazonItem> items) { if (itemDataRequestFinishedEvent != null) itemDataRequestFinishedEvent(unavailableSkus, items); }
-	internal static void RaisePurchaseSuccessful(AmazonReceipt receipt) { if (purchaseSuccessfulEvent != null) purchaseSuccessfulEvent(receipt); }
-	internal static void RaisePurchaseFailed(string reason) { if (purchaseFailedEvent != null) purchaseFailedEvent(reason); }
+	internal static void RaiseItemDataRequestFinished(List<string> unavailableSkus, List<AmazonItem> items) { NativeAnswer.Later(() => { if (itemDataRequestFinishedEvent != null) itemDataRequestFinishedEvent(unavailableSkus, items); }); }
+	internal static void RaisePurchaseSuccessful(AmazonReceipt receipt) { NativeAnswer.Later(() => { if (purchaseSuccessfulEvent != null) purchaseSuccessfulEvent(receipt); }); }
+	internal static void RaisePurchaseFailed(string reason) { NativeAnswer.Later(() => { if (purchaseFailedEvent != null) purchaseFailedEvent(reason); }); }
 }

@@ -13,11 +13,14 @@ public static class FacebookService
 	public static List<FacebookUser> Friends { get; private set; }
 	public static readonly List<string> Posts = new List<string>();
 
-	// with no settings file (or no player in it) the login fails
+	// answers come on a later frame; with no settings file (or no player in it) the login fails
 	public static void Login(Action<bool> done)
 	{
-		IsLoggedIn = Read();
-		done(IsLoggedIn);
+		NativeAnswer.Later(() =>
+		{
+			IsLoggedIn = Read();
+			done(IsLoggedIn);
+		});
 	}
 
 	public static void Logout()
@@ -29,16 +32,22 @@ public static class FacebookService
 
 	public static void PostMessage(string message, Action<bool> done)
 	{
-		if (IsLoggedIn)
-			Posts.Add(message);
-		done(IsLoggedIn);
+		NativeAnswer.Later(() =>
+		{
+			if (IsLoggedIn)
+				Posts.Add(message);
+			done(IsLoggedIn);
+		});
 	}
 
 	public static void PostScore(int score, Action<bool> done)
 	{
-		if (IsLoggedIn)
-			Player.Score = score;
-		done(IsLoggedIn);
+		NativeAnswer.Later(() =>
+		{
+			if (IsLoggedIn)
+				Player.Score = score;
+			done(IsLoggedIn);
+		});
 	}
 
 	private static bool Read()

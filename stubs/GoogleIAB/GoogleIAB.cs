@@ -7,6 +7,8 @@ public static class GoogleIAB
 	public static List<GoogleSkuInfo> products = new List<GoogleSkuInfo>();
 	// Whether purchases go through; only tests turn it on.
 	public static bool paid;
+	// What the account already owns, reported with the inventory; empty unless a test fills it.
+	public static List<GooglePurchase> purchases = new List<GooglePurchase>();
 
 	public static void init(string publicKey)
 	{
@@ -19,7 +21,7 @@ public static class GoogleIAB
 
 	public static void queryInventory(string[] skus)
 	{
-		GoogleIABManager.RaiseQueryInventorySucceeded(new List<GooglePurchase>(), new List<GoogleSkuInfo>(products));
+		GoogleIABManager.RaiseQueryInventorySucceeded(new List<GooglePurchase>(purchases), new List<GoogleSkuInfo>(products));
 	}
 
 	public static void purchaseProduct(string sku)

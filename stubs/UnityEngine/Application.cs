@@ -12,7 +12,8 @@ namespace UnityEngine
 	{
 		public static bool isPlaying { get { return true; } }
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static string persistentDataPath { get { return UnityHost.DataPath; } }
+		// the folder exists whenever the game asks for it, as on a device
+		public static string persistentDataPath { get { System.IO.Directory.CreateDirectory(UnityHost.DataPath); return UnityHost.DataPath; } }
 		public static string loadedLevelName { get; internal set; } = "";
 
 		public static void LoadLevel(string name) { UnityHost.pendingLevel = name; }

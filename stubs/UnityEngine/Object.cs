@@ -142,6 +142,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return ownTransform; } }
 		public GameObject gameObject { get { return this; } }
+		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy
 		{
 			get { return activeFlag && (ReferenceEquals(ownTransform.parentRef, null) || ownTransform.parentRef.go.activeInHierarchy); }

@@ -182,13 +182,26 @@ namespace UnityEngine
 	{
 		public static ILocalUser localUser { get; } = new LocalUser();
 
-		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback(false); }
-		public static void LoadScores(string leaderboardID, Action<IScore[]> callback) { callback(new IScore[0]); }
+		// not signed in unless a test sets signedIn (and sets it back); reports counts the calls
+		public static bool signedIn;
+		public static int reports;
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { reports++; callback(signedIn); }
+		// the board's scores, best first; empty unless a test fills it
+		public static readonly List<IScore> scores = new List<IScore>();
+		public static void LoadScores(string leaderboardID, Action<IScore[]> callback) { callback(scores.ToArray()); }
 
+		// signing in answers on a later frame, as the service does
 		sealed class LocalUser : ILocalUser
 		{
-			public bool authenticated { get { return false; } }
-			public void Authenticate(Action<bool> callback) { callback(false); }
+			public bool authenticated { get { return signedIn; } }
+			public void Authenticate(Action<bool> callback) { NativeAnswer.Later(() => callback(signedIn)); }
+		}
+
+		public sealed class Score : IScore
+		{
+			public string userID { get; set; }
+			public long value { get; set; }
+			public int rank { get; set; }
 		}
 	}
 }

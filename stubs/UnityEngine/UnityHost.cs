@@ -169,6 +169,8 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// the scene is unloaded as the engine would, so handlers on static events are removed
+			foreach (GameObject go in Roots) DestroyNow(go);
 			foreach (GameObject go in objects)
 			{
 				go.destroyed = true;
@@ -338,7 +340,7 @@ namespace UnityEngine
 				foreach (object item in (IList)v) list.Add(Remap(item, map));
 				return list;
 			}
-			if (type.IsValueType || v is Object || (type.Attributes & TypeAttributes.Serializable) == 0 || type.Assembly == typeof(object).Assembly)
+			if (type.IsValueType || v is Object || !type.IsDefined(typeof(SerializableAttribute), false) || type.Assembly == typeof(object).Assembly)
 				return v;
 			// A [Serializable] class of the game's own is copied with the clone, as the engine serializes it.
 			object clone = RuntimeHelpers.GetUninitializedObject(type);

@@ -1,0 +1,158 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+	const string Opt = "UI/Screens/Options/", Tips = "UI/TooltipsPanel/", Lobby = "UI/Screens/Lobby/";
+	static BRASALIAScreenManager Screens { get { return SingletonMonoBehaviour<BRASALIAScreenManager>.Instance; } }
+	static string Text(string path) { GameObject go = GameObject.Find(path); return go == null ? null : go.GetComponent<UILabel>().text; }
+	static Vector3 Pos(string path) { return GameObject.Find(path).transform.localPosition; }
+	static void Reload(Play p) { UnityHost.DataPath = p.Profile; }
+
+	[Fact]
+	public void MenuProfileFirstRunWritesDefaultsAndLaterRunsKeepRecordsCoinsAndVersion()
+	{
+		using (Play p = new Play())
+		{
+			Assert.Contains("Initialize profile.", p.Start("show"));
+			Reload(p);
+			Assert.Equal(new[] { 1, 17, 0, 0, 4, 0 }, Array.ConvertAll(new[] { "Init", "Version", "BestScore", "MaxSteps", "MaxGradeUnlockedElement", "Coins" }, k => PlayerPrefs.GetInt(k, -1)));
+			Assert.Equal("false", PlayerPrefs.GetString("IsSavedDetails"));
+			ProfileManager pm = ProfileManager.Instance;
+			pm.SaveCoins(45, true);
+			pm.SaveStats(500, 10);
+			pm.SaveStats(300, 20);
+			pm.SetMaxGradeUnlockedElement(6);
+			pm.SetMaxGradeUnlockedElement(5);
+			PlayerPrefs.Save();
+			string later = p.Start("click UI/Screens/General/ShopBtn", "show");
+			Assert.DoesNotContain("profile.", later);
+			Assert.Contains("objective 0/Cost: 15^", later);
+			Reload(p);
+			Assert.Equal(new[] { 500, 20, 6, 45 }, Array.ConvertAll(new[] { "BestScore", "MaxSteps", "MaxGradeUnlockedElement", "Coins" }, k => PlayerPrefs.GetInt(k)));
+			PlayerPrefs.SetInt("Version", 16);
+			PlayerPrefs.Save();
+			Assert.Contains("Update profile.", p.Start("show"));
+			Assert.DoesNotContain("profile.", p.Start("show"));
+			Reload(p);
+			Assert.Equal(new[] { 17, 0, 0 }, Array.ConvertAll(new[] { "Version", "BestScore", "Coins" }, k => PlayerPrefs.GetInt(k)));
+
+			DateTime before = DateTime.Now;
+			pm.SaveSystemTime();
+			Assert.InRange(pm.GetSystemTime(), before, DateTime.Now);
+			Assert.False(pm.IsAvatarCached("7"));
+			pm.SaveAvatar("7", new Texture2D(9, 5, TextureFormat.RGB24, false));
+			Assert.True(pm.IsAvatarCached("7") && File.Exists(pm.GetPicturePath("7")));
+			Assert.Equal(9, pm.LoadAvatar("7").width);
+		}
+	}
+
+	[Fact]
+	public void MenuResetProfileConfirmedBringsStatsCoinsCollectionsAndQuestsBack()
+	{
+		using (Play p = new Play())
+		{
+			ProfileManager pm = ProfileManager.Instance;
+			p.Click("UI/Screens/General/DailyBonusBtn");
+			p.Click("UI/Screens/DailyBonus/Chest0");
+			Func<int> details = () => SingletonMonoBehaviour<SimpleCollectionManager>.Instance.GetSimpleCollections().ConvertAll(c => c.GetDetailsByNum().ConvertAll(d => d.GetReachedNum()).Sum()).Sum();
+			Assert.Equal(1, details());
+			pm.SaveCoins(200, true);
+			pm.SaveStats(700, 30);
+			QuestsManager.LogAction(QuestActionType.Turn);
+			p.Click("UI/Screens/DailyBonus/BackBtn");
+			p.Click("UI/Screens/General/OptionsBtn");
+			Func<string> progress = () => string.Join(" ", GameObject.Find("UI/Screens/Objectives/ScrollView").GetComponentsInChildren<UILabel>().Where(l => l.name == "Progress").Select(l => l.text));
+			Assert.Equal("(0/5) (1/10) (0/500)", progress());
+			p.Click(Opt + "ResetBtn");
+			Assert.StartsWith("Reset your progress?", Text(Tips + "ConfirmTooltip(Clone)/Text"));
+			p.Click(Tips + "ConfirmTooltip(Clone)/NoBtn");
+			Assert.Null(GameObject.Find(Tips + "ConfirmTooltip(Clone)"));
+			Assert.Equal(200, pm.GetCoins());
+			p.Click(Opt + "ResetBtn");
+			p.Click(Tips + "ConfirmTooltip(Clone)/YesBtn");
+			Assert.Null(GameObject.Find(Tips + "ConfirmTooltip(Clone)"));
+			Assert.Equal(new[] { 0, 0, 0, 4, 0 }, new[] { pm.GetCoins(), pm.GetBestScore(), pm.GetMaxSteps(), pm.GetMaxGradeUnlockedElement(), details() });
+			Assert.Equal("false", PlayerPrefs.GetString("IsSavedDetails"));
+			Assert.Equal("(0/5) (0/10) (0/500)", progress());
+			Assert.Equal(BRASALIAScreenIDEnum.Options, Screens.CurrentScreen);
+		}
+	}
+
+	[Fact]
+	public void MenuButtonsShowTheirScreensBackPopsHistoryAndARequestWaitsForTheTransition()
+	{
+		using (Play p = new Play())
+		{
+			string[] buttons = { "Lobby", "Objectives", "Leaderboards", "Shop", "Collections", "Options", "Credits", "DailyBonus" };
+			foreach (string b in buttons)
+			{
+				p.Click("UI/Screens/General/" + b + "Btn");
+				Assert.Equal(b, BRASALIAScreen.CurrShowScreen.screenID.ToString());
+				Assert.Equal(new Vector3(0f, 2000f, 0f), Pos("UI/Screens/General/Panel"));
+				Assert.Equal(Vector3.zero, Pos("UI/Screens/" + b + "/Panel"));
+				Screens.ShowGeneralScreen();
+				p.Wait(0.5f);
+				Assert.Equal(BRASALIAScreenIDEnum.General, BRASALIAScreen.CurrShowScreen.screenID);
+				Assert.Equal(new Vector3(0f, 2000f, 0f), Pos("UI/Screens/" + b + "/Panel"));
+			}
+			p.Click("UI/Screens/General/LobbyBtn");
+			Screens.ShowOptionsScreen();
+			p.Wait(0.5f);
+			Screens.ShowPrevScreen();
+			p.Wait(0.5f);
+			Assert.Equal(BRASALIAScreenIDEnum.Lobby, BRASALIAScreen.CurrShowScreen.screenID);
+			p.Click(Lobby + "BackBtn");
+			Assert.Equal(BRASALIAScreenIDEnum.General, BRASALIAScreen.CurrShowScreen.screenID);
+			p.Click(Lobby.Replace("Lobby", "General") + "CreditsBtn");
+			GameObject.Find("UI/Screens/Credits/BackBtn").SendMessage("OnClick");
+			Assert.False(Screens.ShowScreen(BRASALIAScreenIDEnum.Options));
+			Assert.Equal(BRASALIAScreenIDEnum.Options, Screens.CurrentScreen);
+			p.Wait(1f);
+			Assert.Equal(BRASALIAScreenIDEnum.Options, BRASALIAScreen.CurrShowScreen.screenID);
+			Screens.ShowPrevScreen();
+			p.Wait(0.5f);
+			Assert.Equal(BRASALIAScreenIDEnum.General, BRASALIAScreen.CurrShowScreen.screenID);
+		}
+	}
+
+	[Fact]
+	public void MenuGameAndLoadingScreenLayOutForEachOrientation()
+	{
+		using (Play p = new Play())
+		{
+			UnityHost.SetScreen(960, 640, ScreenOrientation.LandscapeLeft);
+			p.Wait(0.1f);
+			Assert.Equal(new Vector3(0f, 115f, 0f), Pos("UI/Screens/Collections/CollectionsBar"));
+			Assert.Equal(new object[] { 640, UIAnchor.Side.Left }, new object[] { GameObject.Find("UI").GetComponent<UIRoot>().manualHeight, GameObject.Find("UI/ShareAnchor").GetComponent<UIAnchor>().side });
+			UnityHost.SetScreen(640, 960, ScreenOrientation.Portrait);
+			p.Wait(0.1f);
+			Assert.Equal(new Vector3(0f, 135f, 0f), Pos("UI/Screens/Collections/CollectionsBar"));
+			Assert.Equal(960, GameObject.Find("UI").GetComponent<UIRoot>().manualHeight);
+			UnityHost.SetScreen(960, 640, ScreenOrientation.LandscapeRight);
+			p.Click("UI/Screens/General/LobbyBtn");
+			GameObject.Find(Lobby + "PlayBtn").SendMessage("OnClick");
+			Assert.Equal(768, GameObject.Find("LoadingManager/LoadingScreen").GetComponent<UIRoot>().manualHeight);
+			Assert.Equal(new Vector3(1024f, 768f, 0f), GameObject.Find("LoadingManager/LoadingScreen/Logo").transform.localScale);
+			UnityHost.SetScreen(640, 960, ScreenOrientation.Portrait);
+			p.Wait(1f);
+			GameGUIOrientationControl o = GameGUIOrientationControl.Instance;
+			Assert.Equal(new object[] { -2000f, 145f, 5f, 0.375f }, new object[] { o.boardPart.transform.localPosition.y, o.questBackgrounds[0].localScale.y, Camera.mainCamera.orthographicSize, o.warnFX.transform.GetChild(0).localScale.x });
+			UnityHost.SetScreen(960, 640, ScreenOrientation.LandscapeRight);
+			p.Wait(0.5f);
+			Assert.Equal(new object[] { UIAnchor.Side.BottomLeft, 180f, Vector3.zero, 4f }, new object[] { o.boardAncher.side, o.boardItemsBar.localEulerAngles.z, o.boardPart.transform.localPosition, Camera.mainCamera.orthographicSize });
+			UnityHost.SetScreen(640, 960, ScreenOrientation.Portrait);
+			p.Wait(0.5f);
+			Assert.Equal(new object[] { -2000f, 2000f }, new object[] { o.boardPart.transform.localPosition.y, o.hudParts[0].transform.localPosition.y });
+			UnityHost.SetScreen(960, 640, ScreenOrientation.LandscapeLeft);
+			p.Wait(0.5f);
+			Assert.Equal(new object[] { UIAnchor.Side.BottomRight, 0f, 0f, 0f, 300f }, new object[] { o.boardAncher.side, o.boardItemsBar.localEulerAngles.z, o.boardPart.transform.localPosition.y, o.hudParts[0].transform.localPosition.y, o.questBackgrounds[0].localScale.y });
+			SingletonMonoBehaviour<BRASALIAScreenManager>.Instance.ShowResultGameScreen();
+			p.Wait(1f);
+			Assert.Equal(BRASALIAScreenIDEnum.ResultGame, BRASALIAScreen.CurrShowScreen.screenID);
+		}
+	}
+}
