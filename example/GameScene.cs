@@ -140,6 +140,8 @@ public static partial class Scenes
 			simpleBoom[gen] = Prefab(Go("SimpleExplosionGlow" + gen));
 			multiBoom[gen] = Prefab(Go("MultiExplosionGlow" + gen));
 		}
+		Add<LookInCamera>("Billboard", fx);
+		Wire(Add<LockTransform>("Upright", fx), "lockX", true, "lockZ", true);
 		Wire(Add<GlowContainer>("Glows"), "simpleGlow", simple, "multiGlow", multi, "simpleExplosionGlow", simpleBoom, "multiExplosionGlow", multiBoom);
 		Wire(fx.AddComponent<DynamiteSettings>(), "bigExplosionHeight", 0.5f, "bigExplosionFXTime", 1f, "smallExplosionTimeOut", 0.1f, "smallExplosionHeight", 0.3f,
 			"smallExplosionFXTime", 0.5f, "glowTimeOut", 0.1f, "glowHeight", 0.2f, "cellUpDownTimeOut", 0.1f, "cameraShakeTimeOut", 0.1f, "cameraShakeAmount", new Vector3(0.1f, 0.1f, 0f),
@@ -155,7 +157,7 @@ public static partial class Scenes
 		GameObject boom = Prefab(Go("DynamiteFX"));
 		GameObject boomStart = Go("Start", boom);
 		Anim(boomStart, Clip("MainBoomStart(4)", 0.5f), Clip("MainBoomIdle(4)", 0.5f));
-		Wire(boom.AddComponent<DynamiteFX>(), "startAnimObj", boomStart, "endAnimObj", Go("End", boom));
+		Wire(boom.AddComponent<DynamiteFX>(), "startAnimObj", boomStart, "endAnimObj", Anim(Go("End", boom), Clip("MainBoomEnd", 0.5f)).gameObject);
 		Wire(Add<DynamiteAbility>("Dynamite", abilities), "dinamiteFX", boom, "timeBonusForBottle", 1f, "shakeAmplitude", new Vector3(0.1f, 0.1f, 0f));
 
 		GameObject gravityFx = Prefab(Go("GravityFX"));
@@ -183,7 +185,9 @@ public static partial class Scenes
 		Anim(transformFx, Clip("Transform", 1f, 1f, "AnimStopCallback"));
 		GameObject line = Go("Line", transformFx);
 		Anim(line, Clip("Line", 0.5f));
-		line.AddComponent<AnimationController>().animationLength = 0.5f;
+		AnimationController lineControl = line.AddComponent<AnimationController>();
+		lineControl.animationLength = 0.5f;
+		lineControl.enabled = false;
 		TransformFXControll tfc = transformFx.AddComponent<TransformFXControll>();
 		tfc.newBankParent = Go("NewBank", transformFx).transform;
 		tfc.oldBankParent = Go("OldBank", transformFx).transform;
@@ -347,10 +351,10 @@ public static partial class Scenes
 		AnimationClip questClip = Clip("QuestComplete", 2f);
 		Anim(questFx, questClip);
 		GameObject levelFx = Go("LevelUpFX", fxBar);
-		PanelControl levelPanels = Wire(levelFx.AddComponent<PanelControl>(), "myPanels", new List<UINGUIPanel>());
+		PanelControl levelPanels = Wire(levelFx.AddComponent<PanelControl>(), "myPanels", new List<UINGUIPanel> { levelFx.AddComponent<UINGUIPanel>() });
 		Wire(levelFx.AddComponent<LevelUpFXController>(), "pControl", levelPanels, "title", Label("Title", levelFx), "background", Sprite("Background", levelFx).gameObject,
 			"levelUpTitleID", "LevelUpTitle", "levelUpInfoID", "LevelUpInfo", "levelTw", Sprite("Tw", levelFx).gameObject, "time", 0.3f);
-		AnimationClip levelClip = Clip("LevelUp", 2f);
+		AnimationClip levelClip = Clip("LevelUp", 2f, 0.1f, "FadeIn", 1.4f, "FadeOut", 1.6f, "Deactivate");
 		Anim(levelFx, levelClip);
 		Wire(fxBar.AddComponent<QuestsUpdateFXManager>(), "questCompleteFX", questFx, "questCompleteAnimation", questClip, "levelUpFX", levelFx, "levelUpAnimation", levelClip);
 		GameObject prize = Go("ChestPrize", fxBar);
@@ -417,7 +421,7 @@ public static partial class Scenes
 		orient.leaderboardPopupBar = Go("LeaderboardPopupBar", bars).transform;
 		orient.messagePopupBar = Go("MessagePopupBar", bars).transform;
 		orient.hudPanelControl = Wire(Add<PanelControl>("HUDPanels", bars), "myPanels", new List<UINGUIPanel>());
-		orient.boardPanelControl = Wire(Add<PanelControl>("BoardPanels", bars), "myPanels", new List<UINGUIPanel>());
+		orient.boardPanelControl = Wire(Add<PanelControl>("BoardPanels", bars), "myPanels", new List<UINGUIPanel> { Add<UINGUIPanel>("BoardPanel", bars) });
 		orient.hudParts = new[] { hudPart };
 		orient.boardPart = boardPart;
 		orient.hudAlphaBars = new[] { Go("HUDAlpha", bars) };

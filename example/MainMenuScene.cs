@@ -36,6 +36,11 @@ public static partial class Scenes
 		Button("CreditsBtn", g, m, "ShowCreditsScreenBtn");
 		Button("DailyBonusBtn", g, m, "ShowDailyBonusScreenBtn");
 		Add<LobbyOpened>("LobbyOpened", g);
+		GameObject knight = Go("Axis", Go("Knight", g));
+		Anim(knight, Clip("Idle", 1f), Clip("Attack", 1.5f), Clip("Wave", 2f));
+		Wire(knight.AddComponent<IdleActionRotator>(), "idleClip", knight.animation["Idle"].clip, "actionClips", new[] { knight.animation["Attack"].clip, knight.animation["Wave"].clip });
+		knight.AddComponent<AnimationSpeedControl>().speed = 2f;
+		knight.AddComponent<AnimationCustomRun>().playSynced = new[] { new AnimationCustomRun.AnimatedObject { animatedObject = Anim(Go("Shadow", knight), Clip("Shadow", 1f)).gameObject, delayBeforeAnimate = 0.5f } };
 		Wire(Add<LevelScoresController>("LevelScores", g), "LevelLabel", Label("Level", g), "LevelID", "Level", "LevelMaxID", "LevelMax", "ScoresLabel", Label("Scores", g), "ScoresID", "Scores");
 		GameObject levelFx = Go("LevelUpFX", g);
 		Wire(levelFx.AddComponent<QuestCompleteFXController>(), "questTitleLabel", Label("Title", levelFx), "questTitleID", "QuestComplete",
@@ -86,6 +91,9 @@ public static partial class Scenes
 		Button("CastleBtn", lobby, tips, "LockedCastleTooltip");
 
 		// Daily bonus with three chests.
+		SpeedRotation rays = Add<SpeedRotation>("Rays", daily);
+		rays.amount = 360f;
+		rays.speed = 90f;
 		List<DailyBonusChest> chests = new List<DailyBonusChest>();
 		for (int i = 0; i < 3; i++)
 		{
@@ -158,6 +166,8 @@ public static partial class Scenes
 		tw.hidePosition = new Vector3(0f, -2000f, 0f);
 		GameObject buttons = Go("TabButtons", window);
 		NGLUIGroupBox group = buttons.AddComponent<NGLUIGroupBox>();
+		buttons.AddComponent<BoxCollider>();
+		buttons.AddComponent<GroupboxButtonsAndTabSyncronizer>();
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject b = Go("TabBtn" + i, buttons);

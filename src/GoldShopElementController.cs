@@ -77,9 +77,9 @@ public class GoldShopElementController : MonoBehaviour, IShopElementController
 
 	public void OnCoinsChanged(object sender, EventArgs args)
 	{
-		if (settings != null)
+		if (settings != null && settings.elementType == GoldShopElementType.Quest)
 		{
-			Setup(settings);
+			costLabel.text = settings.CostText;
 		}
 	}
 

@@ -11,12 +11,14 @@ public class SimpleCollectionController : MonoBehaviour
 	private void Start()
 	{
 		collection.DetailAdded += OnDetailAdded;
+		ProfileManager.Instance.StatsIsReset += OnDetailAdded;
 		UpdateInfo();
 	}
 
 	private void OnDestroy()
 	{
 		collection.DetailAdded -= OnDetailAdded;
+		ProfileManager.Instance.StatsIsReset -= OnDetailAdded;
 	}
 
 	private void OnDetailAdded(object sender, EventArgs e)

@@ -91,6 +91,28 @@ public class CreepChestTests
 	}
 
 	[Fact]
+	public void CreepsSpawnOnlyFromTheirPlayerLevelAfterTheCooldownAndWithRoom()
+	{
+		using (Play p = new Play(Scenes.GameScene))
+		{
+			Set(p, "...454" + Chess.Substring(6));
+			L.creepSpawnChancesByTurns[0].ChancesPerQuantity = new[] { 0, 100 };
+			L.PlayerLevelToStartSpawnCreeps = 2;
+			Turn(p);
+			L.PlayerLevelToStartSpawnCreeps = 1;
+			G.creepHoldSpawnTurnsLeft = 1;
+			Turn(p);
+			Assert.Equal(0, G.creepHoldSpawnTurnsLeft);
+			Assert.Empty(Creeps(true));
+			Turn(p);
+			Assert.Single(Creeps(true));
+			Turn(p);
+			Assert.Equal(1, CreepElement.creepsNum);
+			Assert.Empty(Creeps(true));
+		}
+	}
+
+	[Fact]
 	public void CreepSteppingOnAPreviewPutsItBackWhereItStood()
 	{
 		using (Play p = new Play(Scenes.GameScene))
@@ -171,6 +193,31 @@ public class CreepChestTests
 			Assert.Equal(2, Chest.OpenedChestCount);
 			Assert.True(G[0, 0].isEmpty && G[0, 0].isBlocked);
 			Assert.True(Game.Instance.levelEnds);
+		}
+	}
+
+	[Fact]
+	public void CreepTutorialPointsAtABottleThatReachesTheTargetPastItsPatternThenAtTheTarget()
+	{
+		using (Play p = new Play(Scenes.GameScene))
+		{
+			Set(p, Chess.Substring(0, 24) + "4.4545C.5454");
+			GameObject go = new GameObject("Tutorial");
+			TutorialControl control = go.AddComponent<TutorialControl>();
+			control.hand = new GameObject("Hand");
+			control.hand2D = new GameObject("Hand2D");
+			CreepTutorial tutorial = go.AddComponent<CreepTutorial>();
+			tutorial.creep = new Pair(0, 0);
+			tutorial.targetDelta = new Pair(1, 0);
+			tutorial.pattern = new CreepTutorialPattern { delta1 = new Pair(1, 1), d1offboard = true, d2offboard = true, d3offboard = true };
+			control.tutorials = new Tutorial[] { tutorial };
+			p.Wait(0.1f);
+			Assert.Equal(new Pair(2, 0), new Pair(control.hand.transform.position));
+			p.Tap(2, 0);
+			Assert.Equal(new Pair(1, 0), new Pair(control.hand.transform.position));
+			p.Tap(1, 0);
+			Assert.False(TutorialControl.isTutorial);
+			Assert.True(TutorialControl.IsTutorialDone(typeof(CreepTutorial)));
 		}
 	}
 }

@@ -26,6 +26,7 @@ public class HudResultTests
 			Assert.Equal(295f / 300f, GameObject.Find(T + "TimeBar").GetComponent<UINGUISlider>().sliderValue, 2);
 			Game.MainTimer.AddTime(5);
 			Assert.Equal("05:00", Text(T + "Time"));
+			Assert.True(GameObject.Find(T + "AddTimeBarFX").animation.isPlaying);
 			play.Wait(0.5f);
 			Assert.Equal("+5 sec", Text(T + "AddTime"));
 			Game.Instance.LogScore(1200);

@@ -107,7 +107,7 @@ public class MenuTests
 			Assert.Equal(BRASALIAScreenIDEnum.Lobby, BRASALIAScreen.CurrShowScreen.screenID);
 			p.Click(Lobby + "BackBtn");
 			Assert.Equal(BRASALIAScreenIDEnum.General, BRASALIAScreen.CurrShowScreen.screenID);
-			p.Click(Lobby.Replace("Lobby", "General") + "CreditsBtn");
+			p.Click("UI/Screens/General/CreditsBtn");
 			GameObject.Find("UI/Screens/Credits/BackBtn").SendMessage("OnClick");
 			Assert.False(Screens.ShowScreen(BRASALIAScreenIDEnum.Options));
 			Assert.Equal(BRASALIAScreenIDEnum.Options, Screens.CurrentScreen);
@@ -146,13 +146,124 @@ public class MenuTests
 			Assert.Equal(new object[] { UIAnchor.Side.BottomLeft, 180f, Vector3.zero, 4f }, new object[] { o.boardAncher.side, o.boardItemsBar.localEulerAngles.z, o.boardPart.transform.localPosition, Camera.mainCamera.orthographicSize });
 			UnityHost.SetScreen(640, 960, ScreenOrientation.Portrait);
 			p.Wait(0.5f);
-			Assert.Equal(new object[] { -2000f, 2000f }, new object[] { o.boardPart.transform.localPosition.y, o.hudParts[0].transform.localPosition.y });
+			Assert.Equal(new object[] { -2000f, 2000f, false }, new object[] { o.boardPart.transform.localPosition.y, o.hudParts[0].transform.localPosition.y, GameObject.Find("UI/Bars/BoardPanel").GetComponent<UINGUIPanel>().enabled });
 			UnityHost.SetScreen(960, 640, ScreenOrientation.LandscapeLeft);
 			p.Wait(0.5f);
-			Assert.Equal(new object[] { UIAnchor.Side.BottomRight, 0f, 0f, 0f, 300f }, new object[] { o.boardAncher.side, o.boardItemsBar.localEulerAngles.z, o.boardPart.transform.localPosition.y, o.hudParts[0].transform.localPosition.y, o.questBackgrounds[0].localScale.y });
+			Assert.Equal(new object[] { UIAnchor.Side.BottomRight, 0f, 0f, 0f, 300f, true }, new object[] { o.boardAncher.side, o.boardItemsBar.localEulerAngles.z, o.boardPart.transform.localPosition.y,
+				o.hudParts[0].transform.localPosition.y, o.questBackgrounds[0].localScale.y, GameObject.Find("UI/Bars/BoardPanel").GetComponent<UINGUIPanel>().enabled });
 			SingletonMonoBehaviour<BRASALIAScreenManager>.Instance.ShowResultGameScreen();
 			p.Wait(1f);
 			Assert.Equal(BRASALIAScreenIDEnum.ResultGame, BRASALIAScreen.CurrShowScreen.screenID);
 		}
 	}
+
+	[Fact]
+	public void MenuSoundAndMusicSwitchesFlipPrefsRampVolumesAndKeepTheirStateOnReload()
+	{
+		using (Play p = new Play())
+		{
+			Func<object[]> state = () => new object[] { Text(Opt + "SoundLabel"), Text(Opt + "MusicLabel"), PlayerPrefs.GetInt("SoundValue"), PlayerPrefs.GetInt("MusicValue"),
+				AudioController.GetCategoryVolume("SFX"), AudioController.GetCategoryVolume("Voice"), AudioController.GetCategoryVolume("Music"), GameObject.Find(Opt + "SoundOff").GetComponent<UISprite>().color };
+			p.Click("UI/Screens/General/OptionsBtn");
+			p.Click(Opt + "SoundBtn");
+			p.Click(Opt + "MusicBtn");
+			Assert.Equal(new object[] { "Sound: off", "Music: off", 0, 0, 0f, 0f, 0f, Color.white }, state());
+			Application.LoadLevel(Scenes.MainMenu);
+			p.Wait(1f);
+			Assert.Equal(new object[] { "Sound: off", "Music: off", 0, 0, 0f, 0f, 0f, Color.white }, state());
+			p.Click(Opt + "SoundBtn");
+			Assert.Equal(new object[] { "Sound: on", "Music: off", 1, 0, 1f, 1f, 0f, Color.clear }, state());
+		}
+	}
+
+	[Fact]
+	public void MenuImageTooltipPausesUntilTappedAndThePopupSendsItsButtonMessage()
+	{
+		using (Play p = new Play())
+		{
+			MenuReceiver r = GameObject.Find(Opt + "ResetProfile").AddComponent<MenuReceiver>();
+			SingletonMonoBehaviour<TooltipsWrapper>.Instance.ImageTooltip("66", "icon");
+			p.Wait(0.5f);
+			UILabel text = GameObject.Find(Tips + "ImageTooltip(Clone)/Text").GetComponent<UILabel>();
+			Assert.Equal(new[] { "Free play is locked.", "Tap to continue", "Pause " }, new[] { text.text, Text(Tips + "ImageTooltip(Clone)/Continue"), r.log });
+			Assert.True(GameObject.Find(Tips + "ImageTooltip(Clone)/Background").transform.localScale.x > TextTools.MaxStringLength(text));
+			p.Click(Tips + "ImageTooltip(Clone)");
+			Assert.Null(GameObject.Find(Tips + "ImageTooltip(Clone)"));
+			TooltipsControl.ViewTooltip("PopExit".Localized(), 0, new MessageBtnData(r.gameObject, "Exit"), new MessageBtnData());
+			p.Wait(0.5f);
+			Assert.Equal("Leave this game?", Text("UI/Popup/Window/Message"));
+			p.Click("UI/Popup/Window/FirstBtn");
+			Assert.Equal("Pause Unpause Exit ", r.log);
+		}
+	}
+
+	[Fact]
+	public void MenuLobbyAdventureShowsHidesAndLocksAndLockedModesToggleTheirBalloon()
+	{
+		using (Play p = new Play())
+		{
+			AdventureBtnControl adv = SingletonMonoBehaviour<AdventureBtnControl>.Instance;
+			TweenColor title = GameObject.Find(Lobby + "AdventureBtn/Title").GetComponent<TweenColor>();
+			p.Click("UI/Screens/General/LobbyBtn");
+			p.Wait(1f);
+			Assert.True(adv.btn.enabled);
+			Assert.Equal(Color.gray, title.to);
+			p.Click(Lobby + "BackBtn");
+			Assert.False(adv.btn.enabled);
+			Assert.Equal(0f, title.to.a);
+			adv.Locked();
+			p.Click("UI/Screens/General/LobbyBtn");
+			p.Wait(1f);
+			Assert.True(adv.btn.enabled);
+			Assert.Equal(0f, title.to.a);
+			string baloon = Tips + "SimpleTooltip(Clone)/Text";
+			p.Click(Lobby + "FreeplayBtn");
+			Assert.Equal("Free play is locked.", Text(baloon));
+			p.Click(Lobby + "FreeplayBtn");
+			Assert.Null(Text(baloon));
+			p.Click(Lobby + "CastleBtn");
+			Assert.Equal("Castle mode is locked.", Text(baloon));
+			p.Wait(3f);
+			Assert.Null(Text(baloon));
+			p.Click(Lobby + "FreeplayBtn");
+			Assert.Equal("Free play is locked.", Text(baloon));
+		}
+	}
+
+	[Fact]
+	public void MenuLocalizationHoldsEveryKeyTheCodeUses()
+	{
+		string[] keys = { "Golds", "FreeGold", "GoldBonus", "AbiliyLimit", "ObjDone", "ShopBought", "ShopFree", "PopBuyFail", "PopBuyCompleteD", "ConnectFB", "LeadFacebook", "GeneralShare",
+			"GeneralShareLittle", "FbConnected2", "PopExit", "PopRestart", "DailyBonusFree", "DailyBomusNext", "Sec", "OptSoundOn", "OptSoundOff", "OptMusicOn", "OptMusicOff", "12", "13", "63", "65", "66" };
+		Assert.Empty(keys.Where(k => k.Localized() == k));
+		Assert.Equal("Castle mode is locked.", LocalizationManager.GetText(65));
+		Assert.Equal("NoSuchKey", "NoSuchKey".Localized());
+	}
+
+	[Fact]
+	public void MenuLoadingManagerShowsTheLoadingScreenThenLoadsTheGameAndTheMenu()
+	{
+		using (Play p = new Play())
+		{
+			p.Click("UI/Screens/General/LobbyBtn");
+			Assert.Null(GameObject.Find("LoadingManager/LoadingScreen"));
+			GameObject.Find(Lobby + "PlayBtn").SendMessage("OnClick");
+			Assert.NotNull(GameObject.Find("LoadingManager/LoadingScreen"));
+			Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
+			p.Wait(0.5f);
+			Assert.Equal(Scenes.GameScene, Application.loadedLevelName);
+			Assert.True(Grid.instance != null && GameObject.Find("Services/LoadingScreen") == null);
+			LoadingManager.Instance.LoadScene(LoadingManager.Instance.mainMenuSceneName);
+			p.Wait(0.5f);
+			Assert.NotNull(GameObject.Find("UI/Screens/General/LobbyBtn"));
+		}
+	}
+}
+
+public class MenuReceiver : MonoBehaviour
+{
+	public string log = "";
+	void Pause() { log += "Pause "; }
+	void Unpause() { log += "Unpause "; }
+	void Exit() { log += "Exit "; }
 }
