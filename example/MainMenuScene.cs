@@ -37,6 +37,7 @@ public static partial class Scenes
 		Button("DailyBonusBtn", g, m, "ShowDailyBonusScreenBtn");
 		Add<LobbyOpened>("LobbyOpened", g);
 		GameObject knight = Go("Axis", Go("Knight", g));
+		knight.transform.parent.gameObject.active = false;
 		Anim(knight, Clip("Idle", 1f), Clip("Attack", 1.5f), Clip("Wave", 2f));
 		Wire(knight.AddComponent<IdleActionRotator>(), "idleClip", knight.animation["Idle"].clip, "actionClips", new[] { knight.animation["Attack"].clip, knight.animation["Wave"].clip });
 		knight.AddComponent<AnimationSpeedControl>().speed = 2f;

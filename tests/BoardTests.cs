@@ -79,6 +79,11 @@ public class BoardTests
 			Assert.Equal(4, Count(preview));
 			Assert.Equal(0, Count(c => preview(c) && c.element.Generation != 0 && c.element.Generation != 2));
 			Assert.Equal(2, Count(c => preview(c) && ((BottleElement)c.element).isFrozen));
+			Lv.PlayerLevelToStartFreezeBottles = QuestsManager.PlayersLevel + 1;
+			p.Tap(1, 0);
+			p.Tap(1, 1);
+			Assert.Equal(2, Gm.currentTurn);
+			Assert.Equal(0, Count(c => preview(c) && ((BottleElement)c.element).isFrozen));
 		}
 	}
 

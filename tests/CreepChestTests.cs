@@ -209,7 +209,7 @@ public class CreepChestTests
 			CreepTutorial tutorial = go.AddComponent<CreepTutorial>();
 			tutorial.creep = new Pair(0, 0);
 			tutorial.targetDelta = new Pair(1, 0);
-			tutorial.pattern = new CreepTutorialPattern { delta1 = new Pair(1, 1), d1offboard = true, d2offboard = true, d3offboard = true };
+			tutorial.pattern = new CreepTutorialPattern { delta1 = new Pair(1, 1), d2offboard = true, d3offboard = true };
 			control.tutorials = new Tutorial[] { tutorial };
 			p.Wait(0.1f);
 			Assert.Equal(new Pair(2, 0), new Pair(control.hand.transform.position));
