@@ -22,6 +22,7 @@ public class Play : IDisposable
 	public void Load(string scene)
 	{
 		UnityHost.Reset();
+		UnityHost.SetScreen(640, 960, ScreenOrientation.Portrait);
 		UnityHost.DataPath = Profile;
 		UnityHost.SceneLoader = Scenes.Build;
 		UnityEngine.Random.seed = 7;
