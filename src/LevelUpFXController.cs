@@ -40,6 +40,6 @@ public class LevelUpFXController : MonoBehaviour
 	{
 		levelTw.SetVisible(false, time);	
 		background.SetVisible(false, time);
-		this.gameObject.InvokeWithDelay(time,pControl.DeactivatePanels); // was ActivatePanels, which FadeIn already did
+		this.gameObject.InvokeWithDelay(time,pControl.DeactivatePanels);
 	}
 }

@@ -68,6 +68,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			DestroyDue();
 			frame++;
 			Time.delta = FrameTime;
 			Time.now += FrameTime;
@@ -111,11 +112,7 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			for (KeyValuePair<Object, double> d; (d = destroys.Find(x => x.Value <= Time.now + 1e-6)).Key is not null;)
-			{
-				destroys.Remove(d);
-				DestroyNow(d.Key);
-			}
+			DestroyDue();
 			if (pendingLevel == null) return;
 			string level = pendingLevel;
 			pendingLevel = null;
@@ -123,6 +120,16 @@ namespace UnityEngine
 				if (!go.keep) DestroyNow(go);
 			Application.loadedLevelName = level;
 			SceneLoader?.Invoke(level);
+		}
+
+		// Destroys requested while a scene was built (in Awake) take effect before its first Start, as at the end of a frame.
+		static void DestroyDue()
+		{
+			for (KeyValuePair<Object, double> d; (d = destroys.Find(x => x.Value <= Time.now + 1e-6)).Key is not null;)
+			{
+				destroys.Remove(d);
+				DestroyNow(d.Key);
+			}
 		}
 
 		static void DestroyNow(Object o)
