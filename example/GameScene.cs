@@ -223,15 +223,9 @@ public static partial class Scenes
 	// UI: HUD, orientation, screens, result, shop, popups, reward FX.
 	static void GameUI(GameObject ui, Camera camera, GameObject gameGo)
 	{
-		UIRoot root = ui.AddComponent<UIRoot>();
-		Add<Camera>("Camera", ui);
-		GUISizeSetup size = Wire(ui.AddComponent<GUISizeSetup>(), "root", root, "portraitHeight", 960, "landscapeHeight", 640);
-		Wire(ui.AddComponent<SizeLoadingFont>(), "label", Label("LoadingLabel", ui), "portraitScale", 1f, "landscapeScale", 1f);
-		BRASALIAScreenManager manager = Add<BRASALIAScreenManager>("Screens", ui);
-		manager.startHistoryScreenID = BRASALIAScreenIDEnum.General;
+		GUISizeSetup size;
+		BRASALIAScreenManager manager = UiRoot(ui, out size);
 		GameObject m = manager.gameObject;
-		Shop(ui, m);
-		Popups(ui);
 		Tooltips(ui, Go("Pause", ui));
 		Wire(Add<LeaderboardPopup>("LeaderboardPopup", ui), "popup", Go("Popup", ui.transform.FindChild("LeaderboardPopup").gameObject));
 		GameObject collectionPanel = Go("CollectionPanel", ui);

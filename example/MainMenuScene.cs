@@ -14,15 +14,9 @@ public static partial class Scenes
 
 		// UI root with camera, size setup and the screen stack.
 		GameObject ui = Go("UI");
-		UIRoot root = ui.AddComponent<UIRoot>();
-		Add<Camera>("Camera", ui);
-		GUISizeSetup size = Wire(ui.AddComponent<GUISizeSetup>(), "root", root, "portraitHeight", 960, "landscapeHeight", 640);
-		Wire(ui.AddComponent<SizeLoadingFont>(), "label", Label("LoadingLabel", ui), "portraitScale", 1f, "landscapeScale", 1f);
-		BRASALIAScreenManager manager = Add<BRASALIAScreenManager>("Screens", ui);
-		manager.startHistoryScreenID = BRASALIAScreenIDEnum.General;
+		GUISizeSetup size;
+		BRASALIAScreenManager manager = UiRoot(ui, out size);
 		GameObject m = manager.gameObject;
-		Shop(ui, m);
-		Popups(ui);
 
 		// General: the menu buttons.
 		BRASALIAScreen general = Screen(BRASALIAScreenIDEnum.General, m);
