@@ -235,7 +235,7 @@ public class MenuTests
 	{
 		string[] keys = { "Golds", "FreeGold", "GoldBonus", "AbiliyLimit", "ObjDone", "ShopBought", "ShopFree", "PopBuyFail", "PopBuyCompleteD", "ConnectFB", "LeadFacebook", "GeneralShare",
 			"GeneralShareLittle", "FbConnected2", "PopExit", "PopRestart", "DailyBonusFree", "DailyBomusNext", "Sec", "OptSoundOn", "OptSoundOff", "OptMusicOn", "OptMusicOff", "12", "13", "63", "65", "66" };
-		Assert.Empty(keys.Where(k => k.Localized() == k));
+		Assert.DoesNotContain(keys, k => k.Localized() == k);
 		Assert.Equal("Castle mode is locked.", LocalizationManager.GetText(65));
 		Assert.Equal("NoSuchKey", "NoSuchKey".Localized());
 	}
