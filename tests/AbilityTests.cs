@@ -14,12 +14,7 @@ public class AbilityTests
 	static Play Board(int coins, params string[] rows)
 	{
 		Play p = new Play(Scenes.GameScene);
-		foreach (Cell c in G.grid)
-		{
-			if (c.element != null) Object.Destroy(c.element.gameObject);
-			if (c.preview != null) Object.Destroy(c.preview);
-			c.element = null;
-		}
+		p.ClearBoard();
 		for (int y = 0; y < 6; y++)
 			for (int x = 0; x < 6; x++)
 			{

@@ -14,12 +14,7 @@ public class BoardTests
 	static Play Empty()
 	{
 		Play p = new Play(Scenes.GameScene);
-		foreach (Cell c in G.grid)
-		{
-			if (c.element != null) UnityEngine.Object.Destroy(c.element.gameObject);
-			if (c.preview != null) UnityEngine.Object.Destroy(c.preview);
-			c.element = null;
-		}
+		p.ClearBoard();
 		return p;
 	}
 

@@ -11,7 +11,6 @@ public class CollectionTests
 
 	static int[] Reached(int i) { return C(i).GetDetailsByNum().ConvertAll(d => d.GetReachedNum()).ToArray(); }
 
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
 	static void Give(int i, int times)
 	{
@@ -25,16 +24,16 @@ public class CollectionTests
 		using (Play play = new Play())
 		{
 			play.Click("UI/Screens/General/DailyBonusBtn");
-			Assert.Equal("Free", Text(Daily + "Chest0/Price"));
+			Assert.Equal("Free", Play.Text(Daily + "Chest0/Price"));
 			play.Click(Daily + "Chest0");
 			Assert.Equal(1, Reached(0)[0] + Reached(0)[1] + Reached(0)[2] + Reached(1)[0] + Reached(1)[1] + Reached(1)[2]);
-			Assert.Equal("[FF0000]10[-]", Text(Daily + "Chest1/Price"));
-			Assert.StartsWith("Next bonus in ", Text(Daily + "Title"));
+			Assert.Equal("[FF0000]10[-]", Play.Text(Daily + "Chest1/Price"));
+			Assert.StartsWith("Next bonus in ", Play.Text(Daily + "Title"));
 			ProfileManager.Instance.AddAndSaveCoins(25, true);
 			play.Click(Daily + "Chest1");
 			play.Click(Daily + "Chest1");
 			Assert.Equal(15, ProfileManager.Instance.GetCoins());
-			Assert.Equal("[FF0000]20[-]", Text(Daily + "Chest2/Price"));
+			Assert.Equal("[FF0000]20[-]", Play.Text(Daily + "Chest2/Price"));
 			Assert.Equal(BRASALIAScreenIDEnum.DailyBonus, BRASALIAScreenManager.Instance.CurrentScreen);
 			play.Click(Daily + "Chest2");
 			Assert.Equal(BRASALIAScreenIDEnum.Shop, BRASALIAScreenManager.Instance.CurrentScreen);
@@ -53,11 +52,11 @@ public class CollectionTests
 		{
 			Give(0, 8);
 			play.Click("UI/Screens/General/CollectionsBtn");
-			Assert.Equal("BonusInfo0 0%", Text("UI/Screens/Collections/Row0/Bonus"));
+			Assert.Equal("BonusInfo0 0%", Play.Text("UI/Screens/Collections/Row0/Bonus"));
 			Assert.Null(GameObject.Find("UI/Screens/Collections/Row1/BuyBtn"));
 			play.Click("UI/Screens/Collections/Row0/BuyBtn");
 			Assert.Equal(new[] { 6, 6, 6 }, Reached(0));
-			Assert.Equal("BonusInfo0 +10%", Text("UI/Screens/Collections/Row0/Bonus"));
+			Assert.Equal("BonusInfo0 +10%", Play.Text("UI/Screens/Collections/Row0/Bonus"));
 			Assert.Equal(120, BonusManager.Instance.GetBonusByType(BonusType.SCORE_MULTIPLY).Use(100));
 			play.Click("UI/Screens/Collections/Row0/BuyBtn");
 			play.Click("UI/Screens/Collections/Row0/BuyBtn");

@@ -36,12 +36,10 @@ public class CreepChestTests
 	// 36 cells, top row (y 5) first: '.' empty, 'C' creep, 'H' chest, a digit a bottle of that generation.
 	static void Set(Play p, string board)
 	{
+		p.ClearBoard();
 		for (int i = 0; i < 36; i++)
 		{
 			Cell c = G[i % 6, 5 - i / 6];
-			if (c.element != null) Object.Destroy(c.element.gameObject);
-			if (c.preview != null) Object.Destroy(c.preview);
-			c.element = null;
 			if (board[i] == 'C')
 			{
 				c.AddCreep();

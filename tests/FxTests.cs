@@ -15,12 +15,7 @@ public class FxTests
 	static Play Game(params int[] cells)
 	{
 		Play p = new Play(Scenes.GameScene);
-		foreach (Cell c in Grid.instance.grid)
-		{
-			if (c.element != null) Object.Destroy(c.element.gameObject);
-			if (c.preview != null) Object.Destroy(c.preview);
-			c.element = null;
-		}
+		p.ClearBoard();
 		for (int i = 0; i < cells.Length; i += 3) Grid.instance[cells[i], cells[i + 1]].CreateElement(cells[i + 2]);
 		ProfileManager.Instance.SaveCoins(100, true);
 		p.Wait(0.1f);

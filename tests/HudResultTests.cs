@@ -6,7 +6,6 @@ public class HudResultTests
 {
 	const string T = "UI/Screens/General/Timer/", R = "UI/Screens/ResultGame/", Q = "UI/Screens/General/Quests/Quest";
 
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
 	static void EndWithScore(Play play, int score)
 	{
@@ -22,19 +21,19 @@ public class HudResultTests
 		using (Play play = new Play(Scenes.GameScene))
 		{
 			play.Wait(5);
-			Assert.Equal("04:55", Text(T + "Time"));
+			Assert.Equal("04:55", Play.Text(T + "Time"));
 			Assert.Equal(295f / 300f, GameObject.Find(T + "TimeBar").GetComponent<UINGUISlider>().sliderValue, 2);
 			Game.MainTimer.AddTime(5);
-			Assert.Equal("05:00", Text(T + "Time"));
+			Assert.Equal("05:00", Play.Text(T + "Time"));
 			Assert.True(GameObject.Find(T + "AddTimeBarFX").animation.isPlaying);
 			play.Wait(0.5f);
-			Assert.Equal("+5 sec", Text(T + "AddTime"));
+			Assert.Equal("+5 sec", Play.Text(T + "AddTime"));
 			Game.Instance.LogScore(1200);
 			play.Wait(300);
-			Assert.Equal("[FF0000]00:00[-]", Text(T + "Time"));
+			Assert.Equal("[FF0000]00:00[-]", Play.Text(T + "Time"));
 			Assert.True(Game.Instance.levelEnds);
 			Assert.Equal(BRASALIAScreenIDEnum.ResultGame, BRASALIAScreenManager.Instance.CurrentScreen);
-			Assert.Equal("1200", Text(R + "TotalScore"));
+			Assert.Equal("1200", Play.Text(R + "TotalScore"));
 			Assert.Empty(UnityHost.Errors);
 		}
 	}
@@ -48,12 +47,12 @@ public class HudResultTests
 			Game.MainTimer.PauseTimer(true, this);
 			play.Click("UI/TabbedWindow/CloseBtn");
 			play.Wait(10);
-			Assert.Equal("04:59", Text(T + "Time"));
+			Assert.Equal("04:59", Play.Text(T + "Time"));
 			Game.MainTimer.AddTime(0.5f);
-			Assert.Equal("05:00", Text(T + "Time"));
+			Assert.Equal("05:00", Play.Text(T + "Time"));
 			Game.MainTimer.PauseTimer(false, this);
 			play.Wait(2);
-			Assert.Equal("04:58", Text(T + "Time"));
+			Assert.Equal("04:58", Play.Text(T + "Time"));
 		}
 	}
 
@@ -65,9 +64,9 @@ public class HudResultTests
 			int ends = 0;
 			Game.onGameEnd += () => ends++;
 			Game.MainTimer.AddTime(-288.5f);
-			Assert.Equal("00:11", Text(T + "Time"));
+			Assert.Equal("00:11", Play.Text(T + "Time"));
 			play.Wait(1);
-			Assert.Equal("[FF0000]00:10[-]", Text(T + "Time"));
+			Assert.Equal("[FF0000]00:10[-]", Play.Text(T + "Time"));
 			play.Wait(11);
 			string board = Scenes.Board();
 			for (int x = 0; x < 6; x++) play.Tap(x, 0);
@@ -85,16 +84,16 @@ public class HudResultTests
 		using (Play play = new Play(Scenes.GameScene))
 		{
 			Game.Instance.LogScore(1234567);
-			Assert.Equal("1 234 567", Text("UI/Screens/General/Score/Value"));
+			Assert.Equal("1 234 567", Play.Text("UI/Screens/General/Score/Value"));
 			QuestsManager.LogAction(QuestActionType.Turn);
-			Assert.Equal("1/10", Text(Q + "1/Counter"));
+			Assert.Equal("1/10", Play.Text(Q + "1/Counter"));
 			Assert.Equal("iconScore", GameObject.Find(Q + "2/Icon").GetComponent<UISprite>().spriteName);
 			ProfileManager.Instance.AddAndSaveCoins(30);
-			Assert.Equal(ShopManager.CoinsCount.ToString(), Text("UI/Screens/General/Coins/Value"));
+			Assert.Equal(ShopManager.CoinsCount.ToString(), Play.Text("UI/Screens/General/Coins/Value"));
 			HUDHierarchy.Instance.Unlock(5);
 			play.Wait(0.5f);
-			Assert.Equal("+160", Text("UI/Hierarchy/Window/Element4/Label"));
-			Assert.Equal("+320", Text("UI/Hierarchy/Window/Element5/Label"));
+			Assert.Equal("+160", Play.Text("UI/Hierarchy/Window/Element4/Label"));
+			Assert.Equal("+320", Play.Text("UI/Hierarchy/Window/Element5/Label"));
 			Assert.True(GameObject.Find("UI/Hierarchy/Window/Element5/NewElementFX(Clone)").animation.isPlaying);
 			Assert.Equal("bottle6", GameObject.Find("UI/Hierarchy/Window/Element6/Locked").GetComponent<UISprite>().spriteName);
 			Assert.Null(GameObject.Find("UI/Hierarchy/Window/Element6/Label"));
@@ -112,7 +111,7 @@ public class HudResultTests
 			foreach (var step in new[] { Tuple.Create(999, "999"), Tuple.Create(1, "1 000"), Tuple.Create(99000, "100 000"), Tuple.Create(900000, "1 000 000") })
 			{
 				Game.Instance.LogScore(step.Item1);
-				Assert.Equal(step.Item2, Text("UI/Screens/General/Score/Value"));
+				Assert.Equal(step.Item2, Play.Text("UI/Screens/General/Score/Value"));
 			}
 		}
 	}
@@ -125,8 +124,8 @@ public class HudResultTests
 			UnityHost.SceneLoader = n => { Scenes.Build(n); QuestsManager.Instance.questSettings.RemoveAt(2); };
 			Application.LoadLevel(Scenes.GameScene);
 			play.Wait(1);
-			Assert.Equal("0/10", Text(Q + "1/Counter"));
-			Assert.Equal("", Text(Q + "2/Counter"));
+			Assert.Equal("0/10", Play.Text(Q + "1/Counter"));
+			Assert.Equal("", Play.Text(Q + "2/Counter"));
 			Assert.DoesNotContain(UnityHost.Errors, e => e.StackTrace.Contains("HUDQuests"));
 		}
 	}
@@ -156,8 +155,8 @@ public class HudResultTests
 		using (Play play = new Play(Scenes.GameScene))
 		{
 			EndWithScore(play, 700);
-			Assert.Equal("700", Text(R + "TotalScore"));
-			Assert.Equal("0", Text(R + "BestScore"));
+			Assert.Equal("700", Play.Text(R + "TotalScore"));
+			Assert.Equal("0", Play.Text(R + "BestScore"));
 			play.Click(R + "ExitBtn");
 			Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
 			Assert.Equal(700, ProfileManager.Instance.GetBestScore());
@@ -177,7 +176,7 @@ public class HudResultTests
 			play.Wait(1);
 			Assert.Equal(Scenes.GameScene, Application.loadedLevelName);
 			Assert.Equal(300, ProfileManager.Instance.GetBestScore());
-			Assert.Equal("1/10", Text(Q + "1/Counter"));
+			Assert.Equal("1/10", Play.Text(Q + "1/Counter"));
 			foreach (string exit in new[] { "LeaderboardsBtn", "CollectionsBtn" })
 			{
 				play.Load(Scenes.GameScene);

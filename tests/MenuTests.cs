@@ -8,7 +8,6 @@ public class MenuTests
 {
 	const string Opt = "UI/Screens/Options/", Tips = "UI/TooltipsPanel/", Lobby = "UI/Screens/Lobby/";
 	static BRASALIAScreenManager Screens { get { return SingletonMonoBehaviour<BRASALIAScreenManager>.Instance; } }
-	static string Text(string path) { GameObject go = GameObject.Find(path); return go == null ? null : go.GetComponent<UILabel>().text; }
 	static Vector3 Pos(string path) { return GameObject.Find(path).transform.localPosition; }
 	static void Reload(Play p) { UnityHost.DataPath = p.Profile; }
 
@@ -68,7 +67,7 @@ public class MenuTests
 			Func<string> progress = () => string.Join(" ", GameObject.Find("UI/Screens/Objectives/ScrollView").GetComponentsInChildren<UILabel>().Where(l => l.name == "Progress").Select(l => l.text));
 			Assert.Equal("(0/5) (1/10) (0/500)", progress());
 			p.Click(Opt + "ResetBtn");
-			Assert.StartsWith("Reset your progress?", Text(Tips + "ConfirmTooltip(Clone)/Text"));
+			Assert.StartsWith("Reset your progress?", Play.Text(Tips + "ConfirmTooltip(Clone)/Text"));
 			p.Click(Tips + "ConfirmTooltip(Clone)/NoBtn");
 			Assert.Null(GameObject.Find(Tips + "ConfirmTooltip(Clone)"));
 			Assert.Equal(200, pm.GetCoins());
@@ -162,7 +161,7 @@ public class MenuTests
 	{
 		using (Play p = new Play())
 		{
-			Func<object[]> state = () => new object[] { Text(Opt + "SoundLabel"), Text(Opt + "MusicLabel"), PlayerPrefs.GetInt("SoundValue"), PlayerPrefs.GetInt("MusicValue"),
+			Func<object[]> state = () => new object[] { Play.Text(Opt + "SoundLabel"), Play.Text(Opt + "MusicLabel"), PlayerPrefs.GetInt("SoundValue"), PlayerPrefs.GetInt("MusicValue"),
 				AudioController.GetCategoryVolume("SFX"), AudioController.GetCategoryVolume("Voice"), AudioController.GetCategoryVolume("Music"), GameObject.Find(Opt + "SoundOff").GetComponent<UISprite>().color };
 			p.Click("UI/Screens/General/OptionsBtn");
 			p.Click(Opt + "SoundBtn");
@@ -185,13 +184,13 @@ public class MenuTests
 			SingletonMonoBehaviour<TooltipsWrapper>.Instance.ImageTooltip("66", "icon");
 			p.Wait(0.5f);
 			UILabel text = GameObject.Find(Tips + "ImageTooltip(Clone)/Text").GetComponent<UILabel>();
-			Assert.Equal(new[] { "Free play is locked.", "Tap to continue", "Pause " }, new[] { text.text, Text(Tips + "ImageTooltip(Clone)/Continue"), r.log });
+			Assert.Equal(new[] { "Free play is locked.", "Tap to continue", "Pause " }, new[] { text.text, Play.Text(Tips + "ImageTooltip(Clone)/Continue"), r.log });
 			Assert.True(GameObject.Find(Tips + "ImageTooltip(Clone)/Background").transform.localScale.x > TextTools.MaxStringLength(text));
 			p.Click(Tips + "ImageTooltip(Clone)");
 			Assert.Null(GameObject.Find(Tips + "ImageTooltip(Clone)"));
 			TooltipsControl.ViewTooltip("PopExit".Localized(), 0, new MessageBtnData(r.gameObject, "Exit"), new MessageBtnData());
 			p.Wait(0.5f);
-			Assert.Equal("Leave this game?", Text("UI/Popup/Window/Message"));
+			Assert.Equal("Leave this game?", Play.Text("UI/Popup/Window/Message"));
 			p.Click("UI/Popup/Window/FirstBtn");
 			Assert.Equal("Pause Unpause Exit ", r.log);
 		}
@@ -218,15 +217,15 @@ public class MenuTests
 			Assert.Equal(0f, title.to.a);
 			string baloon = Tips + "SimpleTooltip(Clone)/Text";
 			p.Click(Lobby + "FreeplayBtn");
-			Assert.Equal("Free play is locked.", Text(baloon));
+			Assert.Equal("Free play is locked.", Play.Text(baloon));
 			p.Click(Lobby + "FreeplayBtn");
-			Assert.Null(Text(baloon));
+			Assert.Null(Play.Text(baloon));
 			p.Click(Lobby + "CastleBtn");
-			Assert.Equal("Castle mode is locked.", Text(baloon));
+			Assert.Equal("Castle mode is locked.", Play.Text(baloon));
 			p.Wait(3f);
-			Assert.Null(Text(baloon));
+			Assert.Null(Play.Text(baloon));
 			p.Click(Lobby + "FreeplayBtn");
-			Assert.Equal("Free play is locked.", Text(baloon));
+			Assert.Equal("Free play is locked.", Play.Text(baloon));
 		}
 	}
 

@@ -50,6 +50,24 @@ public class Play : IDisposable
 		UnityHost.Run(seconds);
 	}
 
+	// Takes every bottle, creep, chest and preview off the board.
+	public void ClearBoard()
+	{
+		foreach (Cell c in Grid.instance.grid)
+		{
+			if (c.element != null) UnityEngine.Object.Destroy(c.element.gameObject);
+			if (c.preview != null) UnityEngine.Object.Destroy(c.preview);
+			c.element = null;
+		}
+	}
+
+	// The text of the label at path, or null when no object is there.
+	public static string Text(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		return go == null ? null : go.GetComponent<UILabel>().text;
+	}
+
 	// Runs the example program on this profile with the given commands and returns what it prints.
 	public string Start(params string[] commands)
 	{

@@ -6,10 +6,6 @@ public class ShopTests
 {
 	const string Gold = "UI/TabbedWindow/Tabs/Gold Shop/ScrollView/Container/";
 
-	static string Text(string path)
-	{
-		return GameObject.Find(path).GetComponent<UILabel>().text;
-	}
 
 	[Fact]
 	public void ShopScreenListsAGoldRowPerElementPricedByTheStore()
@@ -24,8 +20,8 @@ public class ShopTests
 				play.Click("UI/Screens/General/ShopBtn");
 				Assert.Equal("Gold Shop", TabbedWindow.Instance.activeTabName);
 				Assert.Equal(ShopManager.Instance.goldElements.Count, GameObject.Find(Gold.TrimEnd('/')).transform.childCount);
-				Assert.Equal("1.49 EUR", Text(Gold + "n00_100 coins/Cost"));
-				Assert.Equal("3.99 USD", Text(Gold + "n01_500 coins/Cost"));
+				Assert.Equal("1.49 EUR", Play.Text(Gold + "n00_100 coins/Cost"));
+				Assert.Equal("3.99 USD", Play.Text(Gold + "n01_500 coins/Cost"));
 			}
 		}
 		finally
@@ -60,7 +56,7 @@ public class ShopTests
 			int coins = ShopManager.CoinsCount;
 			play.Click("UI/Screens/General/ShopBtn");
 			play.Click(Gold + "n00_100 coins/BuyBtn");
-			Assert.Equal("The purchase failed.", Text("UI/Popup/Window/Message"));
+			Assert.Equal("The purchase failed.", Play.Text("UI/Popup/Window/Message"));
 			Assert.Equal(coins, ShopManager.CoinsCount);
 			Assert.False(Billingotron.processingPurchase);
 			play.Click("UI/Popup/Window/FirstBtn");
@@ -71,12 +67,12 @@ public class ShopTests
 			try
 			{
 				play.Click(Gold + "n00_100 coins/BuyBtn");
-				Assert.Equal("Thank you! The coins are yours.", Text("UI/Popup/Window/Message"));
+				Assert.Equal("Thank you! The coins are yours.", Play.Text("UI/Popup/Window/Message"));
 				Assert.Equal(coins + 100, ShopManager.CoinsCount);
 				play.Click("UI/Popup/Window/FirstBtn");
 				play.Click(Gold + "n06_CoinDropBonus/BuyBtn");
 				Assert.Equal(1, PlayerPrefs.GetInt("coin_drop"));
-				Assert.Equal("Bought", Text(Gold + "n06_CoinDropBonus/Bought"));
+				Assert.Equal("Bought", Play.Text(Gold + "n06_CoinDropBonus/Bought"));
 				Assert.Equal(coins + 100, ShopManager.CoinsCount);
 			}
 			finally
@@ -95,9 +91,9 @@ public class ShopTests
 			try
 			{
 				play.Click("UI/Screens/General/ShopBtn");
-				Assert.Equal("Not available", Text(Gold + "n00_100 coins/Cost"));
+				Assert.Equal("Not available", Play.Text(Gold + "n00_100 coins/Cost"));
 				ProfileManager.Instance.AddAndSaveCoins(10);
-				Assert.Equal("Not available", Text(Gold + "n00_100 coins/Cost"));
+				Assert.Equal("Not available", Play.Text(Gold + "n00_100 coins/Cost"));
 			}
 			finally
 			{
@@ -117,7 +113,7 @@ public class ShopTests
 				play.Click("UI/Screens/General/ShopBtn");
 				play.Click(Gold + "n02_Connect to Facebook: +50 coins/BuyBtn");
 				Assert.Equal(coins + 50, ShopManager.CoinsCount);
-				Assert.Equal("Done", Text(Gold + "n02_Connect to Facebook: +50 coins/Bought"));
+				Assert.Equal("Done", Play.Text(Gold + "n02_Connect to Facebook: +50 coins/Bought"));
 				Assert.Null(GameObject.Find(Gold + "n02_Connect to Facebook: +50 coins/BuyBtn"));
 			}
 		});
@@ -135,7 +131,7 @@ public class ShopTests
 				Assert.Equal(1, PlayerPrefs.GetInt("coin_drop"));
 				Assert.False(PlayerPrefs.HasKey("coins_100"));
 				play.Click("UI/Screens/General/ShopBtn");
-				Assert.Equal("Bought", Text(Gold + "n06_CoinDropBonus/Bought"));
+				Assert.Equal("Bought", Play.Text(Gold + "n06_CoinDropBonus/Bought"));
 			}
 		}
 		finally
