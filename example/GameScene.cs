@@ -226,7 +226,7 @@ public static partial class Scenes
 		GUISizeSetup size;
 		BRASALIAScreenManager manager = UiRoot(ui, out size);
 		GameObject m = manager.gameObject;
-		Tooltips(ui, Go("Pause", ui));
+		Tooltips(ui, gameGo);
 		Wire(Add<LeaderboardPopup>("LeaderboardPopup", ui), "popup", Go("Popup", ui.transform.FindChild("LeaderboardPopup").gameObject));
 		GameObject collectionPanel = Go("CollectionPanel", ui);
 		Add<HUDCollectionControl>("HUDCollection", ui).panel = collectionPanel;

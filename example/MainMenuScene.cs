@@ -315,9 +315,10 @@ public static partial class Scenes
 		GameObject row = Prefab(Go("ObjectivesTabItem"));
 		row.AddComponent<BoxCollider>();
 		row.AddComponent<UIEventListener>();
+		GameObject award = Go("AwardGroup", row);
 		Wire(row.AddComponent<ObjectivesTabItem>(), "icon", Sprite("Icon", row), "doneIcon", Sprite("DoneIcon", row), "targetText", Label("Target", row),
-			"progressText", Label("Progress", row), "awardLabel", Label("Award", row), "background", Sprite("Background", row), "activatedColor", Color.white,
-			"deactivatedColor", Color.gray, "glowOnBuyPrefab", Prefab(Go("QuestGlow")), "awardGroup", Go("AwardGroup", row));
+			"progressText", Label("Progress", row), "awardLabel", Label("Award", award), "background", Sprite("Background", row), "activatedColor", Color.white,
+			"deactivatedColor", Color.gray, "glowOnBuyPrefab", Prefab(Go("QuestGlow")), "awardGroup", award);
 		GameObject panel = Go("ScrollView", parent);
 		panel.AddComponent<UINGUIPanel>();
 		panel.AddComponent<UIDraggablePanel>();
@@ -325,14 +326,5 @@ public static partial class Scenes
 		tab.objectivesMenuItemPrefab = row;
 		tab.draggablePanel = panel;
 		tab.distanceBetweenItems = 100f;
-	}
-}
-
-// The inspector wiring of the Leaderboards screen: opens the tabbed window on its Facebook and Game Center tabs.
-public class LeaderboardTabsOpener : MonoBehaviour
-{
-	void Open()
-	{
-		TabbedWindow.Instance.ShowTabs(0, "Leaderboards", "Top25");
 	}
 }

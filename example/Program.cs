@@ -32,7 +32,7 @@ public static class Program
 				string path = string.Join(" ", w, 1, w.Length - 1);
 				GameObject go = path.Length > 0 ? GameObject.Find(path) : null;
 				if (go == null) { Console.WriteLine("no object at " + path); return; }
-				go.SendMessage("OnClick");
+				Scenes.Click(go);
 				UnityHost.Run(0.5f);
 				return;
 			case "tap":

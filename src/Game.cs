@@ -292,6 +292,17 @@ public class Game : SingletonMonoBehaviour<Game>
 		Service.GridFullExam();
 	}
 
+	// The image tooltip's pause and resume messages (TooltipsWrapper.messagesTarget) hold the level timer.
+	private void Pause()
+	{
+		MainTimer.PauseTimer(true, TooltipsWrapper.Instance);
+	}
+
+	private void Unpause()
+	{
+		MainTimer.PauseTimer(false, TooltipsWrapper.Instance);
+	}
+
 	private void OnTimeOver(object sender, EventArgs e)
 	{
 		EndLevel();

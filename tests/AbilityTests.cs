@@ -170,7 +170,7 @@ public class AbilityTests
 			Assert.False(Armed);
 			Assert.Equal(20, Coins);
 			Assert.False(ShopManager.Instance.GetItemByType(ItemShopElementType.Dynamite).isOneFree());
-			p.Click(Row + "n02_RepairField/BuyBtn");
+			p.Click(Row + "n02_Repair/BuyBtn");
 			Assert.True(Armed);
 			p.Load(Scenes.GameScene);
 			Assert.False(Armed);

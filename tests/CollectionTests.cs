@@ -52,11 +52,11 @@ public class CollectionTests
 		{
 			Give(0, 8);
 			play.Click("UI/Screens/General/CollectionsBtn");
-			Assert.Equal("BonusInfo0 0%", Play.Text("UI/Screens/Collections/Row0/Bonus"));
+			Assert.Equal("Score bonus 0%", Play.Text("UI/Screens/Collections/Row0/Bonus"));
 			Assert.Null(GameObject.Find("UI/Screens/Collections/Row1/BuyBtn"));
 			play.Click("UI/Screens/Collections/Row0/BuyBtn");
 			Assert.Equal(new[] { 6, 6, 6 }, Reached(0));
-			Assert.Equal("BonusInfo0 +10%", Play.Text("UI/Screens/Collections/Row0/Bonus"));
+			Assert.Equal("Score bonus +10%", Play.Text("UI/Screens/Collections/Row0/Bonus"));
 			Assert.Equal(120, BonusManager.Instance.GetBonusByType(BonusType.SCORE_MULTIPLY).Use(100));
 			play.Click("UI/Screens/Collections/Row0/BuyBtn");
 			play.Click("UI/Screens/Collections/Row0/BuyBtn");

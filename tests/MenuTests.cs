@@ -176,23 +176,28 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void MenuImageTooltipPausesUntilTappedAndThePopupSendsItsButtonMessage()
+	public void MenuImageTooltipHoldsTheGameTimerUntilTappedAndThePopupSendsItsButtonMessage()
 	{
-		using (Play p = new Play())
+		using (Play p = new Play(Scenes.GameScene))
 		{
-			MenuReceiver r = GameObject.Find(Opt + "ResetProfile").AddComponent<MenuReceiver>();
 			SingletonMonoBehaviour<TooltipsWrapper>.Instance.ImageTooltip("66", "icon");
 			p.Wait(0.5f);
 			UILabel text = GameObject.Find(Tips + "ImageTooltip(Clone)/Text").GetComponent<UILabel>();
-			Assert.Equal(new[] { "Free play is locked.", "Tap to continue", "Pause " }, new[] { text.text, Play.Text(Tips + "ImageTooltip(Clone)/Continue"), r.log });
+			Assert.Equal(new[] { "Free play is locked.", "Tap to continue" }, new[] { text.text, Play.Text(Tips + "ImageTooltip(Clone)/Continue") });
 			Assert.True(GameObject.Find(Tips + "ImageTooltip(Clone)/Background").transform.localScale.x > TextTools.MaxStringLength(text));
+			int time = Game.MainTimer.GetTimeLeft();
+			p.Wait(3f);
+			Assert.Equal(time, Game.MainTimer.GetTimeLeft());
 			p.Click(Tips + "ImageTooltip(Clone)");
 			Assert.Null(GameObject.Find(Tips + "ImageTooltip(Clone)"));
-			TooltipsControl.ViewTooltip("PopExit".Localized(), 0, new MessageBtnData(r.gameObject, "Exit"), new MessageBtnData());
+			p.Wait(3f);
+			Assert.True(Game.MainTimer.GetTimeLeft() < time);
+			GameObject.Find("UI/Screens/ResultGame").SendMessage("ExitTooltipBtn");
 			p.Wait(0.5f);
 			Assert.Equal("Leave this game?", Play.Text("UI/Popup/Window/Message"));
 			p.Click("UI/Popup/Window/FirstBtn");
-			Assert.Equal("Pause Unpause Exit ", r.log);
+			p.Wait(1f);
+			Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
 		}
 	}
 
@@ -237,6 +242,12 @@ public class MenuTests
 		Assert.DoesNotContain(keys, k => k.Localized() == k);
 		Assert.Equal("Castle mode is locked.", LocalizationManager.GetText(65));
 		Assert.Equal("NoSuchKey", "NoSuchKey".Localized());
+		using (Play p = new Play())
+		{
+			string output = p.Start("click UI/Screens/General/ObjectivesBtn", "click UI/Screens/General/CollectionsBtn", "show");
+			Assert.Contains("Target: Make matches", output);
+			Assert.DoesNotContain(new[] { "Target: Quest", "Collection0", "BonusInfo", "RepairField", "TimeFreeze", "CoinDropBonus" }, output.Contains);
+		}
 	}
 
 	[Fact]
@@ -257,12 +268,4 @@ public class MenuTests
 			Assert.NotNull(GameObject.Find("UI/Screens/General/LobbyBtn"));
 		}
 	}
-}
-
-public class MenuReceiver : MonoBehaviour
-{
-	public string log = "";
-	void Pause() { log += "Pause "; }
-	void Unpause() { log += "Unpause "; }
-	void Exit() { log += "Exit "; }
 }

@@ -35,7 +35,7 @@ public class Play : IDisposable
 	{
 		GameObject go = GameObject.Find(path);
 		Assert.True(go != null, "no object at " + path);
-		go.SendMessage("OnClick");
+		Scenes.Click(go);
 		UnityHost.Run(0.5f);
 	}
 

@@ -86,11 +86,11 @@ public class QuestTests
 			ObjectivesTabItem[] rows = GameObject.Find("UI/Screens/Objectives/ScrollView").GetComponentsInChildren<ObjectivesTabItem>();
 			Assert.Equal(new[] { "(0/5)", "", "(0/500)" }, System.Array.ConvertAll(rows, r => r.progressText.text));
 			Assert.True(rows[1].doneIcon.gameObject.active);
-			Assert.Equal("+20 ^", rows[0].awardLabel.text);
-			rows[1].GetComponent<UIEventListener>().onPress(rows[1].gameObject, true);
+			Assert.Equal(new[] { true, false }, new[] { rows[0].awardLabel.gameObject.activeInHierarchy, rows[1].awardLabel.gameObject.activeInHierarchy });
+			Scenes.Click(rows[1].gameObject);
 			play.Wait(1);
 			Assert.Equal(BRASALIAScreenIDEnum.Objectives, BRASALIAScreenManager.Instance.CurrentScreen);
-			rows[0].GetComponent<UIEventListener>().onPress(rows[0].gameObject, true);
+			play.Click("UI/Screens/Objectives/ScrollView/ObjectivesTabItem(Clone)");
 			play.Wait(1);
 			Assert.Equal(BRASALIAScreenIDEnum.Shop, BRASALIAScreenManager.Instance.CurrentScreen);
 			Assert.Equal(1f, GameObject.Find("UI/TabbedWindow/Tabs/Gold Shop").GetProxyTarget("Scroll").GetComponent<UIScrollBar>().scrollValue);

@@ -60,7 +60,7 @@ public class ShopTests
 			Assert.Equal(coins, ShopManager.CoinsCount);
 			Assert.False(Billingotron.processingPurchase);
 			play.Click("UI/Popup/Window/FirstBtn");
-			play.Click(Gold + "n06_CoinDropBonus/BuyBtn");
+			play.Click(Gold + "n06_Coin drop bonus +20/BuyBtn");
 			Assert.Equal(0, PlayerPrefs.GetInt("coin_drop"));
 			play.Click("UI/Popup/Window/FirstBtn");
 			GoogleIAB.paid = true;
@@ -70,9 +70,9 @@ public class ShopTests
 				Assert.Equal("Thank you! The coins are yours.", Play.Text("UI/Popup/Window/Message"));
 				Assert.Equal(coins + 100, ShopManager.CoinsCount);
 				play.Click("UI/Popup/Window/FirstBtn");
-				play.Click(Gold + "n06_CoinDropBonus/BuyBtn");
+				play.Click(Gold + "n06_Coin drop bonus +20/BuyBtn");
 				Assert.Equal(1, PlayerPrefs.GetInt("coin_drop"));
-				Assert.Equal("Bought", Play.Text(Gold + "n06_CoinDropBonus/Bought"));
+				Assert.Equal("Bought", Play.Text(Gold + "n06_Coin drop bonus +20/Bought"));
 				Assert.Equal(coins + 100, ShopManager.CoinsCount);
 			}
 			finally
@@ -131,7 +131,7 @@ public class ShopTests
 				Assert.Equal(1, PlayerPrefs.GetInt("coin_drop"));
 				Assert.False(PlayerPrefs.HasKey("coins_100"));
 				play.Click("UI/Screens/General/ShopBtn");
-				Assert.Equal("Bought", Play.Text(Gold + "n06_CoinDropBonus/Bought"));
+				Assert.Equal("Bought", Play.Text(Gold + "n06_Coin drop bonus +20/Bought"));
 			}
 		}
 		finally
@@ -145,7 +145,7 @@ public class ShopTests
 			Assert.False(Billingotron.restoringPurchases);
 			Assert.False(PlayerPrefs.HasKey("coin_drop"));
 			play.Click("UI/Screens/General/ShopBtn");
-			Assert.NotNull(GameObject.Find(Gold + "n06_CoinDropBonus/BuyBtn"));
+			Assert.NotNull(GameObject.Find(Gold + "n06_Coin drop bonus +20/BuyBtn"));
 		}
 	}
 }

@@ -6,6 +6,8 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
+	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
 	public class Object
 	{
 		string objectName = "";
@@ -213,6 +215,7 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { UnityHost.Send(this, methodName, false, null); }
 		public void SendMessage(string methodName, object value) { UnityHost.Send(this, methodName, true, t => value); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { UnityHost.Send(this, methodName, true, t => value, options == SendMessageOptions.RequireReceiver); }
 
 		public static GameObject Find(string name)
 		{

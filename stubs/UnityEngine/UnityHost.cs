@@ -254,7 +254,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static void Send(GameObject go, string name, bool hasArg, Func<Type, object> arg)
+		internal static void Send(GameObject go, string name, bool hasArg, Func<Type, object> arg, bool requireReceiver = true)
 		{
 			if (!go.activeInHierarchy) return;
 			bool received = false;
@@ -264,7 +264,7 @@ namespace UnityEngine
 					received = true;
 					Call(c, name, hasArg, arg);
 				}
-			if (!received) Debug.LogError("SendMessage " + name + " has no receiver!");
+			if (!received && requireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
 		internal static void Report(Exception e)
