@@ -19,13 +19,9 @@ public class TimeFreezeAbility : Ability
 	{
 		base.Use(target, useCallback);
 		ElementControl.instance.ResetSelection();
-		Game.MainTimer.PauseTimer(true, this);
-		AlarmClockFactory.instance.StartTimer(Unfreeze, freezeTime);
+		object freezeLock = new object();
+		Game.MainTimer.PauseTimer(true, freezeLock);
+		AlarmClockFactory.instance.StartTimer(delegate { Game.MainTimer.PauseTimer(false, freezeLock); }, freezeTime);
 		OnFxEnd();
-	}
-
-	void Unfreeze()
-	{
-		Game.MainTimer.PauseTimer(false, this);
 	}
 }

@@ -133,6 +133,22 @@ public class AbilityTests
 	}
 
 	[Fact]
+	public void AbilityTimeFreezeUsedAgainHoldsTheTimerForItsOwnFullTime()
+	{
+		using (Play p = Board(100, "......", "......", "......", "......", "......", "1....."))
+		{
+			p.Click(Bar + "TimeFreezeBtn");
+			p.Tap(4, 4);
+			p.Wait(5);
+			p.Click(Bar + "TimeFreezeBtn");
+			p.Tap(4, 4);
+			float frozen = Time;
+			p.Wait(8);
+			Assert.Equal(frozen, Time);
+		}
+	}
+
+	[Fact]
 	public void AbilityTouchesItCannotTakeLeaveItArmedAndFree()
 	{
 		using (Play p = Board(100, "......", "......", "..1#..", "......", "......", "1....1"))
