@@ -420,9 +420,16 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>, IDumpable
 	/// <summary>
 	/// Gravity needs a bottle, Transformation a bottle that doesMeetRequirements, and RepairField needs a blocked cell. Any other
 	/// touch leaves the item armed for another tap. Types with no case do nothing and stay armed.
+	/// An item that can no longer be paid for is disarmed unused.
 	/// </summary>
 	public void Touched(ITouchable o)
 	{		
+		if (!activatedShopItem.CanCheckout())
+		{
+			DeactivateItem();
+			return;
+		}
+		
 		switch(activatedShopItem.itemType)
 		{
 			case ItemShopElementType.Gravity:

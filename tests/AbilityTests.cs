@@ -193,4 +193,20 @@ public class AbilityTests
 			p.Tap(0, 0);
 		}
 	}
+
+	[Fact]
+	public void AbilityArmedItemIsNotUsedOnCoinsSpentSinceArming()
+	{
+		using (Play p = Board(40, "......", "......", "..1...", "......", "......", "1....1"))
+		{
+			p.Click(Bar + "DynamiteBtn");
+			p.Click("UI/Screens/General/ShopBtn");
+			p.Click("UI/TabbedWindow/Tabs/Gold Shop/ScrollView/Container/n03_Complete objective 0/BuyBtn");
+			p.Click("UI/TabbedWindow/CloseBtn");
+			p.Tap(2, 3);
+			Assert.Equal(25, Coins);
+			Assert.False(Armed);
+			Assert.Equal("....../....../..1.../....../....../1....1", Now());
+		}
+	}
 }
