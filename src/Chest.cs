@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A chest left by a top-grade merge or a dead creep. It opens on a tap, on a hit, when the board
 /// is full (Service.openChests) or at once when made auto-open. Opening frees one shop item, whose
-/// notice flies to its ability button, or else gives timeBonus seconds through the timer's glow.
+/// notice flies to its ability button, or else gives timeBonus seconds at once, its notice flying
+/// to the timer's glow.
 /// </summary>
 public class Chest : BasicElement
 {
@@ -61,9 +62,8 @@ public class Chest : BasicElement
 		}
 		else
 		{
-			Transform glow = SingletonMonoBehaviour<HUDTimer>.Instance.GetGlowTransform();
-			glow.GetComponent<HUDTimeBonusAddFX>().SetBonus(timeBonus);
-			AbilityFromChestFXControl.Instance.ShowFX("+" + timeBonus + " " + "Sec".Localized(), timeIcon, glow);
+			Game.MainTimer.AddTime(timeBonus);
+			AbilityFromChestFXControl.Instance.ShowFX("+" + timeBonus + " " + "Sec".Localized(), timeIcon, SingletonMonoBehaviour<HUDTimer>.Instance.GetGlowTransform());
 		}
 		Delete(openTime);
 		// The freed cell may be a broken tile, so the board can still be full.

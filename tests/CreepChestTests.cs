@@ -178,6 +178,23 @@ public class CreepChestTests
 	}
 
 	[Fact]
+	public void ChestTimeBonusIsGivenWhileTheLevelUpItCompletesHoldsItsNotice()
+	{
+		using (Play p = new Play())
+		{
+			PlayerPrefs.SetString("Quests", "{\"CurrentSet\":2,\"Quests\":{\"2_1_Creeps\":{\"Bought\":true},\"2_2_Combo\":{\"Bought\":true}}}");
+			p.Click("UI/Screens/General/LobbyBtn");
+			p.Click("UI/Screens/Lobby/PlayBtn");
+			Set(p, "4545.5545454454545545454454545H45454");
+			ShopManager.Instance.dropFromChestChance = 0f;
+			float left = Game.MainTimer.GetNotRoundTimeLeft();
+			p.Tap(0, 0);
+			Assert.StartsWith("Level 3!", Play.Text("UI/FXBar/LevelUpFX/Title"));
+			Assert.InRange(Game.MainTimer.GetNotRoundTimeLeft() - left, 3.5f, 4.5f);
+		}
+	}
+
+	[Fact]
 	public void FullBoardOpensChestsAndKillsCreepsIntoChestsThatOpenThemselves()
 	{
 		using (Play p = new Play(Scenes.GameScene))
