@@ -52,6 +52,7 @@ public class Game : SingletonMonoBehaviour<Game>
 	{
 		Grid.instance.AddCellFX();
 		TouchProcessor.inputEnabled = true;
+		StupidPlayerHelper.isActive = true;
 		Chest.ChestCount = 0;
 		Chest.OpenedChestCount = 0;
 		QuestsManager.LogAction(QuestActionType.GameOpened);
@@ -302,6 +303,7 @@ public class Game : SingletonMonoBehaviour<Game>
 		if (levelEnds)
 			return;
 		levelEnds = true;
+		StupidPlayerHelper.isActive = false;
 		MainTimer.StopTimer();
 		ElementControl.instance.ResetSelection();
 		if (onGameEnd != null)

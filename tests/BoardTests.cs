@@ -157,6 +157,28 @@ public class BoardTests
 	}
 
 	[Fact]
+	public void BoardNoHintOnceTheLevelEndsAndHintsAgainInTheNextGame()
+	{
+		using (Play p = Empty())
+		{
+			Put(0, 0, 0); Put(1, 0, 0); Put(3, 3, 0);
+			p.Wait(4);
+			Game.MainTimer.AddTime(-300f);
+			p.Wait(0.5f);
+			Assert.Null(GameObject.Find("UI/Hand"));
+			p.Tap(5, 5);
+			p.Wait(4);
+			Assert.Null(GameObject.Find("UI/Hand"));
+			p.Click("UI/Screens/ResultGame/ReplayBtn");
+			p.Wait(1);
+			p.ClearBoard();
+			Put(0, 0, 0); Put(1, 0, 0); Put(3, 3, 0);
+			p.Wait(4);
+			Assert.NotNull(GameObject.Find("UI/Hand"));
+		}
+	}
+
+	[Fact]
 	public void BoardDifficultyIsCountedOnEachTurn()
 	{
 		using (Play p = Empty())
