@@ -45,7 +45,10 @@ public static partial class Scenes
 		level.minFreeCellsCountForCreepSpawn = 3;
 		level.PlayerLevelToStartSpawnCreeps = 1;
 		level.PlayerLevelToStartFreezeBottles = 1;
-		game.AddComponent<Game>().CurrentLevel = level;
+		ImageNotification combo = Notification<ImageNotification>("ComboNotification");
+		combo.sprite = Sprite("Sprite", combo.gameObject);
+		combo.spriteBackground = Sprite("Background", combo.gameObject);
+		Wire(game.AddComponent<Game>(), "CurrentLevel", level, "matchNotification", Notification<MovingFadingNotification>("MatchNotification"), "comboNotification", combo);
 		game.AddComponent<ElementControl>();
 		game.AddComponent<TouchProcessor>();
 		game.AddComponent<AlarmClockFactory>();
@@ -102,6 +105,14 @@ public static partial class Scenes
 		grid.cellPrefab = c;
 		grid.denyPlanePrefab = Prefab(Go("DenyPlane"));
 		grid.tileGrid = tiles;
+	}
+
+	// A board notification prefab with its label.
+	static T Notification<T>(string name) where T : MovingFadingNotification
+	{
+		T note = Prefab(Go(name)).AddComponent<T>();
+		note.label = Label("Label", note.gameObject);
+		return note;
 	}
 
 	// FX holders: FXContainer prefabs, glows, dynamite timings.
@@ -299,10 +310,6 @@ public static partial class Scenes
 		hh.window = window;
 		Button("CloseBtn", window, hierarchy, "Hide");
 		window.active = false;
-		ImageNotification note = Add<ImageNotification>("ImageNotification", ui);
-		note.label = Label("Label", note.gameObject);
-		note.sprite = Sprite("Sprite", note.gameObject);
-		note.spriteBackground = Sprite("Background", note.gameObject);
 
 		// Result screen, with its buttons.
 		BRASALIAScreen result = Screen(BRASALIAScreenIDEnum.ResultGame, m);

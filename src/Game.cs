@@ -21,6 +21,9 @@ public class Game : SingletonMonoBehaviour<Game>
 
 	public Level CurrentLevel;
 	public float mergeTime = 0.3f;
+	// A match's points rise from the merged bottle; in a combo pass they show on the image notification.
+	public MovingFadingNotification matchNotification;
+	public ImageNotification comboNotification;
 
 	public int currentTurn;
 	public int totalScore;
@@ -118,7 +121,11 @@ public class Game : SingletonMonoBehaviour<Game>
 		}
 
 		QuestsManager.LogAction(QuestActionType.Match, e.generation, e.chain.Count);
-		LogScore(BonusManager.Instance.GetBonusByType(BonusType.SCORE_MULTIPLY).Use((int)(Elements.GetScore(e.generation) * e.chain.Count * QuestsManager.ScoreFactor)));
+		int score = BonusManager.Instance.GetBonusByType(BonusType.SCORE_MULTIPLY).Use((int)(Elements.GetScore(e.generation) * e.chain.Count * QuestsManager.ScoreFactor));
+		LogScore(score);
+		MovingFadingNotification note = (MovingFadingNotification)Instantiate(Service.MatchProcessing.matches.Count > 1 ? comboNotification : matchNotification, target.transform.position, Quaternion.identity);
+		note.label.text = score.ToString();
+		note.Show();
 
 		Service.MinusMatchesNum();
 		if (Service.GetMatchesNum() == 0 && !continuePending)

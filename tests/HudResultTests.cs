@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -131,21 +132,31 @@ public class HudResultTests
 	}
 
 	[Fact]
-	public void HudResultImageNotificationFadesItsOwnColoursAndHidesAtGameEnd()
+	public void HudResultMatchPointsRiseAtTheMergedBottleOnTheImageNoticeInACombo()
 	{
 		using (Play play = new Play(Scenes.GameScene))
 		{
-			ImageNotification note = GameObject.Find("UI/ImageNotification").GetComponent<ImageNotification>();
-			note.spriteBackground.color = new Color(0f, 0f, 1f, 1f);
-			note.Show();
+			play.ClearBoard();
+			foreach (int x in new[] { 0, 1, 5 }) Grid.instance[x, 0].CreateElement(0);
+			play.Tap(5, 0);
+			Scenes.Tap(2, 0);
 			play.Wait(0.5f);
-			Assert.InRange(note.sprite.color.a, 0.1f, 0.9f);
-			Assert.Equal(0f, note.spriteBackground.color.r);
-			Assert.InRange(note.spriteBackground.color.a, 0.1f, 0.9f);
+			MovingFadingNotification note = GameObject.Find("MatchNotification(Clone)").GetComponent<MovingFadingNotification>();
+			Assert.Equal("30", note.label.text);
+			Assert.Equal(new Vector3(2f, 0f, 0f), new Vector3(note.transform.position.x, 0f, note.transform.position.z));
+			Assert.True(note.transform.position.y > note.offset);
+			play.Wait(2);
+			play.ClearBoard();
+			for (int x = 3; x < 6; x++) { Grid.instance[x, 3].CreateElement(4); Grid.instance[x, 4].CreateElement(5); }
+			Grid.instance[0, 0].CreateElement(0);
+			play.Tap(0, 0);
+			Scenes.Tap(0, 5);
+			play.Wait(0.5f);
+			Assert.Null(GameObject.Find("MatchNotification(Clone)"));
+			ImageNotification[] combo = UnityHost.Roots.Where(r => r.name == "ComboNotification(Clone)").Select(r => r.GetComponent<ImageNotification>()).ToArray();
+			Assert.Equal(new[] { "480", "960" }, combo.Select(n => n.label.text).OrderBy(t => t));
 			Game.Instance.EndLevel();
-			Assert.False(note.label.enabled || note.sprite.enabled || note.spriteBackground.enabled);
-			play.Wait(1);
-			Assert.Null(GameObject.Find("UI/ImageNotification"));
+			Assert.False(combo[0].label.enabled || combo[0].sprite.enabled || combo[0].spriteBackground.enabled);
 		}
 	}
 
