@@ -60,7 +60,7 @@ public class TimeQuest : CounterQuestBase
     {
         get
         {
-            return count > 0;
+            return AwardGained || timer != null && count == 0;
         }
     }
 
@@ -74,6 +74,10 @@ public class TimeQuest : CounterQuestBase
                 timer.StartTimer(count);
                 timer.Tick += OnTick;
                 break;
+            case QuestActionType.Tick:
+                if (args[0] == this)
+                    count--;
+                break;
         }
     }
 
@@ -81,10 +85,9 @@ public class TimeQuest : CounterQuestBase
     {
         if (count > 0)
         {
-            count--;
             timeChanged = true;
 
-            QuestsManager.LogAction(QuestActionType.Tick);
+            QuestsManager.LogAction(QuestActionType.Tick, this);
         }
         else
         {

@@ -57,6 +57,28 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void QuestTimeCompletesWhenItsCountdownRunsOutAndStaysDone()
+	{
+		using (Play play = new Play())
+		{
+			PlayerPrefs.SetString("Quests", "{\"CurrentSet\":4,\"Quests\":{}}");
+			PlayerPrefs.Save();
+			play.Load(Scenes.MainMenu);
+			Assert.False(Q(2).Complete);
+			play.Click("UI/Screens/General/LobbyBtn");
+			play.Click("UI/Screens/Lobby/PlayBtn");
+			play.Wait(2);
+			Assert.False(Q(2).Complete);
+			Assert.Equal(0, ProfileManager.Instance.GetCoins());
+			play.Wait(60);
+			Assert.True(Q(2).Complete);
+			Assert.Equal(80, ProfileManager.Instance.GetCoins());
+			play.Click("UI/Screens/ResultGame/ExitBtn");
+			Assert.True(Q(2).Complete);
+		}
+	}
+
+	[Fact]
 	public void QuestBoughtInGoldShopCompletesSetAndLevelsUpInLobby()
 	{
 		using (Play play = new Play())
