@@ -111,6 +111,20 @@ public class LeaderboardTests
 	}
 
 	[Fact]
+	public void LoggedOutFacebookTabKeepsThePlayersRowHiddenAcrossTabSwitches()
+	{
+		using (Play play = new Play())
+		{
+			play.Click("UI/Screens/General/LeaderboardsBtn");
+			Assert.Null(GameObject.Find(Tab + "Leaderboards/MyScore"));
+			play.Click("UI/TabbedWindow/TabButtons/TabBtn1");
+			play.Click("UI/TabbedWindow/TabButtons/TabBtn0");
+			Assert.Null(GameObject.Find(Tab + "Leaderboards/MyScore"));
+			Assert.NotNull(GameObject.Find(Tab + "Leaderboards/FBBtn"));
+		}
+	}
+
+	[Fact]
 	public void ShareOnResultPostsPaysThePostBonusOnceADayAndANewBestScoreIsPosted()
 	{
 		Facebook(() =>
