@@ -28,7 +28,7 @@ public static class FindMatch {
                     ArrayList previewChain = new ArrayList();
                     int generation = genMatrix[x, y];
                     FindNeighbor(generation, new Pair(x, y), matchChain, previewChain);
-                    if (matchChain.Count > 2) {
+                    if (matchChain.Count - previewChain.Count > 2) {
                         matchGroup.Add(new Match(matchChain, previewChain, generation));
                     }
                 }

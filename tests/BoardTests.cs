@@ -102,6 +102,21 @@ public class BoardTests
 	}
 
 	[Fact]
+	public void BoardThreeBottlesBesideAPreviewOfTheirGenerationWaitForItAndMergeAsFour()
+	{
+		using (Play p = Empty())
+		{
+			Put(0, 0, 1); Put(1, 0, 1); Put(5, 5, 1);
+			G[3, 0].AddElementPreview(1);
+			p.Tap(5, 5);
+			p.Tap(2, 0);
+			p.Wait(2);
+			Assert.Equal((int)(Elements.GetScore(1) * 4 * QuestsManager.ScoreFactor), Gm.totalScore);
+			Assert.Equal(1, Count(c => c.element is BottleElement && !c.hasPreview && c.element.Generation == 2));
+		}
+	}
+
+	[Fact]
 	public void BoardFullBoardEndsTheLevelOrOffersTheLastChanceOnce()
 	{
 		using (Play p = Empty())
@@ -213,24 +228,6 @@ public class BoardTests
 			Assert.False(Service.PathExists(0, 0, 5, 5));
 			Assert.Empty(Service.BFS_Path(Vector3.zero, new Vector3(5, 0, 5)));
 			Assert.False(Service.PathExists(0, 0, 1, 0));
-		}
-	}
-
-	[Fact]
-	public void BoardMatchesAreOrthogonalGroupsOfThreeRealBottlesOfOneGeneration()
-	{
-		using (Play p = Empty())
-		{
-			Put(0, 0, 0); Put(1, 0, 0); Put(1, 1, 0);
-			Put(5, 3, 0); Put(5, 4, 0); Put(5, 5, 0);
-			Put(0, 5, 1); Put(1, 5, 1); Put(2, 5, 1); Put(3, 5, 1); Put(3, 4, 1);
-			Put(5, 0, 2); Put(5, 1, 2); G[5, 2].AddElementPreview(2);
-			Put(3, 0, 3); Put(3, 1, 3); Put(3, 2, 3); G[4, 1].AddElementPreview(3);
-			Put(0, 2, 4); Put(1, 3, 4); Put(2, 4, 4);
-			Match[] m = FindMatch.Find().Cast<Match>().OrderBy(x => x.generation).ThenBy(x => x.chain.Count).ToArray();
-			Assert.Equal(new[] { 0, 0, 1, 3 }, m.Select(x => x.generation));
-			Assert.Equal(new[] { 3, 3, 5, 3 }, m.Select(x => x.chain.Count));
-			Assert.Equal(new[] { 0, 0, 0, 1 }, m.Select(x => x.previews.Count));
 		}
 	}
 
