@@ -133,6 +133,22 @@ public class AbilityTests
 	}
 
 	[Fact]
+	public void AbilityTimeFreezeUsedAgainHoldsTheTimerForItsOwnFullTime()
+	{
+		using (Play p = Board(100, "......", "......", "......", "......", "......", "1....."))
+		{
+			p.Click(Bar + "TimeFreezeBtn");
+			p.Tap(4, 4);
+			p.Wait(5);
+			p.Click(Bar + "TimeFreezeBtn");
+			p.Tap(4, 4);
+			float frozen = Time;
+			p.Wait(8);
+			Assert.Equal(frozen, Time);
+		}
+	}
+
+	[Fact]
 	public void AbilityTouchesItCannotTakeLeaveItArmedAndFree()
 	{
 		using (Play p = Board(100, "......", "......", "..1#..", "......", "......", "1....1"))
@@ -175,6 +191,22 @@ public class AbilityTests
 			p.Load(Scenes.GameScene);
 			Assert.False(Armed);
 			p.Tap(0, 0);
+		}
+	}
+
+	[Fact]
+	public void AbilityArmedItemIsNotUsedOnCoinsSpentSinceArming()
+	{
+		using (Play p = Board(40, "......", "......", "..1...", "......", "......", "1....1"))
+		{
+			p.Click(Bar + "DynamiteBtn");
+			p.Click("UI/Screens/General/ShopBtn");
+			p.Click("UI/TabbedWindow/Tabs/Gold Shop/ScrollView/Container/n03_Complete objective 0/BuyBtn");
+			p.Click("UI/TabbedWindow/CloseBtn");
+			p.Tap(2, 3);
+			Assert.Equal(25, Coins);
+			Assert.False(Armed);
+			Assert.Equal("....../....../..1.../....../....../1....1", Now());
 		}
 	}
 }
