@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A chest left by a top-grade merge or a dead creep. It opens on a tap, on a hit, when the board
 /// is full (Service.openChests) or at once when made auto-open. Opening frees one shop item, whose
-/// notice flies to its ability button, or else gives timeBonus seconds at once, its notice flying
-/// to the timer's glow.
+/// notice flies to its ability button, or else gives timeBonus seconds through the timer's glow
+/// (at once when the notice can't fly).
 /// </summary>
 public class Chest : BasicElement
 {
@@ -62,8 +62,16 @@ public class Chest : BasicElement
 		}
 		else
 		{
-			Game.MainTimer.AddTime(timeBonus);
-			AbilityFromChestFXControl.Instance.ShowFX("+" + timeBonus + " " + "Sec".Localized(), timeIcon, SingletonMonoBehaviour<HUDTimer>.Instance.GetGlowTransform());
+			// The notice that takes the request gives the time when it reaches the glow; one that is
+			// dropped (another runs, a level-up or quest-complete effect plays) leaves it to be given at once.
+			AbilityFromChestFXControl notice = AbilityFromChestFXControl.Instance;
+			bool busy = notice.isPlaying;
+			Transform glow = SingletonMonoBehaviour<HUDTimer>.Instance.GetGlowTransform();
+			notice.ShowFX("+" + timeBonus + " " + "Sec".Localized(), timeIcon, glow);
+			if (busy || !notice.isPlaying)
+				Game.MainTimer.AddTime(timeBonus);
+			else
+				glow.GetComponent<HUDTimeBonusAddFX>().SetBonus(timeBonus);
 		}
 		Delete(openTime);
 		// The freed cell may be a broken tile, so the board can still be full.
