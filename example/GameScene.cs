@@ -370,6 +370,15 @@ public static partial class Scenes
 		hand.active = false;
 		Wire(Add<StupidPlayerHelper>("Helper", ui), "HandPrefab", hand, "GlowPrefab", Prefab(Go("HelperGlow")));
 
+		// Tutorials in the order they run, the first not done with each game; the hand points at a board cell, the 2D hand at a shop row.
+		GameObject tutorial = Go("Tutorial");
+		TutorialControl control = tutorial.AddComponent<TutorialControl>();
+		control.hand = Go("Hand", tutorial);
+		control.hand2D = Go("Hand2D", ui);
+		control.hand.active = control.hand2D.active = false;
+		control.tutorials = new Tutorial[] { tutorial.AddComponent<BasicTutorial>(), tutorial.AddComponent<CreepTutorial>(), tutorial.AddComponent<DynamiteAbilityTutorial>(),
+			tutorial.AddComponent<GravityAbilityTutorial>(), tutorial.AddComponent<TransformAbilityTutorial>() };
+
 		// Orientation: every bar, anchor, panel and collider it lays out.
 		GameObject bars = Go("Bars", ui);
 		GameCameraControl camControl = Add<GameCameraControl>("CameraControl", ui);

@@ -44,7 +44,7 @@ public abstract class Ability : MonoBehaviour
 		QuestsManager.LogAction(QuestActionType.AbilityUsed, type);
 		if (TutorialControl.isTutorial)
 		{
-			TutorialControl.currentTutorial.OnAbilityUsed();
+			TutorialControl.currentTutorial.OnAbilityUsed(type);
 		}
 	}
 

@@ -1,17 +1,49 @@
 using UnityEngine;
 
-// moves the player makes one after another: the bottle at from[i] goes to to[i]
+// moves the player makes one after another; each is taken from the board as it stands: a bottle
+// that can move to a free cell beside the most bottles (and previews) of its generation
 public class BasicTutorial : Tutorial
 {
-	public Pair[] from;
-	public Pair[] to;
+	public int moves = 2;
 
 	int step;
+	Pair from, to;
 
 	public override void Begin()
 	{
-		step = 0;
-		PointAt(from[step]);
+		from = to = null;
+		int best = -1;
+		foreach (Cell bottle in Grid.instance.grid)
+		{
+			if (!IsBottle(bottle))
+				continue;
+			foreach (Cell cell in Grid.instance.grid)
+			{
+				int alike = Alike(cell, bottle);
+				if (alike > best && IsFree(cell) && Service.PathExists(bottle.transform.position, cell.transform.position))
+				{
+					best = alike;
+					from = new Pair(bottle.gameObject);
+					to = new Pair(cell.gameObject);
+				}
+			}
+		}
+		PointAt(from);
+	}
+
+	// bottles and previews of the mover's generation beside the cell, the mover left out
+	static int Alike(Cell cell, Cell mover)
+	{
+		int count = 0;
+		Pair p = new Pair(cell.gameObject);
+		foreach (Pair side in sides)
+		{
+			Pair n = p + side;
+			if (OnBoard(n) && Grid.instance[n] != mover
+				&& Grid.instance[n].element is BottleElement && Grid.instance[n].element.Generation == mover.element.Generation)
+				count++;
+		}
+		return count;
 	}
 
 	// called after a bottle is selected and after a move completes
@@ -19,19 +51,18 @@ public class BasicTutorial : Tutorial
 	{
 		if (ElementControl.instance.isAnythingSelected())
 		{
-			PointAt(new Pair(ElementControl.instance.selected.gameObject).Equals(from[step]) ? to[step] : from[step]);
+			PointAt(new Pair(ElementControl.instance.selected.gameObject).Equals(from) ? to : from);
 			return;
 		}
-		BasicElement element = Grid.instance[to[step]].element;
-		if (element is BottleElement && !element.IsPreview)
+		if (to != null && Grid.instance[to].element is BottleElement)
 		{
 			step++;
-			if (step == from.Length)
+			if (step == moves)
 			{
 				Finish();
 				return;
 			}
 		}
-		PointAt(from[step]);
+		BeginAfterTurn();
 	}
 }

@@ -1,45 +1,65 @@
 using UnityEngine;
 
-// shows a bottle that can reach the cell at targetDelta from the creep's cell while the pattern
-// cells around the creep count as taken, then that cell
+// shows a bottle that can reach a free side of a creep on the board while the creep's other sides
+// (its pattern) count as taken, then that side; a bottle there ends it
 public class CreepTutorial : Tutorial
 {
-	public Pair creep;
-	public Pair targetDelta;
-	public CreepTutorialPattern pattern;
-
-	Pair target;
+	Pair from, target;
 
 	public override void Begin()
 	{
-		target = creep + targetDelta;
-		for (int x = 0; x < Grid.instance.size; x++)
+		from = target = null;
+		foreach (Cell cell in Grid.instance.grid)
 		{
-			for (int y = 0; y < Grid.instance.size; y++)
+			// a creep, also one whose birth FX still plays when the turn ends (its preview marker is gone)
+			if (cell.element is CreepElement && cell.preview == null && Find(new Pair(cell.gameObject)))
+				break;
+		}
+		PointAt(from);
+	}
+
+	bool Find(Pair creep)
+	{
+		for (int i = 0; i < sides.Length; i++)
+		{
+			Pair side = creep + sides[i];
+			if (!OnBoard(side) || !IsFree(Grid.instance[side]))
+				continue;
+			Pair[] others = { sides[(i + 1) % 4], sides[(i + 2) % 4], sides[(i + 3) % 4] };
+			CreepTutorialPattern pattern = new CreepTutorialPattern { delta1 = others[0], delta2 = others[1], delta3 = others[2],
+				d1offboard = !OnBoard(creep + others[0]), d2offboard = !OnBoard(creep + others[1]), d3offboard = !OnBoard(creep + others[2]) };
+			foreach (Cell cell in Grid.instance.grid)
 			{
-				BasicElement element = Grid.instance[x, y].element;
-				if (element is BottleElement && !element.IsPreview && Service.PathExistsWithPreviewsForCreepTutorial(x, y, target.x, target.y, creep, pattern))
+				Pair p = new Pair(cell.gameObject);
+				if (IsBottle(cell) && !IsSide(p, creep) && Service.PathExistsWithPreviewsForCreepTutorial(p.x, p.y, side.x, side.y, creep, pattern))
 				{
-					PointAt(new Pair(x, y));
-					return;
+					from = p;
+					target = side;
+					return true;
 				}
 			}
 		}
+		return false;
+	}
+
+	// a bottle beside the creep already helps to hold it
+	static bool IsSide(Pair p, Pair creep)
+	{
+		return Mathf.Abs(p.x - creep.x) + Mathf.Abs(p.y - creep.y) == 1;
 	}
 
 	public override void Hook()
 	{
 		if (ElementControl.instance.isAnythingSelected())
 		{
-			PointAt(target);
+			PointAt(new Pair(ElementControl.instance.selected.gameObject).Equals(from) ? target : from);
 			return;
 		}
-		BasicElement element = Grid.instance[target].element;
-		if (element is BottleElement && !element.IsPreview)
+		if (target != null && Grid.instance[target].element is BottleElement)
 		{
 			Finish();
 			return;
 		}
-		Begin();
+		BeginAfterTurn();
 	}
 }

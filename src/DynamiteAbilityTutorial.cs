@@ -6,9 +6,4 @@ public class DynamiteAbilityTutorial : Tutorial
 	{
 		ArmFreeItem(ItemShopElementType.Dynamite);
 	}
-
-	public override void OnAbilityUsed()
-	{
-		Finish();
-	}
 }

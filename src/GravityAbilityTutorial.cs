@@ -6,9 +6,4 @@ public class GravityAbilityTutorial : Tutorial
 	{
 		ArmFreeItem(ItemShopElementType.Gravity);
 	}
-
-	public override void OnAbilityUsed()
-	{
-		Finish();
-	}
 }

@@ -6,9 +6,4 @@ public class TransformAbilityTutorial : Tutorial
 	{
 		ArmFreeItem(ItemShopElementType.Transformation);
 	}
-
-	public override void OnAbilityUsed()
-	{
-		Finish();
-	}
 }

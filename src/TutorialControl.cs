@@ -29,8 +29,12 @@ public class TutorialControl : MonoBehaviour
 
 	IEnumerator BeginFirst()
 	{
-		// one frame later, so the board is filled
-		yield return null;
+		// once the board is filled
+		do
+		{
+			yield return null;
+		}
+		while (Game.Instance.turnProccess);
 		foreach (Tutorial tutorial in tutorials)
 		{
 			if (!IsTutorialDone(tutorial.GetType()))
@@ -71,6 +75,11 @@ public class TutorialControl : MonoBehaviour
 	{
 		instance.hand.transform.position = position + instance.handShift;
 		instance.hand.SetActiveRecursively(true);
+	}
+
+	public static void HideHand()
+	{
+		instance.hand.SetActiveRecursively(false);
 	}
 
 	public static void ShowHand2D(Transform target)

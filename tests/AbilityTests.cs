@@ -13,7 +13,7 @@ public class AbilityTests
 	// Game scene with the given coins and board, rows from y=5 down: digit bottle, # blocked, . empty.
 	static Play Board(int coins, params string[] rows)
 	{
-		Play p = new Play(Scenes.GameScene);
+		Play p = new Play(Scenes.GameScene, Play.Tutorials);
 		p.ClearBoard();
 		for (int y = 0; y < 6; y++)
 			for (int x = 0; x < 6; x++)
@@ -63,7 +63,6 @@ public class AbilityTests
 			Assert.Equal("....../....../....../....../.....3/......", Now());
 			Assert.True(Time - before > 2f);
 			Assert.Equal(70, Coins);
-			Assert.True(TutorialControl.IsTutorialDone(typeof(DynamiteAbilityTutorial)));
 			p.Click(Bar + "DynamiteBtn");
 			p.Tap(5, 1);
 			Assert.Equal(40, Coins);

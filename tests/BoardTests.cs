@@ -13,7 +13,7 @@ public class BoardTests
 
 	static Play Empty()
 	{
-		Play p = new Play(Scenes.GameScene);
+		Play p = new Play(Scenes.GameScene, Play.Tutorials);
 		p.ClearBoard();
 		return p;
 	}

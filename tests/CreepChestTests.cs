@@ -195,24 +195,16 @@ public class CreepChestTests
 	}
 
 	[Fact]
-	public void CreepTutorialPointsAtABottleThatReachesTheTargetPastItsPatternThenAtTheTarget()
+	public void CreepTutorialPointsAtABottleThatReachesAFreeSideOfTheCreepThenAtThatSide()
 	{
-		using (Play p = new Play(Scenes.GameScene))
+		using (Play p = new Play(Scenes.GameScene, typeof(BasicTutorial)))
 		{
 			Set(p, Chess.Substring(0, 24) + "4.4545C.5454");
-			GameObject go = new GameObject("Tutorial");
-			TutorialControl control = go.AddComponent<TutorialControl>();
-			control.hand = new GameObject("Hand");
-			control.hand2D = new GameObject("Hand2D");
-			CreepTutorial tutorial = go.AddComponent<CreepTutorial>();
-			tutorial.creep = new Pair(0, 0);
-			tutorial.targetDelta = new Pair(1, 0);
-			tutorial.pattern = new CreepTutorialPattern { delta1 = new Pair(1, 1), d2offboard = true, d3offboard = true };
-			control.tutorials = new Tutorial[] { tutorial };
-			p.Wait(0.1f);
-			Assert.Equal(new Pair(2, 0), new Pair(control.hand.transform.position));
-			p.Tap(2, 0);
-			Assert.Equal(new Pair(1, 0), new Pair(control.hand.transform.position));
+			TutorialControl.currentTutorial.Begin();
+			GameObject hand = GameObject.Find("Tutorial/Hand");
+			Assert.Equal(new Pair(1, 2), new Pair(hand));
+			p.Tap(1, 2);
+			Assert.Equal(new Pair(1, 0), new Pair(hand));
 			p.Tap(1, 0);
 			Assert.False(TutorialControl.isTutorial);
 			Assert.True(TutorialControl.IsTutorialDone(typeof(CreepTutorial)));

@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -14,10 +15,21 @@ public class Play : IDisposable
 
 	public Play() : this(Scenes.MainMenu) { }
 
-	public Play(string scene)
+	// done: tutorials this profile has done before, kept under TutorialControl's PlayerPrefs keys
+	public Play(string scene, params Type[] done)
 	{
+		if (done.Length > 0)
+		{
+			UnityHost.Reset();
+			UnityHost.DataPath = Profile;
+			foreach (Type tutorial in done) TutorialControl.MarkAsDone(tutorial);
+			PlayerPrefs.Save();
+		}
 		Load(scene);
 	}
+
+	// Every tutorial, for the tests of other jobs: their games start with none.
+	public static readonly Type[] Tutorials = typeof(Tutorial).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(Tutorial))).ToArray();
 
 	public void Load(string scene)
 	{

@@ -7,14 +7,17 @@ public class StartTests
 	static readonly string Sample = Path.Combine(AppContext.BaseDirectory, "sample.txt");
 
 	[Fact]
-	public void SampleOpensTheGameMakesAMoveAndShowsTheBoard()
+	public void SamplePlaysTheFirstTutorialWhereItsHandPointsAndShowsTheBoard()
 	{
 		using (Play play = new Play())
 		{
 			string output = play.Start(File.ReadAllLines(Sample));
 			string[] boards = output.Split("board (");
-			Assert.Equal(3, boards.Length);
-			Assert.NotEqual(boards[1].Substring(0, boards[1].IndexOf("\n>") < 0 ? boards[1].Length : boards[1].IndexOf("\n>")), boards[2]);
+			Assert.Equal(4, boards.Length);
+			Assert.Contains("tutorial BasicTutorial: hand at 2,4", boards[1]);
+			Assert.Contains("tutorial BasicTutorial: hand at 0,1", boards[2]);
+			Assert.DoesNotContain("tutorial", boards[3]);
+			Assert.Contains("hint: hand at", boards[3]);
 			Assert.Contains("Quest1/Counter: 1/10", output);
 			Assert.DoesNotContain("Exception", output);
 		}
