@@ -124,26 +124,14 @@ public class AbilityTests
 			p.Tap(4, 4);
 			Assert.Equal(55, Coins);
 			float frozen = Time;
+			p.Wait(5);
+			// a second use holds the timer for its own full time
+			p.Click(Bar + "TimeFreezeBtn");
+			p.Tap(4, 4);
 			p.Wait(8);
 			Assert.Equal(frozen, Time);
 			p.Wait(3);
 			Assert.True(Time < frozen);
-		}
-	}
-
-	[Fact]
-	public void AbilityTimeFreezeUsedAgainHoldsTheTimerForItsOwnFullTime()
-	{
-		using (Play p = Board(100, "......", "......", "......", "......", "......", "1....."))
-		{
-			p.Click(Bar + "TimeFreezeBtn");
-			p.Tap(4, 4);
-			p.Wait(5);
-			p.Click(Bar + "TimeFreezeBtn");
-			p.Tap(4, 4);
-			float frozen = Time;
-			p.Wait(8);
-			Assert.Equal(frozen, Time);
 		}
 	}
 
