@@ -39,7 +39,7 @@ public class BasicTutorial : Tutorial
 		foreach (Pair side in sides)
 		{
 			Pair n = p + side;
-			if (OnBoard(n) && Grid.instance[n] != mover
+			if (Service.IsInRange(n) && Grid.instance[n] != mover
 				&& Grid.instance[n].element is BottleElement && Grid.instance[n].element.Generation == mover.element.Generation)
 				count++;
 		}

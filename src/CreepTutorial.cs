@@ -23,11 +23,11 @@ public class CreepTutorial : Tutorial
 		for (int i = 0; i < sides.Length; i++)
 		{
 			Pair side = creep + sides[i];
-			if (!OnBoard(side) || !IsFree(Grid.instance[side]))
+			if (!Service.IsInRange(side) || !IsFree(Grid.instance[side]))
 				continue;
 			Pair[] others = { sides[(i + 1) % 4], sides[(i + 2) % 4], sides[(i + 3) % 4] };
 			CreepTutorialPattern pattern = new CreepTutorialPattern { delta1 = others[0], delta2 = others[1], delta3 = others[2],
-				d1offboard = !OnBoard(creep + others[0]), d2offboard = !OnBoard(creep + others[1]), d3offboard = !OnBoard(creep + others[2]) };
+				d1offboard = !Service.IsInRange(creep + others[0]), d2offboard = !Service.IsInRange(creep + others[1]), d3offboard = !Service.IsInRange(creep + others[2]) };
 			foreach (Cell cell in Grid.instance.grid)
 			{
 				Pair p = new Pair(cell.gameObject);

@@ -76,11 +76,6 @@ public abstract class Tutorial : MonoBehaviour
 		return bottle != null && bottle.IsTouchable && !bottle.isFrozen;
 	}
 
-	protected static bool OnBoard(Pair p)
-	{
-		return p.x >= 0 && p.y >= 0 && p.x < Grid.instance.size && p.y < Grid.instance.size;
-	}
-
 	protected static bool IsFree(Cell cell)
 	{
 		return cell.isEmpty && !cell.isBlocked;
