@@ -116,7 +116,7 @@ public class CollectionQuest : CounterQuestBase
         {
             if (GainType == CollectionGainQuestType.All)
             {
-                var min = Int64.MaxValue;
+                var min = gained.Count == 0 ? 0 : Int64.MaxValue;
                 foreach (var value in gained.Values)
                 {
                     if ((long)value < min)

@@ -36,6 +36,7 @@ public class LeaderboardsTabItem : MonoBehaviour
         if (picture == null)
         {
             Avatar.active = false;
+            isPictureLoaded = false;
         }
         else
         {

@@ -24,7 +24,7 @@ public class ObjectivesTabItem : MonoBehaviour
 
     void QuestPress(GameObject sender, bool isPressed)
     {
-        if (Quest != null && !Quest.Complete)
+        if (isPressed && Quest != null && !Quest.Complete)
         {
             ShopManager.Instance.ShowQuestItems();
             BRASALIAScreenManager.Instance.ShowCoinsShopScreenBtn();

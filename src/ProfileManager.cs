@@ -290,7 +290,7 @@ public class ProfileManager
 
     public DateTime GetSystemTime()
     {
-        return (DateTime)MiniJSON.JsonDecode(PlayerPrefs.GetString("Time"));
+        return Convert.ToDateTime(MiniJSON.JsonDecode(PlayerPrefs.GetString("Time")));
     }
 
     public void ResetProgress()

@@ -364,19 +364,16 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>, IDumpable
 	
 	protected void OnGoldWindowClosed(object sender, EventArgs args)
 	{
-		if (TabbedWindow.Instance.activeTabName == "Gold Shop")
+		// time control
+		if (UnityEngine.Application.loadedLevelName == LoadingManager.Instance.gameSceneName)
 		{
-			// time control
-			if (UnityEngine.Application.loadedLevelName == LoadingManager.Instance.gameSceneName)
-			{
-				Game.MainTimer.PauseTimer(false, this);
-			}
-			
-			isTutorial = false;
-			
-			// unsubscribe
-			TabbedWindow.Instance.WindowClosed -= OnGoldWindowClosed;
+			Game.MainTimer.PauseTimer(false, this);
 		}
+		
+		isTutorial = false;
+		
+		// unsubscribe
+		TabbedWindow.Instance.WindowClosed -= OnGoldWindowClosed;
 	}
 	
 	/// <summary>
@@ -616,7 +613,7 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>, IDumpable
 			moveTo -= (visibleHeight - itemHeight) / 2f;
 		}
 		
-		draggablePanel.SetDragAmount(0f, moveTo / (wholeHeight - visibleHeight), true);
+		draggablePanel.SetDragAmount(0f, wholeHeight > visibleHeight ? UnityEngine.Mathf.Clamp01(moveTo / (wholeHeight - visibleHeight)) : 0f, true);
 		
 		// so that the item will not go below panel bounds (who knows why it can happen)
 		UnityEngine.Vector3 pos = draggablePanel.transform.localPosition;

@@ -37,6 +37,7 @@ public class UIImageTooltip : MonoBehaviour
 		image.spriteName = initImageKey;
 		image.MakePixelPerfect();
 	
+		textLabel.lineWidth = maxWidth;
 		textLabel.text = LocalizationManager.GetText(initTextKey);
 		continueLabel.text = LocalizationManager.GetText(continueTextKey);
 		textSize = textLabel.relativeSize * textLabel.cachedTransform.localScale.x;
