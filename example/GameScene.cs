@@ -256,7 +256,7 @@ public static partial class Scenes
 		Anim(timeGlow, Clip("GlowAdd", 0.5f), Clip("GlowEnd", 0.5f));
 		timeGlow.AddComponent<HUDTimeBonusAddFX>();
 		GameObject barFx = Go("TimeBarFX", timer);
-		Wire(timer.AddComponent<HUDTimer>(), "timeLabel", Label("Time", timer), "timeBar", Add<UINGUISlider>("TimeBar", timer), "timeBarEffect", Anim(barFx, Clip("TimeBarFX", 0.5f)),
+		Wire(timer.AddComponent<HUDTimer>(), "timeLabel", Label("Time", timer), "timeBar", Add<UISlider>("TimeBar", timer), "timeBarEffect", Anim(barFx, Clip("TimeBarFX", 0.5f)),
 			"addTimeLabel", addTime.GetComponent<UILabel>(), "addTimeBarEffect", addBar.AddComponent<BRASALIAAnimator>(), "timeGlow", timeGlow.transform,
 			"showTimeBar", 0.3f, "limitWarningTime", 10f, "warningColor", Color.red, "delayShowAddTime", 0.5f, "limitShowAddTime", 1f);
 		GameObject score = Go("Score", hud);
@@ -352,7 +352,7 @@ public static partial class Scenes
 		AnimationClip questClip = Clip("QuestComplete", 2f);
 		Anim(questFx, questClip);
 		GameObject levelFx = Go("LevelUpFX", fxBar);
-		PanelControl levelPanels = Wire(levelFx.AddComponent<PanelControl>(), "myPanels", new List<UINGUIPanel> { levelFx.AddComponent<UINGUIPanel>() });
+		PanelControl levelPanels = Wire(levelFx.AddComponent<PanelControl>(), "myPanels", new List<UIPanel> { levelFx.AddComponent<UIPanel>() });
 		Wire(levelFx.AddComponent<LevelUpFXController>(), "pControl", levelPanels, "title", Label("Title", levelFx), "background", Sprite("Background", levelFx).gameObject,
 			"levelUpTitleID", "LevelUpTitle", "levelUpInfoID", "LevelUpInfo", "levelTw", Sprite("Tw", levelFx).gameObject, "time", 0.3f);
 		AnimationClip levelClip = Clip("LevelUp", 2f, 0.1f, "FadeIn", 1.4f, "FadeOut", 1.6f, "Deactivate");
@@ -430,8 +430,8 @@ public static partial class Scenes
 		orient.hierarchyBar = hierarchy.transform;
 		orient.leaderboardPopupBar = Go("LeaderboardPopupBar", bars).transform;
 		orient.messagePopupBar = Go("MessagePopupBar", bars).transform;
-		orient.hudPanelControl = Wire(Add<PanelControl>("HUDPanels", bars), "myPanels", new List<UINGUIPanel>());
-		orient.boardPanelControl = Wire(Add<PanelControl>("BoardPanels", bars), "myPanels", new List<UINGUIPanel> { Add<UINGUIPanel>("BoardPanel", bars) });
+		orient.hudPanelControl = Wire(Add<PanelControl>("HUDPanels", bars), "myPanels", new List<UIPanel>());
+		orient.boardPanelControl = Wire(Add<PanelControl>("BoardPanels", bars), "myPanels", new List<UIPanel> { Add<UIPanel>("BoardPanel", bars) });
 		orient.hudParts = new[] { hudPart };
 		orient.boardPart = boardPart;
 		orient.hudAlphaBars = new[] { Go("HUDAlpha", bars) };

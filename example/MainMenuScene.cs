@@ -206,11 +206,11 @@ public static partial class Scenes
 		Screen(BRASALIAScreenIDEnum.Shop, manager).afterShowScreen = Invoke(shop, "OpenGoldShop");
 	}
 
-	// "ScrollView" (UINGUIPanel + UIDraggablePanel) holding "Container" (UIGrid), and "Scroll" (UIScrollBar).
+	// "ScrollView" (UIPanel + UIDraggablePanel) holding "Container" (UIGrid), and "Scroll" (UIScrollBar).
 	static GameObject ScrollList(GameObject tab)
 	{
 		GameObject view = Go("ScrollView", tab);
-		view.AddComponent<UINGUIPanel>();
+		view.AddComponent<UIPanel>();
 		view.AddComponent<UIDraggablePanel>();
 		Add<UIGrid>("Container", view);
 		Add<UIScrollBar>("Scroll", tab);
@@ -274,7 +274,7 @@ public static partial class Scenes
 		wrapper.confirmTooltipPrefab = dialog;
 		wrapper.simpleTooltipPrefab = simple;
 		wrapper.imageTooltipPrefab = imageTip;
-		wrapper.nguiTooltipsPanel = Add<UINGUIPanel>("TooltipsPanel", ui);
+		wrapper.nguiTooltipsPanel = Add<UIPanel>("TooltipsPanel", ui);
 		return wrapper;
 	}
 
@@ -320,7 +320,7 @@ public static partial class Scenes
 			"progressText", Label("Progress", row), "awardLabel", Label("Award", award), "background", Sprite("Background", row), "activatedColor", Color.white,
 			"deactivatedColor", Color.gray, "glowOnBuyPrefab", Prefab(Go("QuestGlow")), "awardGroup", award);
 		GameObject panel = Go("ScrollView", parent);
-		panel.AddComponent<UINGUIPanel>();
+		panel.AddComponent<UIPanel>();
 		panel.AddComponent<UIDraggablePanel>();
 		ObjectivesTab tab = Add<ObjectivesTab>("ObjectivesTab", parent);
 		tab.objectivesMenuItemPrefab = row;

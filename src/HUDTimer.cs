@@ -3,7 +3,7 @@ using UnityEngine;
 public class HUDTimer : SingletonMonoBehaviour<HUDTimer>
 {
 	[SerializeField] private UILabel timeLabel;
-	[SerializeField] private UINGUISlider timeBar;
+	[SerializeField] private UISlider timeBar;
 	[SerializeField] private Animation timeBarEffect;
 	
 	[SerializeField] private UILabel addTimeLabel;

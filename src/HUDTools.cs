@@ -40,7 +40,7 @@ public static class HUDTools
 
     public static void MoveToId(this UIDraggablePanel draggablePanel, UIGrid grid, int id, int count)
     {
-        var clipPanel = draggablePanel.GetComponent<UINGUIPanel>();
+        var clipPanel = draggablePanel.GetComponent<UIPanel>();
 
         float clipHeight = clipPanel.clipRange.w;
         float cellSize = grid.cellHeight;

@@ -8,7 +8,7 @@ public class PanelControl : MonoBehaviour
 	private GameObject target;
 	
 	[SerializeField]
-	private List<UINGUIPanel> myPanels;
+	private List<UIPanel> myPanels;
 
 	private void Awake()
 	{
@@ -28,7 +28,7 @@ public class PanelControl : MonoBehaviour
 	
 	private void RecursivelyVisit(Transform node)
 	{
-		UINGUIPanel panel = node.GetComponent<UINGUIPanel>();
+		UIPanel panel = node.GetComponent<UIPanel>();
 		if (panel != null && !myPanels.Contains(panel))
 		{
 			myPanels.Add(panel);
@@ -42,7 +42,7 @@ public class PanelControl : MonoBehaviour
 
 	public void ActivatePanels()
 	{
-		foreach (UINGUIPanel panel in myPanels)
+		foreach (UIPanel panel in myPanels)
 		{
 			panel.enabled = true;
 		}
@@ -50,7 +50,7 @@ public class PanelControl : MonoBehaviour
 
 	public void DeactivatePanels()
 	{
-		foreach (UINGUIPanel panel in myPanels)
+		foreach (UIPanel panel in myPanels)
 		{
 			panel.enabled = false;
 		}

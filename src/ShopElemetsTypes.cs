@@ -571,7 +571,7 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>, IDumpable
 	{
 		// Make this elem center of window
 		UnityEngine.GameObject ScrollView = TabsContainer.Instance.GetTab("Item Shop").gameObject.GetProxyTarget("ScrollView");
-		UINGUIPanel panel = ScrollView.GetComponent<UINGUIPanel>();
+		UIPanel panel = ScrollView.GetComponent<UIPanel>();
 		UIDraggablePanel draggablePanel = ScrollView.GetComponent<UIDraggablePanel>();
 		UIGrid grid = TabsContainer.Instance.GetTab("Item Shop").gameObject.GetProxyTarget("Container").GetComponent<UIGrid>();
 		

@@ -13,7 +13,7 @@ public class TooltipsWrapper : SingletonMonoBehaviour<TooltipsWrapper>{
 	public UISimpleBaloon simpleTooltipPrefab;
 	public UIImageTooltip imageTooltipPrefab;
 	
-	public UINGUIPanel nguiTooltipsPanel;
+	public UIPanel nguiTooltipsPanel;
 	
 	public void ConfirmTooltip(string tipText, string leftButtonMethodName, string rightButtonMethodName, int maxTextWidth){
 		CloseActiveBaloons();

@@ -206,7 +206,7 @@ public class FxTests
 			p.Click("UI/Screens/General/LobbyBtn");
 			p.Click("UI/Screens/Lobby/PlayBtn");
 			p.Wait(2);
-			UINGUIPanel panel = F("UI/FXBar/LevelUpFX").GetComponent<UINGUIPanel>();
+			UIPanel panel = F("UI/FXBar/LevelUpFX").GetComponent<UIPanel>();
 			GameObject tw = F("UI/FXBar/LevelUpFX/Tw");
 			Assert.False(panel.enabled);
 			p.Tap(0, 1);

@@ -23,7 +23,7 @@ public class HudResultTests
 		{
 			play.Wait(5);
 			Assert.Equal("04:55", Play.Text(T + "Time"));
-			Assert.Equal(295f / 300f, GameObject.Find(T + "TimeBar").GetComponent<UINGUISlider>().sliderValue, 2);
+			Assert.Equal(295f / 300f, GameObject.Find(T + "TimeBar").GetComponent<UISlider>().sliderValue, 2);
 			Game.MainTimer.AddTime(5);
 			Assert.Equal("05:00", Play.Text(T + "Time"));
 			Assert.True(GameObject.Find(T + "AddTimeBarFX").animation.isPlaying);

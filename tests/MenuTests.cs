@@ -145,11 +145,11 @@ public class MenuTests
 			Assert.Equal(new object[] { UIAnchor.Side.BottomLeft, 180f, Vector3.zero, 4f }, new object[] { o.boardAncher.side, o.boardItemsBar.localEulerAngles.z, o.boardPart.transform.localPosition, Camera.mainCamera.orthographicSize });
 			UnityHost.SetScreen(640, 960, ScreenOrientation.Portrait);
 			p.Wait(0.5f);
-			Assert.Equal(new object[] { -2000f, 2000f, false }, new object[] { o.boardPart.transform.localPosition.y, o.hudParts[0].transform.localPosition.y, GameObject.Find("UI/Bars/BoardPanel").GetComponent<UINGUIPanel>().enabled });
+			Assert.Equal(new object[] { -2000f, 2000f, false }, new object[] { o.boardPart.transform.localPosition.y, o.hudParts[0].transform.localPosition.y, GameObject.Find("UI/Bars/BoardPanel").GetComponent<UIPanel>().enabled });
 			UnityHost.SetScreen(960, 640, ScreenOrientation.LandscapeLeft);
 			p.Wait(0.5f);
 			Assert.Equal(new object[] { UIAnchor.Side.BottomRight, 0f, 0f, 0f, 300f, true }, new object[] { o.boardAncher.side, o.boardItemsBar.localEulerAngles.z, o.boardPart.transform.localPosition.y,
-				o.hudParts[0].transform.localPosition.y, o.questBackgrounds[0].localScale.y, GameObject.Find("UI/Bars/BoardPanel").GetComponent<UINGUIPanel>().enabled });
+				o.hudParts[0].transform.localPosition.y, o.questBackgrounds[0].localScale.y, GameObject.Find("UI/Bars/BoardPanel").GetComponent<UIPanel>().enabled });
 			SingletonMonoBehaviour<BRASALIAScreenManager>.Instance.ShowResultGameScreen();
 			p.Wait(1f);
 			Assert.Equal(BRASALIAScreenIDEnum.ResultGame, BRASALIAScreen.CurrShowScreen.screenID);

@@ -20,7 +20,7 @@ public class UIDraggablePanel : MonoBehaviour
 	// Moves the content so that y (0 start, 1 end) of its overflow is scrolled past; the clip stays in place.
 	public void SetDragAmount(float x, float y, bool updateScrollbars)
 	{
-		UINGUIPanel panel = GetComponent<UINGUIPanel>();
+		UIPanel panel = GetComponent<UIPanel>();
 		Vector3 pos = transform.localPosition;
 		if (!placed)
 		{

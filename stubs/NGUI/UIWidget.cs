@@ -18,7 +18,7 @@ public class UIWidget : MonoBehaviour
 			if (!enabled || !gameObject.activeInHierarchy || color.a <= 0f) return false;
 			for (Transform t = transform; t != null; t = t.parent)
 			{
-				UINGUIPanel panel = t.GetComponent<UINGUIPanel>();
+				UIPanel panel = t.GetComponent<UIPanel>();
 				if (panel != null) return panel.enabled;
 			}
 			return true;

@@ -1,7 +1,7 @@
-// Stands in for NGUI's UISlider (renamed UINGUISlider here): a bar filled to sliderValue.
+// Stands in for NGUI's UISlider: a bar filled to sliderValue.
 using UnityEngine;
 
-public class UINGUISlider : MonoBehaviour
+public class UISlider : MonoBehaviour
 {
 	float mValue = 1f;
 
