@@ -80,7 +80,7 @@ public class BottleMove : IMove
         Grid.instance.tileGrid.SetCellVisible (target.transform.position, false);
         target.tile.active = true;
         
-        GameObject trail = (GameObject)Object.Instantiate (GlowContainer.instance.SimpleGlow[element.Generation], target.transform.position + Vector3.up * 0.1f, Quaternion.identity);
+        GameObject trail = (GameObject)Object.Instantiate (GlowContainer.instance.SimpleGlow[element.Generation], target.transform.position + Vector3.up * Service.CellVerticalShift, Quaternion.identity);
         
         Transform cellUpDown = target.transform.FindChild ("CellUpDown(Clone)");
         

@@ -41,14 +41,14 @@ public abstract class LeaderboardsTab : Tab
 	    });
     }
     
-    public void AddItem(string name, long score, int i)
+    public void AddItem(string name, long score, int rank)
     {
         GameObject item = Instantiate(leaderboardsTabItemPrefab) as GameObject;
         item.transform.parent = grid.transform;
-        item.transform.localScale = new Vector3(1, 1, 1);
+        item.transform.localScale = Vector3.one;
         var panelItem = item.GetComponent<LeaderboardsTabItem>();
         ItemsList.Add(panelItem);
-        panelItem.UpdateInfo(name, score, i, isTabActive: isTabActive);
+        panelItem.UpdateInfo(name, score, rank, isTabActive: isTabActive);
     }
 
     public void ClearList()

@@ -43,9 +43,9 @@ public class LeaderboardsTabItem : MonoBehaviour
             Avatar.active = true;
             isPictureLoaded = true;
     
-            Material t = new Material(FBIntegration.Instance.avatarBaseMaterial);
-            t.mainTexture = picture;
-            Avatar.renderer.material = t;
+            Material avatarMaterial = new Material(FBIntegration.Instance.avatarBaseMaterial);
+            avatarMaterial.mainTexture = picture;
+            Avatar.renderer.material = avatarMaterial;
             Avatar.active = isTabActive;
         }
     }

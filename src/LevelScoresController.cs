@@ -38,7 +38,7 @@ public class LevelScoresController : MonoBehaviour
 
 	#region Private
 
-	private void OnLevelChaged(QuestBase q,int l)
+	private void OnLevelChaged(QuestBase quest,int level)
 	{
 		LevelLabel.text = QuestsManager.IsMaxLevel ? LocalizationExtentions.Localized(LevelMaxID) : LocalizationExtentions.Localized(LevelID) + " " + QuestsManager.PlayersLevel.ToString();
 		

@@ -76,7 +76,7 @@ public class LightAbility : Ability
 
     private void LightTrail()
     {
-        GameObject lightChildObject = Instantiate(LightingFx, targetGO.transform.position + Vector3.up * 0.1f, Quaternion.identity) as GameObject;
+        GameObject lightChildObject = Instantiate(LightingFx, targetGO.transform.position + Vector3.up * Service.CellVerticalShift, Quaternion.identity) as GameObject;
         var lightChildData = lightChildObject.GetComponent<LightTrailContainer>();
         lightChildData.SetLenghtToDirection(Sides.DOWN, sidesLenght[(int)Sides.DOWN]);
         lightChildData.SetLenghtToDirection(Sides.LEFT, sidesLenght[(int)Sides.LEFT]);
@@ -102,7 +102,7 @@ public class LightAbility : Ability
         for (int i = 0; i < lightGlowCount; i++)
         {
             Destroy(lightGlow[i], 1.0f);
-            GameObject []lightChildData = lightGlow[i].GetComponent<LightGlowContainer>().Children;
+            GameObject []glowChildren = lightGlow[i].GetComponent<LightGlowContainer>().Children;
             for (int j = 0; j < 7; j++)
             {
                 int index = i * 7 + j;
@@ -112,8 +112,8 @@ public class LightAbility : Ability
                 }
                 else
                 {
-                    lightChildData[j].transform.position = Grid.instance[sequence[index]].transform.position + Vector3.up * 0.8f;
-                    lightChildData[j].transform.Rotate(-25, 0, 0);
+                    glowChildren[j].transform.position = Grid.instance[sequence[index]].transform.position + Vector3.up * 0.8f;
+                    glowChildren[j].transform.Rotate(-25, 0, 0);
                     HitElement(sequence[index]);
                 }
             }

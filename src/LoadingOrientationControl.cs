@@ -27,7 +27,7 @@ public class LoadingOrientationControl : MonoBehaviour {
 			logoBar.GetComponent<UITexture>().material = logoPortraitMaterial;
 			logoBar.localScale = new Vector3(768,1024,0);
 			myUIRoot.manualHeight = 1024;
-		}else if( orient == ScreenOrientation.LandscapeLeft || orient == ScreenOrientation.LandscapeLeft || orient == ScreenOrientation.LandscapeRight ) {
+		}else if( orient == ScreenOrientation.LandscapeLeft || orient == ScreenOrientation.LandscapeRight ) {
 			loadingProgressBar.localPosition = new Vector3(0,114.7f,0);
 			logoBar.GetComponent<UITexture>().material = logoLandscapeMaterial;
 			logoBar.localScale = new Vector3(1024,768,0);

@@ -43,13 +43,13 @@ public class LookInCamera : MonoBehaviour {
 	void LateUpdate()
 	{
 		
-		// newRot is the same Transform as this.transform, not a copy, so LookAt and the extra
+		// self is the same Transform as this.transform, not a copy, so LookAt and the extra
 		// turns act on the object directly and the final assignment just writes that rotation
 		// back.
-		Transform newRot = this.transform;
-		newRot.LookAt(Camera.mainCamera.transform.position);
+		Transform self = this.transform;
+		self.LookAt(Camera.mainCamera.transform.position);
 		
-		transform.rotation = rotateToAdvancedAxis(forwardAxis, newRot).rotation;		
+		transform.rotation = rotateToAdvancedAxis(forwardAxis, self).rotation;		
 		
 	}
 	

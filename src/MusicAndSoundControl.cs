@@ -123,10 +123,10 @@ public class MusicAndSoundControl : MonoBehaviour
 		AudioController.SetCategoryVolume("Music", s);
 	}
 	
-	private void StateChanged(bool tumbler, GameObject tumblerOffTween)
+	private void StateChanged(bool isOn, GameObject offIcon)
 	{
-		tumblerOffTween.ResetVisibleState();
-		TweenColor.Begin(tumblerOffTween, timeSwitch, tumbler ? Color.clear : Color.white);                               
+		offIcon.ResetVisibleState();
+		TweenColor.Begin(offIcon, timeSwitch, isOn ? Color.clear : Color.white);                               
 	}
 	
 	#endregion

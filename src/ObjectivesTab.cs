@@ -81,8 +81,7 @@ public class ObjectivesTab : MonoBehaviour
         GameObject item = Instantiate(objectivesMenuItemPrefab) as GameObject;
         item.transform.parent = draggablePanel.transform;
         item.transform.localPosition = new Vector3(0, -(distanceBetweenItems * (i-1)), 0);
-        item.transform.localScale = new Vector3(1, 1, 1);
-        var panelItem = item.GetComponent<ObjectivesTabItem>();
-        ItemsList.Add(panelItem);
+        item.transform.localScale = Vector3.one;
+        ItemsList.Add(item.GetComponent<ObjectivesTabItem>());
     }
 }

@@ -483,13 +483,13 @@ public class ProfileManager
 
         if (bonus == null) return;
 
-        List<BonusType> saveBonus = new List<BonusType>();
+        List<BonusType> bonusTypes = new List<BonusType>();
         foreach (KeyValuePair<BonusType, int> pair in collected)
         {
-            saveBonus.Add(pair.Key);
+            bonusTypes.Add(pair.Key);
         }
        
-        foreach (var type in saveBonus)
+        foreach (var type in bonusTypes)
         {
             if (bonus.ContainsKey(type.ToString()))
             {

@@ -304,22 +304,22 @@ public static class Service
     public static ArrayList BFS_Path(int x1, int y1, int x2, int y2, Cell[,] grid)
     {
         ArrayList path = new ArrayList();
-        int beginSize = Mathf.RoundToInt(Mathf.Sqrt(grid.Length));
+        int gridSize = Mathf.RoundToInt(Mathf.Sqrt(grid.Length));
 
-        bool[,] usedCell = new bool[beginSize, beginSize];
-        for (int i = 0; i < beginSize; ++i)
-            for (int j = 0; j < beginSize; ++j)
+        bool[,] passable = new bool[gridSize, gridSize];
+        for (int i = 0; i < gridSize; ++i)
+            for (int j = 0; j < gridSize; ++j)
             {
-                usedCell[i, j] = grid[i, j].isEmpty || grid[i, j].hasPreview;
+                passable[i, j] = grid[i, j].isEmpty || grid[i, j].hasPreview;
                 if (grid[i, j].isBlocked || grid[i, j].IsCreepWay)
-                    usedCell[i, j] = false;
+                    passable[i, j] = false;
             }
 
-        Pair[,] prevPair = new Pair[beginSize, beginSize];
+        Pair[,] prevPair = new Pair[gridSize, gridSize];
         Queue qu = new Queue();
 
         qu.Enqueue(new Pair(x1, y1));
-        usedCell[x1, y1] = true;
+        passable[x1, y1] = true;
 
         while (qu.Count > 0)
         {
@@ -331,7 +331,7 @@ public static class Service
                     // For i in {-1,1} and j in {0,1}, the offset is (i*(j^1), i*j), giving
                     // neighbours in the order (-1,0), (0,-1), (1,0), (0,1).
                     Pair newP = new Pair(p.x + i * (j ^ 1), p.y + i * j);
-                    if (newP.x < beginSize && newP.x >= 0 && newP.y < beginSize && newP.y >= 0 && usedCell[newP.x, newP.y])
+                    if (newP.x < gridSize && newP.x >= 0 && newP.y < gridSize && newP.y >= 0 && passable[newP.x, newP.y])
                     {
                         // The path is built backwards (target, current cell, predecessors, start)
                         // and then reversed. When the current cell is the start, only the target
@@ -355,11 +355,11 @@ public static class Service
                             path.Reverse();
                             return path;
                         }
-                        if (usedCell[newP.x, newP.y])
+                        if (passable[newP.x, newP.y])
                         {
                             qu.Enqueue(newP);
                             prevPair[newP.x, newP.y] = p;
-                            usedCell[newP.x, newP.y] = false;
+                            passable[newP.x, newP.y] = false;
                         }
                     }
                 }
@@ -377,12 +377,11 @@ public static class Service
     public static ArrayList BFSMatch_Path(int x1, int y1, int x2, int y2, Cell[,] grid, bool[,] matrixMask)
     {
         ArrayList path = new ArrayList();
-        bool[,] usedCell = matrixMask;
         Pair[,] prevPair = new Pair[size, size];
         Queue qu = new Queue();
 
         qu.Enqueue(new Pair(x1, y1));
-        usedCell[x1, y1] = true;
+        matrixMask[x1, y1] = true;
 
         while (qu.Count > 0)
         {
@@ -412,11 +411,11 @@ public static class Service
                             path.Reverse();
                             return path;
                         }
-                        if (usedCell[newP.x, newP.y])
+                        if (matrixMask[newP.x, newP.y])
                         {
                             qu.Enqueue(newP);
                             prevPair[newP.x, newP.y] = p;
-                            usedCell[newP.x, newP.y] = false;
+                            matrixMask[newP.x, newP.y] = false;
                         }
                     }
                 }
@@ -457,9 +456,7 @@ public static class Service
 			
 			foreach (Match m in matches)
 			{
-				ArrayList chain =  m.chain;
-				
-				foreach (Pair pair in chain)
+				foreach (Pair pair in m.chain)
 				{
 					if (Grid.instance[pair].element as BottleElement != null)
 					{
@@ -523,14 +520,14 @@ public static class Service
         /// Picks the chain element with the highest LastModifiedTurn, keeping the earliest on ties,
         /// so turns 3, 5, 5 select the second. The chain must be non-empty.
         /// </summary>
-        private static Pair GetLastModifiedElement(ArrayList a)
+        private static Pair GetLastModifiedElement(ArrayList chain)
         {
-            BasicElement lastModifiedElement = Grid.instance[(Pair)a[0]].element;
-            for (int i = 1; i < a.Count; ++i)
+            BasicElement lastModifiedElement = Grid.instance[(Pair)chain[0]].element;
+            for (int i = 1; i < chain.Count; ++i)
             {
-                BasicElement b = Grid.instance[(Pair)a[i]].element;
-                if (lastModifiedElement.LastModifiedTurn < b.LastModifiedTurn)
-                    lastModifiedElement = b;
+                BasicElement element = Grid.instance[(Pair)chain[i]].element;
+                if (lastModifiedElement.LastModifiedTurn < element.LastModifiedTurn)
+                    lastModifiedElement = element;
             }
 
             return new Pair(lastModifiedElement.gameObject);

@@ -215,11 +215,11 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>, IDumpable
 			goldShopElementsControllers.Clear();
 			for(int i = 0; i < goldElements.Count; i++)
 			{
-				IShopElementController go = goldElements[i].Instantiate(goldShopElementsContainer);
+				IShopElementController controller = goldElements[i].Instantiate(goldShopElementsContainer);
 				// Pads indices below 10 with a zero so names sort in list order. For example,
 				// index 3 named Coins gives n03_Coins and index 12 gives n12_Coins.
-				go.controllerGameObject.name = "n" + (i < 10 ? "0" + i : i.ToString()) + "_" + goldElements[i].Name;
-				goldShopElementsControllers.Add(go);
+				controller.controllerGameObject.name = "n" + (i < 10 ? "0" + i : i.ToString()) + "_" + goldElements[i].Name;
+				goldShopElementsControllers.Add(controller);
 			}
 			// Lays out the new children, then scrolls the parent panel back to its start.
 			goldShopElementsContainer.GetComponent<UIGrid>().Reposition();
@@ -232,9 +232,9 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>, IDumpable
 			itemShopElementsControllers.Clear();
 			for(int i = 0; i < itemElemets.Count; i++)
 			{
-				IShopElementController go = itemElemets[i].Instantiate(itemShopElementsContainer);
-				go.controllerGameObject.name = "n" + (i < 10 ? "0" + i : i.ToString()) + "_" + itemElemets[i].Name;
-				itemShopElementsControllers.Add(go);
+				IShopElementController controller = itemElemets[i].Instantiate(itemShopElementsContainer);
+				controller.controllerGameObject.name = "n" + (i < 10 ? "0" + i : i.ToString()) + "_" + itemElemets[i].Name;
+				itemShopElementsControllers.Add(controller);
 			}
 			itemShopElementsContainer.GetComponent<UIGrid>().Reposition();
 			itemShopElementsContainer.parent.GetComponent<UIDraggablePanel>().ResetPosition();
@@ -284,22 +284,22 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>, IDumpable
 		
 	public void RefreshItems()
 	{
-		foreach (IShopElementController go in itemShopElementsControllers)
+		foreach (IShopElementController controller in itemShopElementsControllers)
 		{
-			if (go != null)
+			if (controller != null)
 			{
-				go.Refresh();
+				controller.Refresh();
 			}
 		}
 	}
 
 	public void RefreshGold()
 	{
-		foreach(IShopElementController go in goldShopElementsControllers)
+		foreach(IShopElementController controller in goldShopElementsControllers)
 		{
-			if (go != null)
+			if (controller != null)
 			{
-				go.Refresh();
+				controller.Refresh();
 			}
 		}
 	}
@@ -525,29 +525,29 @@ public class ShopManager : SingletonMonoBehaviour<ShopManager>, IDumpable
 		// The weights were built from zeroWeightsRemoved in the same order, so the index points
 		// straight back into that list.
 		int index = Service.GetRandomIndexFromWeightList(weights);
-		ItemShopElement item_ = zeroWeightsRemoved[index];
+		ItemShopElement picked = zeroWeightsRemoved[index];
 		
 		// Already has free item?
-		if (item_.isOneFree())
+		if (picked.isOneFree())
 		{
 			return null;
 		}
-		if (AbilityContainer.Instance.GetAbilityByID(ItemShopElementTypeConverter.ConvertToAbilityType(item_.itemType)).necessaryLevel > QuestsManager.PlayersLevel)
+		if (AbilityContainer.Instance.GetAbilityByID(ItemShopElementTypeConverter.ConvertToAbilityType(picked.itemType)).necessaryLevel > QuestsManager.PlayersLevel)
 		{
 			return null;
 		}
 		
-		if (AbilityBtnController.Instance.IsAbilityAlreadyUsedMaxTimes(ItemShopElementTypeConverter.ConvertToAbilityType(item_.itemType)))
+		if (AbilityBtnController.Instance.IsAbilityAlreadyUsedMaxTimes(ItemShopElementTypeConverter.ConvertToAbilityType(picked.itemType)))
 		{
 			return null;
 		}
 		
 		// Marks the item free, then scrolls the Item Shop list to it.
-		item_.SetOneFree();
+		picked.SetOneFree();
 		
-		SetShopItemInCentre(item_.itemType);
+		SetShopItemInCentre(picked.itemType);
 		
-		return item_;
+		return picked;
 	}
 	
 	public void ShowQuestItems()

@@ -49,8 +49,7 @@ public class SimpleCollectionManager : SingletonMonoBehaviour<SimpleCollectionMa
     public SimpleCollection GetCollectionByDetail (CollectionDetail detail)
     {
         Debug.Log (detail.GetId ());
-        SimpleCollection[] simpleCollectionsList = simpleCollections.ToArray ();
-        foreach (SimpleCollection collection in simpleCollectionsList)
+        foreach (SimpleCollection collection in simpleCollections)
         {
             if (collection.HasDetail (detail))
             {

@@ -4,7 +4,7 @@
  * a hand and two glows, or performed at once with autoplay. Bottle positions are grouped by
  * generation, pairs in a group are classified by layout, and free cells that could complete each
  * pair are listed. Another bottle of that group that can reach one of those cells is then chosen.
- * The result is kept in globalLst as the mover, the target cell and the pair.
+ * The result is kept in hint as the mover, the target cell and the pair.
  */
 using UnityEngine;
 using System.Collections;
@@ -25,7 +25,7 @@ public class StupidPlayerHelper : MonoBehaviour
 	/// Positions of the current hint as [mover, target cell, pair cell, pair cell], or null when
 	/// none was found.
 	/// </summary>
-	System.Collections.ArrayList globalLst;
+	System.Collections.ArrayList hint;
 	float lastActivityTime;
 	bool helpWasShown;
     /// <summary>
@@ -76,13 +76,13 @@ public class StupidPlayerHelper : MonoBehaviour
     /// </summary>
     void OnDrawGizmos()
     {
-		if (globalLst == null || !helpWasShown)
+		if (hint == null || !helpWasShown)
 			return;
 
-		Vector3 a1 = (Vector3)globalLst[0];
-		Vector3 a2 = (Vector3)globalLst[1];
-		Vector3 b1 = (Vector3)globalLst[2];
-		Vector3 b2 = (Vector3)globalLst[3];
+		Vector3 a1 = (Vector3)hint[0];
+		Vector3 a2 = (Vector3)hint[1];
+		Vector3 b1 = (Vector3)hint[2];
+		Vector3 b2 = (Vector3)hint[3];
 
         Gizmos.DrawLine(a1 + Vector3.up * 0.5f, a2 + Vector3.up * 0.5f);
         Gizmos.DrawCube(b1, cubeSize);
@@ -243,20 +243,20 @@ public class StupidPlayerHelper : MonoBehaviour
 	/// <summary>
 	/// Picks a random generation, gathers pairs with at least one free candidate cell, and tries
 	/// them in order. A generation that yields no move is removed, so the loop ends with a hint or
-	/// with globalLst null once every generation is tried.
+	/// with hint null once every generation is tried.
 	/// </summary>
 	void findObjectsForMatch()
 	{
 		// list of arrays of bottles
 		System.Collections.ArrayList lstOfAllClasses = getListOfAllClasses();
-		System.Collections.ArrayList currFirstClass = null;
-		System.Collections.ArrayList matchTypes = null;
-		globalLst = null;
+		System.Collections.ArrayList currFirstClass;
+		System.Collections.ArrayList candidatePairs;
+		hint = null;
 
-		while (lstOfAllClasses.Count > 0 && globalLst == null)
+		while (lstOfAllClasses.Count > 0 && hint == null)
 		{
 				currFirstClass = lstOfAllClasses[Random.Range(0, lstOfAllClasses.Count)] as System.Collections.ArrayList;
-				matchTypes = new System.Collections.ArrayList();
+				candidatePairs = new System.Collections.ArrayList();
 
 		    	for (int i0 = 0; i0 < currFirstClass.Count; i0++)
 	    		{
@@ -265,29 +265,29 @@ public class StupidPlayerHelper : MonoBehaviour
 						int matchType = checkForCombination((Vector3)currFirstClass[i0], (Vector3)currFirstClass[j0]);
 						if (matchType != 0)
 						{
-							System.Collections.ArrayList currType = new System.Collections.ArrayList();
-							currType.Add(getMatchPositions((Vector3)currFirstClass[i0], 
+							System.Collections.ArrayList candidate = new System.Collections.ArrayList();
+							candidate.Add(getMatchPositions((Vector3)currFirstClass[i0], 
 															   (Vector3)currFirstClass[j0], matchType));
-							if ((currType[0] as System.Collections.ArrayList).Count > 0)
+							if ((candidate[0] as System.Collections.ArrayList).Count > 0)
 							{
-								currType.Add((Vector3)currFirstClass[i0]);
-								currType.Add((Vector3)currFirstClass[j0]);
-								matchTypes.Add(currType);
+								candidate.Add(currFirstClass[i0]);
+								candidate.Add(currFirstClass[j0]);
+								candidatePairs.Add(candidate);
 							}
 						}
 					}
 			}
-           	if (matchTypes.Count > 0)
+           	if (candidatePairs.Count > 0)
            	{
            		
-           		foreach (System.Collections.ArrayList currType in matchTypes)
+           		foreach (System.Collections.ArrayList candidate in candidatePairs)
            		{
            			System.Collections.ArrayList possibleMatch = getComplimentForMatch(currFirstClass,
-           																			(System.Collections.ArrayList)currType[0],
-           																			(Vector3)currType[1], (Vector3)currType[2]);
+           																			(System.Collections.ArrayList)candidate[0],
+           																			(Vector3)candidate[1], (Vector3)candidate[2]);
            			if (possibleMatch == null)
 						continue;
-           			globalLst = possibleMatch;
+           			hint = possibleMatch;
            			return;
            		}
 			}
@@ -313,11 +313,11 @@ public class StupidPlayerHelper : MonoBehaviour
 	/// </summary>
 	void PlayHelp()
 	{
-		if (globalLst == null)
+		if (hint == null)
 			return;
 
-		Vector3 v1 = (Vector3)globalLst[0];
-		Vector3 v2 = (Vector3)globalLst[1];
+		Vector3 v1 = (Vector3)hint[0];
+		Vector3 v2 = (Vector3)hint[1];
         Cell cell2 = Grid.instance[(int)v2.x, (int)v2.z];
         Cell cell1 = Grid.instance[(int)v1.x, (int)v1.z];
 		
@@ -336,8 +336,8 @@ public class StupidPlayerHelper : MonoBehaviour
         AudioController.Play("GirlHi");
         HandPrefab.transform.position = v1;
         HandPrefab.SetActiveRecursively(true);
-        glowFrom = Instantiate(GlowPrefab, v1 + Vector3.up * 0.1f, Quaternion.identity) as GameObject;
-        glowTo = Instantiate(GlowPrefab, v2 + Vector3.up * 0.1f, Quaternion.identity) as GameObject;
+        glowFrom = Instantiate(GlowPrefab, v1 + Vector3.up * Service.CellVerticalShift, Quaternion.identity) as GameObject;
+        glowTo = Instantiate(GlowPrefab, v2 + Vector3.up * Service.CellVerticalShift, Quaternion.identity) as GameObject;
 
 	}
 	void HideHelp()

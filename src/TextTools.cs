@@ -7,8 +7,8 @@ using UnityEngine;
 		public static float MaxStringLength(UILabel label){
 			string initialText = label.processedText;
 			float maxWidth = 0.0f;
-			foreach(string swap in initialText.Split('\n')){
-				float width = label.font.CalculatePrintedSize(swap, false).x;
+			foreach(string line in initialText.Split('\n')){
+				float width = label.font.CalculatePrintedSize(line, false).x;
 				if(width > maxWidth){
 					maxWidth = width;
 				}

@@ -17,8 +17,7 @@ public class TilesPreset : MonoBehaviour
 
         for (int i = 0; i < right.Length; i++)
         {
-            TilesPreset c = right[i];
-            foreach (Pair pair in c.tiles)
+            foreach (Pair pair in right[i].tiles)
             {
                 if (!set.Contains(pair))
                     set.Add(pair);

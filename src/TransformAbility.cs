@@ -73,7 +73,7 @@ public class TransformAbility : Ability
         int grade = selectedCell.element.Generation;
         ArrayList trList = GetRandomElements(maxNumberOfElementsInvolved);
 
-        Vector3 nextVect = Vector3.up; 
+        Vector3 nextVect;
         for(int i = 0; i < trList.Count; i++)
         {
             if(i < trList.Count - 1)
@@ -102,13 +102,13 @@ public class TransformAbility : Ability
         Service.ProcessMatches(Grid.instance.getGenerationMatrix(), ProcessMatchesType.ABILITY);
     }
 
-    private void RepaintToGeneration(Pair elemNum, Vector3 nextVect,  int toGrade, float timeOffset)
+    private void RepaintToGeneration(Pair cellPos, Vector3 nextVect,  int toGrade, float timeOffset)
     {
-        Cell theCell = Grid.instance[elemNum.x, elemNum.y];
+        Cell theCell = Grid.instance[cellPos.x, cellPos.y];
 
         BottleElement bottleElem = (BottleElement)theCell.element;
 
-        GameObject transformFx = (GameObject)Instantiate(TransformFxPrefab, elemNum.ToVector3() + Vector3.up * 0.85f, Quaternion.identity);
+        GameObject transformFx = (GameObject)Instantiate(TransformFxPrefab, cellPos.ToVector3() + Vector3.up * 0.85f, Quaternion.identity);
         transformFx.transform.parent = transform;
 
         GameObject existObject = bottleElem.renderedObject;
@@ -132,7 +132,7 @@ public class TransformAbility : Ability
         if(nextVect != Vector3.up)
         {
             float flowLen, flowRot;
-            GetFlowLenAndRot(elemNum.ToVector3(), nextVect, out flowLen, out flowRot);
+            GetFlowLenAndRot(cellPos.ToVector3(), nextVect, out flowLen, out flowRot);
             trCont.SetFlowSettings(flowLen, flowRot);
         }
 
@@ -143,7 +143,7 @@ public class TransformAbility : Ability
     {
         //get distance
         flowLen = Vector3.Distance(fromElem, toElem);
-        flowRot = Vector3.Angle(toElem - fromElem, new Vector3(1,0,0));
+        flowRot = Vector3.Angle(toElem - fromElem, Vector3.right);
         if(fromElem.z <= toElem.z)
         {
             flowRot = -flowRot;

@@ -60,7 +60,7 @@ public class TransformFXControll : MonoBehaviour
     public void AnimStopCallback()
     {
         newBank.transform.parent = saveParent;
-        newBank.transform.localScale = new Vector3(1, 1, 1);
+        newBank.transform.localScale = Vector3.one;
         oldBank.GetComponent<PoolObject>().DestroySelf();
         Destroy(gameObject, 1.2f);
     }
@@ -71,7 +71,7 @@ public class TransformFXControll : MonoBehaviour
         if (readyAnimation && timeLeft < 0)
         {
             readyAnimation = false;
-            newBank.transform.localScale = new Vector3(1, 1, 1);
+            newBank.transform.localScale = Vector3.one;
             if(lineAnimController != null)
             {
                 lineAnimController.enabled = true;
