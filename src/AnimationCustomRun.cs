@@ -36,7 +36,7 @@ public class AnimationCustomRun : MonoBehaviour {
 		
 		bool[] isClicked = new bool[stateList.Count];
 		
-		Rect scrlRect = new Rect(leftColumn.x, leftColumn.y + 5, 100f, 30f);
+		Rect clipBtnRect = new Rect(leftColumn.x, leftColumn.y + 5, 100f, 30f);
 		Rect btnRect = new Rect(rightColumn.x, rightColumn.y, 150f, 30f);
 		
 		string caption = isRecording ? "Stop Recording ["+playingQueue.Count+"]" : "Start Recording";
@@ -45,13 +45,13 @@ public class AnimationCustomRun : MonoBehaviour {
 		
 		btnRect.y += 32f;
 		bool playClicked = !isRecording && playingQueue.Count > 0 && GUI.Button(btnRect, "Play");
-		makeLoop = !isRecording && GUI.Toggle(scrlRect, makeLoop, "Make loop");
+		makeLoop = !isRecording && GUI.Toggle(clipBtnRect, makeLoop, "Make loop");
 		
-		scrlRect.y -= 5;
+		clipBtnRect.y -= 5;
 		
 		for(int i=0; i<stateList.Count; i++){
-			scrlRect.y += 32f;
-			isClicked[i] = GUI.Button(scrlRect, ((AnimationState) stateList[i]).clip.name);
+			clipBtnRect.y += 32f;
+			isClicked[i] = GUI.Button(clipBtnRect, ((AnimationState) stateList[i]).clip.name);
 		}
 		
 		if(recordClicked){ switchRecording(); }
@@ -95,9 +95,9 @@ public class AnimationCustomRun : MonoBehaviour {
 		o.animatedObject.animation.Play();
 	}
 	
-	void playSelected(bool[] arr){
+	void playSelected(bool[] clicked){
 		for(int i=0; i<stateList.Count; i++){
-			if(!arr[i]) continue;
+			if(!clicked[i]) continue;
 						
 			
 			AnimationClip selectedClip = (stateList[i] as AnimationState).clip;

@@ -129,7 +129,7 @@ public class BRASALIAScreen : MonoBehaviour
 				{
 					if (part.index == lowShowIndex && !part.tw.fromSet)
 					{
-						part.tw.AddTweeningDoneDelegate(MyDelegate);
+						part.tw.AddTweeningDoneDelegate(OnPartTweeningDone);
 						StartCoroutine(part.tw.WaitAndStartTweening(part.delayBeforeShow, AnimationOrTween.Direction.Reverse));
 					}
 				}
@@ -156,7 +156,7 @@ public class BRASALIAScreen : MonoBehaviour
 				part.doNotHide = false;
 				if (part.index == highHideIndex && !part.tw.toSet)
 				{
-					part.tw.AddTweeningDoneDelegate(MyDelegate);
+					part.tw.AddTweeningDoneDelegate(OnPartTweeningDone);
 					StartCoroutine(part.tw.WaitAndStartTweening(part.delayBeforeHide, AnimationOrTween.Direction.Forward));
 				}
 			}
@@ -227,16 +227,16 @@ public class BRASALIAScreen : MonoBehaviour
             {
                 if (part.index == highHideIndex && !part.doNotHide && !part.tw.toSet)
                 {
-                    part.tw.AddTweeningDoneDelegate(MyDelegate);
+                    part.tw.AddTweeningDoneDelegate(OnPartTweeningDone);
                     StartCoroutine(part.tw.WaitAndStartTweening(part.delayBeforeHide, AnimationOrTween.Direction.Forward));
                 }
             }
         }
     }
 	
-    private void MyDelegate(BRASALIATweening tw)
+    private void OnPartTweeningDone(BRASALIATweening tw)
     {
-		tw.RemoveTweeningDoneDelegate(MyDelegate);
+		tw.RemoveTweeningDoneDelegate(OnPartTweeningDone);
 		ScreenPart part = GetScreenPart(tw);
 		
         if (tw.fromSet)
@@ -257,7 +257,7 @@ public class BRASALIAScreen : MonoBehaviour
                 {
                     if (tempPart.index == lowShowIndex && !tempPart.tw.fromSet)
                     {
-						tempPart.tw.AddTweeningDoneDelegate(MyDelegate);
+						tempPart.tw.AddTweeningDoneDelegate(OnPartTweeningDone);
                         StartCoroutine(tempPart.tw.WaitAndStartTweening(tempPart.delayBeforeShow, AnimationOrTween.Direction.Reverse));
                     }
                 }
@@ -281,7 +281,7 @@ public class BRASALIAScreen : MonoBehaviour
                 {
                     if (tempPart.index == highHideIndex && !tempPart.doNotHide && !tempPart.tw.toSet)
                     {
-                        tempPart.tw.AddTweeningDoneDelegate(MyDelegate);
+                        tempPart.tw.AddTweeningDoneDelegate(OnPartTweeningDone);
                         StartCoroutine(tempPart.tw.WaitAndStartTweening(tempPart.delayBeforeHide, AnimationOrTween.Direction.Forward));
                     }
                 }

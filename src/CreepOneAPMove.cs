@@ -206,7 +206,7 @@ public class CreepOneAPMove : IMove
 			Pair target = cur + CreepElement.moveMask[i];
 			if (!Service.IsInRange(target)) continue;
 			
-			CreepElement te = Grid.instance[target].element as CreepElement;
+			CreepElement neighbourCreep = Grid.instance[target].element as CreepElement;
 			
 			// A neighbour marked as a creep position counts as movable even when its element is
 			// not a CreepElement.
@@ -216,9 +216,9 @@ public class CreepOneAPMove : IMove
 				return true;
 			}
 			
-			if (te == null) continue;
+			if (neighbourCreep == null) continue;
 
-			if (te.CanMove())
+			if (neighbourCreep.CanMove())
 			{
 				state = MoveableState.MOVEABLE;
 				return true;

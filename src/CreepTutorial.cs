@@ -25,7 +25,7 @@ public class CreepTutorial : Tutorial
 			Pair side = creep + sides[i];
 			if (!Service.IsInRange(side) || !IsFree(Grid.instance[side]))
 				continue;
-			Pair[] others = { sides[(i + 1) % 4], sides[(i + 2) % 4], sides[(i + 3) % 4] };
+			Pair[] others = { sides[(i + 1) % sides.Length], sides[(i + 2) % sides.Length], sides[(i + 3) % sides.Length] };
 			CreepTutorialPattern pattern = new CreepTutorialPattern { delta1 = others[0], delta2 = others[1], delta3 = others[2],
 				d1offboard = !Service.IsInRange(creep + others[0]), d2offboard = !Service.IsInRange(creep + others[1]), d3offboard = !Service.IsInRange(creep + others[2]) };
 			foreach (Cell cell in Grid.instance.grid)

@@ -21,7 +21,7 @@ public class DetailsByNum
 		return detail.GetId();
 	}
 
-	public int GetNeedlessNum()
+	public int GetNeededNum()
 	{
 		return needlessNum;
 	}

@@ -43,7 +43,7 @@ public class DynamiteAbility : Ability
 
         ElementControl.instance.ResetSelection();
         CalcLastChanceSequence();
-        Destroy(Instantiate(dinamiteFX, new Vector3(2.5f, 0.5f, 2.5f), Quaternion.Euler(0, 180, 0)) as GameObject, fxTime);
+        Destroy(Instantiate(dinamiteFX, new Vector3(2.5f, 0.5f, 2.5f), Quaternion.Euler(0, 180, 0)), fxTime);
         HitSequence();
     }
 
@@ -70,7 +70,7 @@ public class DynamiteAbility : Ability
         FlurryBinding.logEventWithParameters("Ability Used", "Type", "Dynamite", false);
         ElementControl.instance.ResetSelection();
         CalcSequence(go);
-        Destroy(Instantiate(dinamiteFX, go.transform.position + 0.5f * Vector3.up, Quaternion.Euler(0, 180, 0)) as GameObject, fxTime);
+        Destroy(Instantiate(dinamiteFX, go.transform.position + 0.5f * Vector3.up, Quaternion.Euler(0, 180, 0)), fxTime);
         HitSequence();
     }
 

@@ -13,16 +13,16 @@ public static class FindMatch {
 			new Pair(0, 1)
         };
     public static ArrayList Find() {
-        int G = Service.Size;
-        wayMatrix = new bool[G, G];
-        genMatrix = new int[G, G];
+        int size = Service.Size;
+        wayMatrix = new bool[size, size];
+        genMatrix = new int[size, size];
         InitMatrix();
         ArrayList matchGroup = new ArrayList();
         
         RefreshWayMatrix();
         
-        for (int x = 0; x < G; ++x) {
-            for (int y = 0; y < G; ++y) {
+        for (int x = 0; x < size; ++x) {
+            for (int y = 0; y < size; ++y) {
                 if (genMatrix[x, y] != -1 && !wayMatrix[x, y]) {
                     ArrayList matchChain = new ArrayList();
                     ArrayList previewChain = new ArrayList();

@@ -123,7 +123,7 @@ public class GameGUIOrientationControl : SingletonMonoBehaviour<GameGUIOrientati
 
 			messagePopupBar.localPosition = Vector3.zero;
 		}
-		else if( orient == ScreenOrientation.LandscapeLeft || orient == ScreenOrientation.LandscapeLeft ) {
+		else if( orient == ScreenOrientation.LandscapeLeft ) {
 			mainCameraBar.localPosition = new Vector3(1.6f,-0.5f,0);
 			timeBar.localPosition = new Vector3(-155,145,0);
 			scoreAncher.side = UIAnchor.Side.TopRight;
@@ -272,7 +272,7 @@ public class GameGUIOrientationControl : SingletonMonoBehaviour<GameGUIOrientati
 	}
 
 	private void ShowHUD() {
-		if(currOrient == ScreenOrientation.LandscapeLeft || currOrient == ScreenOrientation.LandscapeRight || currOrient == ScreenOrientation.LandscapeLeft) {
+		if(currOrient == ScreenOrientation.LandscapeLeft || currOrient == ScreenOrientation.LandscapeRight) {
 			boardPanelControl.ActivatePanels();
 			boardPart.duration = durationTime;
 			boardPart.SetShowPos();

@@ -135,8 +135,7 @@ public class GoldShopElement : ShopElement
 			case GoldShopElementType.Quest:
 				var quest = QuestsManager.GetQyestByIdInSet(goldCount);
 				if (quest == null || quest.Complete) return false;
-				var result = quest.Buy((int)cost);
-				return result;
+				return quest.Buy((int)cost);
 
 			default:
 				return true;

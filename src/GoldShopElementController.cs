@@ -46,12 +46,12 @@ public class GoldShopElementController : MonoBehaviour, IShopElementController
 		if (elementSettings.IsAvailable() )
 		{
 			
-			buyButtonGroup.gameObject.SetActiveRecursively(true);
+			buyButtonGroup.SetActiveRecursively(true);
 			boughtLabel.gameObject.active = false;
 		}
 		else
 		{
-			buyButtonGroup.gameObject.SetActiveRecursively(false);
+			buyButtonGroup.SetActiveRecursively(false);
 
 			switch (settings.elementType)
 			{
@@ -104,11 +104,10 @@ public class GoldShopElementController : MonoBehaviour, IShopElementController
 
 
 
-			GameObject gm = buyButtonMessage.gameObject;
 			var arguments = new Hashtable();
 			arguments.Add( "amount", new Vector3( 0f, 0f, 10f ) );
 			arguments.Add( "time", .5f );
-			iTween.ShakeRotation( gm, arguments );
+			iTween.ShakeRotation( buyButtonMessage.gameObject, arguments );
 		}
 	}
 }

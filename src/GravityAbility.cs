@@ -119,7 +119,7 @@ public class GravityAbility : Ability
 	}
 
 	private void attachTrail(Pair p, int generation){
-		GameObject trailPrefab = Elements.GetTrail (generation) as GameObject;
+		GameObject trailPrefab = Elements.GetTrail (generation);
 				GameObject trail = Instantiate (trailPrefab,
 										 Grid.instance[p].element.renderedObject.transform.position,
 										 Quaternion.identity) as GameObject;
@@ -144,8 +144,8 @@ public class GravityAbility : Ability
   
 	private void launchFx(Pair head){
 
-		GameObject f = (GameObject)Instantiate (fx, Grid.instance[head].element.transform.position + new Vector3(0,0.1f,0), Quaternion.identity);
-		fxControl = f.GetComponent<GravityFXControl> ();
+		GameObject fxObject = (GameObject)Instantiate (fx, Grid.instance[head].element.transform.position + new Vector3(0,0.1f,0), Quaternion.identity);
+		fxControl = fxObject.GetComponent<GravityFXControl> ();
 
 		GameObject childCurrent = Grid.instance[head.x, head.y].element.renderedObject;
 		Grid.instance[head.x, head.y].element.renderedObject = null;
@@ -162,13 +162,12 @@ public class GravityAbility : Ability
 		}
 		else{ fxControl.SetHeadElement (Grid.instance [head].element.gameObject);
 				Grid.instance[head].element.GetComponent<BottleElement>().Generation++;
-				GameObject childNext = Elements.GetElement (Grid.instance[head].element.GetComponent<BottleElement>().Generation );
-				GameObject child = childNext;
+				GameObject child = Elements.GetElement (Grid.instance[head].element.GetComponent<BottleElement>().Generation );
 				child.transform.position = Grid.instance [head].element.transform.position;
 				child.transform.localRotation = Quaternion.identity;
 				child.transform.localScale = Vector3.one;
 				fxControl.SetNextElementChild (child);
 			}
-		f.animation.Play ("Gravitation");
+		fxObject.animation.Play ("Gravitation");
 	}
 }

@@ -38,7 +38,7 @@ public class HUDTimer : SingletonMonoBehaviour<HUDTimer>
 		
 		if (Game.MainTimer != null)
 		{
-			OnTickChaged(this, (int)Game.MainTimer.GetTimeLeft());
+			OnTickChaged(this, Game.MainTimer.GetTimeLeft());
 		}
 	}
 	
@@ -80,7 +80,7 @@ public class HUDTimer : SingletonMonoBehaviour<HUDTimer>
 	private void OnTimeAdded(object sender, float addTime)
 	{
 		UpdateTimeBar(Game.MainTimer.GetNotRoundTimeLeft() / Game.Instance.CurrentLevel.levelTime);
-		OnTickChaged(this, (int)Game.MainTimer.GetTimeLeft());
+		OnTickChaged(this, Game.MainTimer.GetTimeLeft());
 		
 		if (addTime >= limitShowAddTime)
 		{
@@ -139,18 +139,18 @@ public class HUDTimer : SingletonMonoBehaviour<HUDTimer>
 	
 	/*	show/hide	*/
 	
-	private void Show(bool sf)
+	private void Show(bool visible)
 	{
-		if (showFlag != sf)
+		if (showFlag != visible)
 		{
-			showFlag = sf;
+			showFlag = visible;
 			
 			twLabelColor.duration = showTimeBar;
 			
-			timeLabel.gameObject.SetVisible(sf, showTimeBar, true);
-			timeBar.gameObject.SetVisible(sf, showTimeBar, true);
+			timeLabel.gameObject.SetVisible(visible, showTimeBar, true);
+			timeBar.gameObject.SetVisible(visible, showTimeBar, true);
 			
-			if(sf)
+			if(visible)
 			{
 				twLabelColor.SetEndColor();
 				

@@ -3,13 +3,13 @@ using System;
 
 public static class HUDTools
 {
-	public static string CreateDigitLabel(long digitValue, int dividerCount, string separator)
+	public static string CreateDigitLabel(long digitValue, int groupSize, string separator)
 	{
 		string sValue = Math.Abs(digitValue).ToString();
 		
-		if (dividerCount > 0)
+		if (groupSize > 0)
 		{
-			for (int i = sValue.Length - dividerCount; i > 0; i -= dividerCount)
+			for (int i = sValue.Length - groupSize; i > 0; i -= groupSize)
 			{
 				sValue = sValue.Insert(i, separator);
 			}

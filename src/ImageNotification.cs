@@ -16,14 +16,14 @@ public class ImageNotification : MovingFadingNotification
 
     private void FadeOutSprite()
     {
-        BRASALIATweeningColor sc = sprite.gameObject.AddComponent<BRASALIATweeningColor>();
-        sc.AddTweeningDoneDelegate(SpriteTweenDone);
-        sc.duration = fadeOutTime;
-        sc.endColor = sprite.color;
-        sc.endColor.a = 1;
-        sc.startColor = sprite.color;
-        sc.startColor.a = 0;
-        sc.SetStartColor();
+        BRASALIATweeningColor fade = sprite.gameObject.AddComponent<BRASALIATweeningColor>();
+        fade.AddTweeningDoneDelegate(SpriteTweenDone);
+        fade.duration = fadeOutTime;
+        fade.endColor = sprite.color;
+        fade.endColor.a = 1;
+        fade.startColor = sprite.color;
+        fade.startColor.a = 0;
+        fade.SetStartColor();
     }
 
     public void SpriteTweenDone(BRASALIATweening tween)
@@ -36,14 +36,14 @@ public class ImageNotification : MovingFadingNotification
 
     private void FadeOutBackgroundSprite()
     {
-        BRASALIATweeningColor sc = spriteBackground.gameObject.AddComponent<BRASALIATweeningColor>();
-        sc.AddTweeningDoneDelegate(BackgroundSpriteTweenDone);
-        sc.duration = fadeOutTime;
-        sc.endColor = spriteBackground.color;
-        sc.endColor.a = 1;
-        sc.startColor = spriteBackground.color;
-        sc.startColor.a = 0;
-        sc.SetStartColor();
+        BRASALIATweeningColor fade = spriteBackground.gameObject.AddComponent<BRASALIATweeningColor>();
+        fade.AddTweeningDoneDelegate(BackgroundSpriteTweenDone);
+        fade.duration = fadeOutTime;
+        fade.endColor = spriteBackground.color;
+        fade.endColor.a = 1;
+        fade.startColor = spriteBackground.color;
+        fade.startColor.a = 0;
+        fade.SetStartColor();
     }
 
     public void BackgroundSpriteTweenDone(BRASALIATweening tween)

@@ -68,12 +68,12 @@ public class SimpleCollection : MonoBehaviour
         return null;
     }
     
-    public int GetNeedlessNumByDetail (CollectionDetail detail)
+    public int GetNeededNumByDetail (CollectionDetail detail)
     {
         DetailsByNum detailByNum = GetDetailByNumByDetail (detail);
         
         if (detailByNum != null)
-            return detailByNum.GetNeedlessNum ();
+            return detailByNum.GetNeededNum ();
         
         return -1;
     }
@@ -143,11 +143,11 @@ public class SimpleCollection : MonoBehaviour
     
     public int CompleteColletions ()
     {
-        int reachedNum = details[0].GetReachedNum () / details[0].GetNeedlessNum ();
+        int reachedNum = details[0].GetReachedNum () / details[0].GetNeededNum ();
         
         for (int i = 1; i < details.Count; i++)
         {
-            int currentReachedNum = details[i].GetReachedNum () / details[i].GetNeedlessNum ();
+            int currentReachedNum = details[i].GetReachedNum () / details[i].GetNeededNum ();
             
             if (reachedNum > currentReachedNum)
             {
@@ -210,7 +210,7 @@ public class SimpleCollection : MonoBehaviour
         
         foreach (DetailsByNum detailByNum in details)
         {
-            detailByNum.RemReachedNum (detailByNum.GetNeedlessNum ());
+            detailByNum.RemReachedNum (detailByNum.GetNeededNum ());
         }
         
         if (IsBonusBuy ())

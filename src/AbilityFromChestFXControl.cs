@@ -15,9 +15,9 @@ using UnityEngine;
 /// </summary>
 public class TransformCopier
 {
-	public Vector3 p;
-	public Vector3 s;
-	public Quaternion r;
+	public Vector3 position;
+	public Vector3 scale;
+	public Quaternion rotation;
 	
 	public TransformCopier(Transform transform)
 	{
@@ -26,9 +26,9 @@ public class TransformCopier
 	
 	public void Copy(Transform transform)
 	{
-		p = transform.position;
-		s = transform.localScale;
-		r = transform.rotation;
+		position = transform.position;
+		scale = transform.localScale;
+		rotation = transform.rotation;
 	}
 }
 
@@ -36,9 +36,9 @@ public static class TransformCopierHelper
 {
 	public static void Revert(this Transform transform, TransformCopier copy)
 	{
-		transform.position   = copy.p;
-		transform.localScale = copy.s;
-		transform.rotation   = copy.r;
+		transform.position   = copy.position;
+		transform.localScale = copy.scale;
+		transform.rotation   = copy.rotation;
 	}
 }
 
