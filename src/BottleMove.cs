@@ -65,8 +65,6 @@ public class BottleMove : IMove
     
     public void MoveCallback ()
     {
-        BasicElement element = this.element;
-        Cell target = this.target;
         Pair current = new Pair (target.gameObject);
         
         AudioController.Play ("Moving", 1f, 0.273f);

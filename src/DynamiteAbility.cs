@@ -81,10 +81,10 @@ public class DynamiteAbility : Ability
         {
             for (int j = 1; j < 5; j++)
             {
-                var pp = new Pair(i, j);
-                if(Service.IsInRange(pp))
+                var cell = new Pair(i, j);
+                if(Service.IsInRange(cell))
                 {
-                    sequence.Add(pp);
+                    sequence.Add(cell);
                 }
             }
         }
@@ -98,10 +98,10 @@ public class DynamiteAbility : Ability
         {
             for (int j = -sequenceSide; j < sequenceSide + 1; j++)
             {
-                Pair pp = new Pair(target.x + i, target.y + j);
-                if(Service.IsInRange(pp))
+                Pair cell = new Pair(target.x + i, target.y + j);
+                if(Service.IsInRange(cell))
                 {
-                    sequence.Add(pp);
+                    sequence.Add(cell);
                 }
             }
         }
@@ -110,13 +110,13 @@ public class DynamiteAbility : Ability
     void HitSequence()
     {
         int bottlesHit = 0;
-        foreach (var pp in sequence)
+        foreach (var cell in sequence)
         {
-            if (!Grid.instance.grid[pp.x, pp.y].isEmpty)
+            if (!Grid.instance.grid[cell.x, cell.y].isEmpty)
             {
                 bottlesHit++;
             }
-            HitElement(pp);
+            HitElement(cell);
         }
 
 

@@ -21,14 +21,14 @@ public class GravityFXControl : MonoBehaviour {
 
 	void FinishAnimation(){
 		currentElement.GetChild (0).gameObject.GetComponent<PoolObject> ().DestroySelf ();
-		GameObject o = nextElement.GetChild (0).gameObject;
-		o.transform.parent = null;
-		o.transform.parent = headElement;
+		GameObject nextModel = nextElement.GetChild (0).gameObject;
+		nextModel.transform.parent = null;
+		nextModel.transform.parent = headElement;
 		if (headElement.GetComponent<BottleElement> () != null) {
-				headElement.GetComponent<BottleElement> ().renderedObject = o;
+				headElement.GetComponent<BottleElement> ().renderedObject = nextModel;
 		} else {
-			o.transform.parent = headElement;
-			headElement.GetComponent<Chest>().renderedObject = o;
+			nextModel.transform.parent = headElement;
+			headElement.GetComponent<Chest>().renderedObject = nextModel;
 			Grid.instance[cell].element = headElement.GetComponent<BasicElement>();
 		}
 		TouchProcessor.inputEnabled = true;

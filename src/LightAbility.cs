@@ -108,7 +108,7 @@ public class LightAbility : Ability
                 int index = i * 7 + j;
                 if (index > sequence.Count - 1)
                 {
-                    lightGlow[i].GetComponent<LightGlowContainer>().Children[j].active = false;
+                    glowChildren[j].active = false;
                 }
                 else
                 {

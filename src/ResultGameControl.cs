@@ -44,34 +44,34 @@ public class ResultGameControl : SingletonMonoBehaviour<ResultGameControl>
 			friends[i].SetGameObjectVisible(true);			
 		}
 		
-		List<FBPlayerStats> tempInfo = new List<FBPlayerStats>(FBIntegration.Instance.FriendList);
-		tempInfo.Add(new FBPlayerStats(FBIntegration.Instance.CurrentPlayer.Name, string.Empty, Math.Max(Game.Instance.totalScore, ProfileManager.Instance.GetBestScore()), FBIntegration.Instance.CurrentPlayer.Picture));
-		tempInfo.Sort((FBPlayerStats a, FBPlayerStats b) =>  Math.Sign(b.Score - a.Score));
+		List<FBPlayerStats> players = new List<FBPlayerStats>(FBIntegration.Instance.FriendList);
+		players.Add(new FBPlayerStats(FBIntegration.Instance.CurrentPlayer.Name, string.Empty, Math.Max(Game.Instance.totalScore, ProfileManager.Instance.GetBestScore()), FBIntegration.Instance.CurrentPlayer.Picture));
+		players.Sort((FBPlayerStats a, FBPlayerStats b) =>  Math.Sign(b.Score - a.Score));
 			   
-		bool currentPlayerFirstOrSingle = (tempInfo.FindIndex((FBPlayerStats x) => x.Name == FBIntegration.Instance.CurrentPlayer.Name) == 0);
+		bool currentPlayerFirstOrSingle = (players.FindIndex((FBPlayerStats x) => x.Name == FBIntegration.Instance.CurrentPlayer.Name) == 0);
 
-		for (int i = tempInfo.Count; i < 2; i++)
+		for (int i = players.Count; i < 2; i++)
 		{
 			friends[i].SetGameObjectVisible(false);
 		}
 		
 		if (currentPlayerFirstOrSingle)
 		{
-			friends[0].UpdateInfo(tempInfo[0].Name, tempInfo[0].Score, null, true, tempInfo[0].Picture);
+			friends[0].UpdateInfo(players[0].Name, players[0].Score, null, true, players[0].Picture);
 
-			if (tempInfo.Count > 1)
+			if (players.Count > 1)
 			{
-				friends[1].UpdateInfo(tempInfo[1].Name, tempInfo[1].Score, null, true, tempInfo[1].Picture);
+				friends[1].UpdateInfo(players[1].Name, players[1].Score, null, true, players[1].Picture);
 			}
 		}
 		else
 		{
-			int indexCurrentPlayer = tempInfo.FindIndex((FBPlayerStats x) => x.Name == FBIntegration.Instance.CurrentPlayer.Name);
-			FBPlayerStats previousPlayerInfo = tempInfo[indexCurrentPlayer - 1];
+			int indexCurrentPlayer = players.FindIndex((FBPlayerStats x) => x.Name == FBIntegration.Instance.CurrentPlayer.Name);
+			FBPlayerStats previousPlayerInfo = players[indexCurrentPlayer - 1];
 			
 			friends[0].UpdateInfo(previousPlayerInfo.Name, previousPlayerInfo.Score, null, true, previousPlayerInfo.Picture);
 			
-			FBPlayerStats currentPlayerInfo = tempInfo[indexCurrentPlayer]; 
+			FBPlayerStats currentPlayerInfo = players[indexCurrentPlayer]; 
 			friends[1].UpdateInfo(currentPlayerInfo.Name, currentPlayerInfo.Score, null, true, currentPlayerInfo.Picture);
 		}
 	}
@@ -270,8 +270,7 @@ public class ResultGameControl : SingletonMonoBehaviour<ResultGameControl>
 			param.Add("maxChestCount", Chest.ChestCount.ToString());
 			param.Add("maxOpenedChestCount", Chest.OpenedChestCount.ToString());
 			
-			List<SimpleCollection> simple = SimpleCollectionManager.Instance.GetSimpleCollections();
-			foreach (SimpleCollection col in simple)
+			foreach (SimpleCollection col in SimpleCollectionManager.Instance.GetSimpleCollections())
 			{
 				int complete = col.CompleteColletions();
 				if (complete > 0)

@@ -117,10 +117,10 @@ public static class Service
 	/// </summary>
 	public static void AddCreepWay(List<Vector3> pathPoints)
 	{
-		foreach (var i in pathPoints)
+		foreach (var point in pathPoints)
 		{
-			Grid.instance.grid[(int)i.x, (int)i.z].IsCreepWay = true;
-			matrix [(int)i.x, (int)i.z] = 0;
+			Grid.instance.grid[(int)point.x, (int)point.z].IsCreepWay = true;
+			matrix [(int)point.x, (int)point.z] = 0;
 		}
 	}
 	
@@ -482,12 +482,12 @@ public static class Service
                 Debug.LogError("Match Event == null");
                 return;
             }
-			List<Match> matchesOfSameColor = new List<Match>();
+			List<Match> matchList = new List<Match>();
 			
 			for (int i = 0; i < matches.Count; ++i)
             {
 				 Match m = matches[i] as Match;
-				matchesOfSameColor.Add(m);
+				matchList.Add(m);
 				foreach (Pair pair in m.chain)
 				{
 					(Grid.instance[pair].element as BottleElement).SetUnTouchable();
@@ -495,9 +495,9 @@ public static class Service
 				
             }
 			
-			Service.SetMatchesNum(matchesOfSameColor.Count);
+			Service.SetMatchesNum(matchList.Count);
 			
-			foreach (Match m in matchesOfSameColor)
+			foreach (Match m in matchList)
 			{
 				Pair lastModifiedElementPair = GetLastModifiedElement(m.chain);
 			
@@ -511,7 +511,7 @@ public static class Service
                 Service.MatchEvent(null, new EventMatchArgs(m.chain, previews, m.generation, lastModifiedElementPair));
 			}
 			
-			if(matchesOfSameColor.Count == 0)
+			if(matchList.Count == 0)
 				SingletonMonoBehaviour<Game>.Instance.MatchesEnded(pmType);	
             
         }

@@ -66,7 +66,7 @@ public class StupidPlayerHelper : MonoBehaviour
 		lastActivityTime = Time.time;
 	}
 	
-	public void onActivity(object s, TouchManagerEventArgs a)
+	public void onActivity(object sender, TouchManagerEventArgs e)
 	{
 		onMatchEnded();
 	}
@@ -99,10 +99,10 @@ public class StupidPlayerHelper : MonoBehaviour
 		for (int i = 0; i < SingletonMonoBehaviour<Game>.Instance.CurrentLevel.maxGradeAtLevel; i++)
 			lst.Add(new System.Collections.ArrayList());
 
-		int N = Service.Size;
-		for (int i = 0; i < N; i++)
+		int size = Service.Size;
+		for (int i = 0; i < size; i++)
 		{
-			for (int j = 0; j < N; j++)
+			for (int j = 0; j < size; j++)
 			{
 				Cell cell = Grid.instance[i, j];
 				if (!cell.isEmpty && cell.element is BottleElement)

@@ -97,16 +97,16 @@ public class TimeQuest : CounterQuestBase
 
     public static string GetTimeFormat(int seconds)
     {
-        string print = string.Empty;
+        string text = string.Empty;
         if (seconds / 60 < 10)
-            print += "0" + seconds / 60;
+            text += "0" + seconds / 60;
         else
-            print += (seconds / 60).ToString();
-        print += ":";
+            text += (seconds / 60).ToString();
+        text += ":";
         if (seconds % 60 < 10)
-            print += "0" + seconds % 60;
+            text += "0" + seconds % 60;
         else
-            print += (seconds % 60).ToString();
-        return print;
+            text += (seconds % 60).ToString();
+        return text;
     }
 }

@@ -71,25 +71,25 @@ public class TransformAbility : Ability
         TouchProcessor.inputEnabled = false;
 
         int grade = selectedCell.element.Generation;
-        ArrayList trList = GetRandomElements(maxNumberOfElementsInvolved);
+        ArrayList targets = GetRandomElements(maxNumberOfElementsInvolved);
 
         Vector3 nextVect;
-        for(int i = 0; i < trList.Count; i++)
+        for(int i = 0; i < targets.Count; i++)
         {
-            if(i < trList.Count - 1)
+            if(i < targets.Count - 1)
             {
-                nextVect = ((Pair)trList[i + 1]).ToVector3();
+                nextVect = ((Pair)targets[i + 1]).ToVector3();
             }
             else
             {
                 nextVect = Vector3.up;
             }
-            RepaintToGeneration((Pair)trList[i], nextVect, grade, 0.25f * i);
+            RepaintToGeneration((Pair)targets[i], nextVect, grade, 0.25f * i);
         }
 
 
-        Game.MainTimer.AddTime(trList.Count * timeBonusForBottle);
-        waitTime = 0.25f * (trList.Count - 1) + freezTime;
+        Game.MainTimer.AddTime(targets.Count * timeBonusForBottle);
+        waitTime = 0.25f * (targets.Count - 1) + freezTime;
         StartCoroutine("WaitAndProcessMatches");
     }
 
@@ -128,15 +128,15 @@ public class TransformAbility : Ability
         Destroy(bottleElem.Trail.gameObject);
         bottleElem.Trail = ElementTrail.GetTrail(bottleElem);
 
-        TransformFXControll trCont = transformFx.GetComponent<TransformFXControll>();
+        TransformFXControll fxControl = transformFx.GetComponent<TransformFXControll>();
         if(nextVect != Vector3.up)
         {
             float flowLen, flowRot;
             GetFlowLenAndRot(cellPos.ToVector3(), nextVect, out flowLen, out flowRot);
-            trCont.SetFlowSettings(flowLen, flowRot);
+            fxControl.SetFlowSettings(flowLen, flowRot);
         }
 
-        trCont.Apply(newObject, existObject, timeOffset);
+        fxControl.Apply(newObject, existObject, timeOffset);
     }
 
     private void GetFlowLenAndRot(Vector3 fromElem, Vector3 toElem, out float flowLen, out float flowRot)

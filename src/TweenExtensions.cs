@@ -7,7 +7,7 @@ public class TweenExtensions : MonoBehaviour
 	protected Dictionary<GameObject, float> alpfaValues =  new Dictionary<GameObject, float>();
 	protected List<GameObject> gameOblects = new List<GameObject>();
 	
-	protected delegate void FloatDelegate(GameObject go, float d);
+	protected delegate void FloatDelegate(GameObject go, float duration);
 	
 	public void ShowRecursively(float duration)
 	{
