@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class TweenTransform : UITweener
 {
-	public Transform from;
 	public Transform to;
 
 	Vector3 startPosition;
@@ -29,7 +28,6 @@ public class TweenTransform : UITweener
 	{
 		TweenTransform tween = go.GetComponent<TweenTransform>();
 		if (tween == null) tween = go.AddComponent<TweenTransform>();
-		tween.from = from;
 		tween.to = to;
 		tween.startPosition = from.position;
 		tween.startRotation = from.rotation;

@@ -9,19 +9,4 @@ public class UIWidget : MonoBehaviour
 	public Pivot pivot = Pivot.Center;
 
 	public Transform cachedTransform { get { return transform; } }
-
-	// Drawn: enabled, active, not transparent and its nearest panel enabled.
-	public bool isVisible
-	{
-		get
-		{
-			if (!enabled || !gameObject.activeInHierarchy || color.a <= 0f) return false;
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				UIPanel panel = t.GetComponent<UIPanel>();
-				if (panel != null) return panel.enabled;
-			}
-			return true;
-		}
-	}
 }

@@ -11,23 +11,11 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
-		public int intParameter;
-		public float floatParameter;
-
-		internal object ArgumentFor(System.Type type)
-		{
-			if (type == typeof(string)) return stringParameter;
-			if (type == typeof(int)) return intParameter;
-			if (type == typeof(float)) return floatParameter;
-			return type == typeof(AnimationEvent) ? this : null;
-		}
 	}
 
 	public sealed class AnimationClip : Object
 	{
 		public float length;
-		public WrapMode wrapMode;
 		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 
 		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
@@ -83,7 +71,7 @@ namespace UnityEngine
 		{
 			foreach (AnimationEvent e in clip.events.ToArray())
 				if (e.time > from && e.time <= to && owner)
-					UnityHost.Send(owner.gameObject, e.functionName, true, e.ArgumentFor);
+					UnityHost.Send(owner.gameObject, e.functionName, false, null);
 		}
 	}
 
@@ -139,7 +127,7 @@ namespace UnityEngine
 		{
 			AnimationState old = this[newName];
 			if (old != null) states.Remove(old);
-			states.Add(new AnimationState { owner = this, name = newName, clip = clip, wrapMode = clip.wrapMode });
+			states.Add(new AnimationState { owner = this, name = newName, clip = clip });
 		}
 
 		public bool Play()

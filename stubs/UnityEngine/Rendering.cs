@@ -17,14 +17,12 @@ namespace UnityEngine
 
 	public sealed class Texture2D : Texture
 	{
-		public readonly TextureFormat format;
 		byte[] png;
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
 			this.height = height;
-			this.format = format;
 		}
 
 		public bool LoadImage(byte[] data)
@@ -96,7 +94,6 @@ namespace UnityEngine
 		Material[] shared = new Material[0];
 		bool instanced;
 
-		public bool enabled = true;
 		Material sharedMaterial
 		{
 			get { return shared.Length > 0 ? shared[0] : null; }

@@ -6,7 +6,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static double now;
-		internal static float delta = 1f / 30f;
+		internal static float delta = UnityHost.FrameTime;
 
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get { return delta; } }
@@ -47,7 +47,6 @@ namespace UnityEngine
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}

@@ -21,7 +21,7 @@ public class iTween : MonoBehaviour
 	float time;
 	float elapsed;
 	float length;
-	float done;
+	float appliedFraction;
 	Vector3[] points;
 	Vector3 start;
 	Vector3 amount;
@@ -114,7 +114,7 @@ public class iTween : MonoBehaviour
 		if (loop == LoopType.loop)
 		{
 			elapsed = 0f;
-			done = 0f;
+			appliedFraction = 0f;
 			return;
 		}
 		running.Remove(this);
@@ -140,8 +140,8 @@ public class iTween : MonoBehaviour
 				break;
 			case Kind.RotateBy:
 			case Kind.RotateAdd:
-				Vector3 step = amount * (e - done);
-				done = e;
+				Vector3 step = amount * (e - appliedFraction);
+				appliedFraction = e;
 				transform.Rotate(step.x, step.y, step.z);
 				break;
 			case Kind.ShakePosition:
