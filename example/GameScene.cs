@@ -203,32 +203,32 @@ public static partial class Scenes
 		tfc.newBankParent = Go("NewBank", transformFx).transform;
 		tfc.oldBankParent = Go("OldBank", transformFx).transform;
 		tfc.lineTransformChild = line.transform;
-		TransformAbility transform = Add<TransformAbility>("Transform", abilities);
-		transform.TransformFxPrefab = transformFx;
-		transform.LineTransformFxPrefab = Prefab(Go("LineTransformFX"));
-		transform.maxNumberOfElementsInvolved = 3;
-		transform.timeBonusForBottle = 1f;
+		TransformAbility transformAbility = Add<TransformAbility>("Transform", abilities);
+		transformAbility.TransformFxPrefab = transformFx;
+		transformAbility.LineTransformFxPrefab = Prefab(Go("LineTransformFX"));
+		transformAbility.maxNumberOfElementsInvolved = 3;
+		transformAbility.timeBonusForBottle = 1f;
 		Add<RepairAbility>("Repair", abilities);
 		Add<TimeFreezeAbility>("TimeFreeze", abilities);
 
 		// Buttons in AbilityType order, each with its pressed mark.
 		GameObject bar = Go("AbilityBar", ui);
-		AbilityBtnController buttons = bar.AddComponent<AbilityBtnController>();
+		AbilityBtnController buttonControl = bar.AddComponent<AbilityBtnController>();
 		string[] names = { "Dynamite", "Gravity", "Light", "Repair", "Transform", "TimeFreeze" };
-		List<Transform> bts = new List<Transform>();
+		List<Transform> buttonTransforms = new List<Transform>();
 		List<GameObject> marks = new List<GameObject>();
 		foreach (string n in names)
 		{
 			GameObject b = Button(n + "Btn", bar, bar, n + "Btn");
-			b.AddComponent<AbilityButtonStartFX>().type = (AbilityType)bts.Count;
-			bts.Add(b.transform);
+			b.AddComponent<AbilityButtonStartFX>().type = (AbilityType)buttonTransforms.Count;
+			buttonTransforms.Add(b.transform);
 			marks.Add(Go("Pressed", b));
 		}
-		buttons.buttons = bts.ToArray();
-		buttons.pressedMarks = marks.ToArray();
+		buttonControl.buttons = buttonTransforms.ToArray();
+		buttonControl.pressedMarks = marks.ToArray();
 		GameObject startFx = Prefab(Go("AbilityStartFX"));
 		Anim(startFx, Clip("AbilityStart", 0.5f));
-		buttons.startFX = startFx;
+		buttonControl.startFX = startFx;
 	}
 
 	// UI: HUD, orientation, screens, result, shop, popups, reward FX.

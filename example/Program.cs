@@ -16,20 +16,20 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (w.Length == 0 || w[0].StartsWith("#")) continue;
+			string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#")) continue;
 			Console.WriteLine("> " + line.Trim());
-			Run(w);
+			Run(words);
 		}
 		UnityHost.Quit();
 	}
 
-	static void Run(string[] w)
+	static void Run(string[] words)
 	{
-		switch (w[0])
+		switch (words[0])
 		{
 			case "click":
-				string path = string.Join(" ", w, 1, w.Length - 1);
+				string path = string.Join(" ", words, 1, words.Length - 1);
 				GameObject go = path.Length > 0 ? GameObject.Find(path) : null;
 				if (go == null) { Console.WriteLine("no object at " + path); return; }
 				Scenes.Click(go);
@@ -37,30 +37,30 @@ public static class Program
 				return;
 			case "tap":
 				int x, y;
-				if (w.Length < 3 || !int.TryParse(w[1], out x) || !int.TryParse(w[2], out y) || !Scenes.Tap(x, y))
+				if (words.Length < 3 || !int.TryParse(words[1], out x) || !int.TryParse(words[2], out y) || !Scenes.Tap(x, y))
 				{
-					Console.WriteLine("no board cell at " + string.Join(" ", w, 1, w.Length - 1));
+					Console.WriteLine("no board cell at " + string.Join(" ", words, 1, words.Length - 1));
 					return;
 				}
 				UnityHost.Run(1f);
 				return;
 			case "orient":
 				ScreenOrientation o;
-				if (w.Length < 2 || !Enum.TryParse(w[1], out o)) { Console.WriteLine("unknown orientation"); return; }
+				if (words.Length < 2 || !Enum.TryParse(words[1], out o)) { Console.WriteLine("unknown orientation"); return; }
 				bool wide = o == ScreenOrientation.LandscapeLeft || o == ScreenOrientation.LandscapeRight || o == ScreenOrientation.Landscape;
 				UnityHost.SetScreen(wide ? 960 : 640, wide ? 640 : 960, o);
 				UnityHost.Run(0.5f);
 				return;
 			case "wait":
 				float s;
-				if (w.Length < 2 || !float.TryParse(w[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out s)) { Console.WriteLine("wait needs seconds"); return; }
+				if (words.Length < 2 || !float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out s)) { Console.WriteLine("wait needs seconds"); return; }
 				UnityHost.Run(s);
 				return;
 			case "show":
 				Console.Write(Show());
 				return;
 			default:
-				Console.WriteLine("unknown command " + w[0]);
+				Console.WriteLine("unknown command " + words[0]);
 				return;
 		}
 	}

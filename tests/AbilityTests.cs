@@ -8,7 +8,7 @@ public class AbilityTests
 	static Grid G { get { return Grid.instance; } }
 	static int Coins { get { return ProfileManager.Instance.GetCoins(); } }
 	static bool Armed { get { return TouchProcessor.abilityActivated; } }
-	static float Time { get { return Game.MainTimer.GetNotRoundTimeLeft(); } }
+	static float TimeLeft { get { return Game.MainTimer.GetNotRoundTimeLeft(); } }
 
 	// Game scene with the given coins and board, rows from y=5 down: digit bottle, # blocked, . empty.
 	static Play Board(int coins, params string[] rows)
@@ -57,11 +57,11 @@ public class AbilityTests
 	{
 		using (Play p = Board(100, "......", "......", "..1...", ".12...", "..0..3", "......"))
 		{
-			float before = Time;
+			float before = TimeLeft;
 			p.Click(Bar + "DynamiteBtn");
 			p.Tap(2, 2);
 			Assert.Equal("....../....../....../....../.....3/......", Now());
-			Assert.True(Time - before > 2f);
+			Assert.True(TimeLeft - before > 2f);
 			Assert.Equal(70, Coins);
 			p.Click(Bar + "DynamiteBtn");
 			p.Tap(5, 1);
@@ -123,15 +123,15 @@ public class AbilityTests
 			p.Click(Bar + "TimeFreezeBtn");
 			p.Tap(4, 4);
 			Assert.Equal(55, Coins);
-			float frozen = Time;
+			float frozen = TimeLeft;
 			p.Wait(5);
 			// a second use holds the timer for its own full time
 			p.Click(Bar + "TimeFreezeBtn");
 			p.Tap(4, 4);
 			p.Wait(8);
-			Assert.Equal(frozen, Time);
+			Assert.Equal(frozen, TimeLeft);
 			p.Wait(3);
-			Assert.True(Time < frozen);
+			Assert.True(TimeLeft < frozen);
 		}
 	}
 

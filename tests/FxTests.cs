@@ -12,7 +12,7 @@ public class FxTests
 	static void Frames(int n) { for (int i = 0; i < n; i++) UnityHost.Frame(); }
 
 	// Game scene with 100 coins and only the given bottles (x, y, generation triples).
-	static Play Game(params int[] cells)
+	static Play GameWithBottles(params int[] cells)
 	{
 		Play p = new Play(Scenes.GameScene);
 		p.ClearBoard();
@@ -25,7 +25,7 @@ public class FxTests
 	[Fact]
 	public void FxTransformLinesPlayAtTheirOffsetsAndTheFxLeavesAfterItsClip()
 	{
-		using (Play p = Game(0, 0, 3, 1, 0, 2, 5, 0, 5, 0, 1, 1))
+		using (Play p = GameWithBottles(0, 0, 3, 1, 0, 2, 5, 0, 5, 0, 1, 1))
 		{
 			p.Click("UI/AbilityBar/TransformBtn");
 			Scenes.Tap(0, 0);
@@ -76,7 +76,7 @@ public class FxTests
 	[Fact]
 	public void FxDynamiteCloneStartsThenIdlesAndItsEndDiesAfterItsClip()
 	{
-		using (Play p = Game(2, 2, 1, 5, 5, 3))
+		using (Play p = GameWithBottles(2, 2, 1, 5, 5, 3))
 		{
 			p.Click("UI/AbilityBar/DynamiteBtn");
 			Scenes.Tap(2, 2);
@@ -264,7 +264,7 @@ public class FxTests
 	[Fact]
 	public void FxHoldersAreReadyForTheBoardAndAReplayKeepsOneGlowHolder()
 	{
-		using (Play p = Game(0, 0, 1))
+		using (Play p = GameWithBottles(0, 0, 1))
 		{
 			Assert.DoesNotContain("Exception", p.Start("click UI/Screens/General/LobbyBtn", "click UI/Screens/Lobby/PlayBtn", "wait 1", "tap 0 1", "tap 1 1"));
 			Assert.NotNull(Grid.instance[3, 3].transform.FindChild("CellUpDown(Clone)"));

@@ -28,7 +28,7 @@ public class Play : IDisposable
 		Load(scene);
 	}
 
-	// Every tutorial, for the tests of other jobs: their games start with none.
+	// Every tutorial, for the tests of other features: their games start with none.
 	public static readonly Type[] Tutorials = typeof(Tutorial).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(Tutorial))).ToArray();
 
 	public void Load(string scene)
